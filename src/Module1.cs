@@ -1,0 +1,902 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ConstrainedExecution;
+using System.Runtime.InteropServices;
+using System.Security;
+using b;
+
+internal partial class Module1
+{
+	/// <summary>
+	/// FixedAddressValueType keeps each of these statics at one address, so native code can hold a
+	/// pointer to it across garbage collections.
+	/// </summary>
+	[FixedAddressValueType]
+	internal static Progress tk;
+
+	[FixedAddressValueType]
+	internal static int tm;
+
+	[FixedAddressValueType]
+	internal static Progress tn;
+
+	[FixedAddressValueType]
+	internal static int ts;
+
+	[FixedAddressValueType]
+	internal static Progress tt;
+
+	[FixedAddressValueType]
+	internal static bool tv;
+
+	[FixedAddressValueType]
+	internal static Progress tw;
+
+	[FixedAddressValueType]
+	internal static unsafe delegate*<void>* __onexitend_app_domain;
+
+	[FixedAddressValueType]
+	internal static unsafe void* uj;
+
+	[FixedAddressValueType]
+	internal static int uk;
+
+	[FixedAddressValueType]
+	internal static uint __exit_list_size_app_domain;
+
+	[FixedAddressValueType]
+	internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+
+	/// <summary>
+	/// A pointer stored through EncodePointer must go through DecodePointer before it is called or
+	/// dereferenced.
+	/// </summary>
+	[DllImport("KERNEL32.dll", EntryPoint = "DecodePointer")]
+	[SecurityCritical]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[SuppressUnmanagedCodeSecurity]
+	public unsafe static extern void* DecodePointer(void* _Ptr);
+
+	[DllImport("KERNEL32.dll", EntryPoint = "EncodePointer")]
+	[SecurityCritical]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[SuppressUnmanagedCodeSecurity]
+	public unsafe static extern void* EncodePointer(void* _Ptr);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal extern static void _invalid_parameter_noinfo_noreturn();
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal extern static int __CxxQueryExceptionSize();
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static int __CxxDetectRethrow(void* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void __CxxUnregisterExceptionObject(void* p0, int p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void __ExceptionPtrDestroy(void* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void delete(void* p0, uint p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void bpq(sbyte* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void __ExceptionPtrCopy(void* p0, void* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void* @new(uint p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static int __CxxRegisterExceptionObject(void* p0, void* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void* memmove(void* p0, void* p1, uint p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void bpr(void* p0, uint p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void __std_exception_destroy(__std_exception_data* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void VariantInit(tagVARIANT* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static int VariantCopy(tagVARIANT* p0, tagVARIANT* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static int VariantClear(tagVARIANT* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static int WideCharToMultiByte(uint p0, uint p1, char* p2, int p3, sbyte* p4, int p5, sbyte* p6, int* p7);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void* bps(uint p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void bpr(void* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static int FreeLibrary(HINSTANCE__* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static HINSTANCE__* LoadLibraryW(char* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void** __current_exception_context();
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal extern static void terminate();
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void** __current_exception();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe extern static void* _getFiberPtrId();
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal extern static void _cexit();
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal extern static void Sleep(uint p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	internal extern static void abort();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal extern static void __security_init_cookie();
+
+	internal unsafe static void* @new(uint __unnamed000, void* _Where, d.__clr_placement_new_t __unnamed002)
+	{
+		// Placement form: no memory is allocated, and the caller's address is returned as is.
+		return _Where;
+	}
+
+	internal unsafe static void* @new(uint _Size, void* _Where)
+	{
+		return _Where;
+	}
+
+	internal static int un()
+	{
+		return int.MaxValue;
+	}
+
+	// Module1.uy(std::exception_ptr*)
+	internal unsafe static void uy(std.exception_ptr* s)
+	{
+		__ExceptionPtrDestroy(s);
+	}
+
+	// Module1.uz(std::exception_ptr*, std::exception_ptr*)
+	[SpecialName]
+	internal unsafe static std.exception_ptr* uz(std.exception_ptr* s, std.exception_ptr* _Rhs)
+	{
+		((int*)s)[0] = 0;
+		((int*)s)[1] = 0;
+		// Both 4-byte halves are zeroed first, so the copy is written into an empty exception_ptr.
+		__ExceptionPtrCopy(s, _Rhs);
+		return s;
+	}
+
+	internal unsafe static void* vg(uint _Bytes)
+	{
+		return (void*)@new(_Bytes);
+	}
+
+	internal unsafe static void vi(std._Container_base0* s)
+	{
+	}
+
+	internal unsafe static void vj(std._Container_base0* s, std._Fake_allocator* A_0)
+	{
+	}
+
+	/// <summary>
+	/// Assignment copies only the first 4-byte field and zeroes the second instead of copying it.
+	/// </summary>
+	[SpecialName]
+	internal unsafe static std._Iterator_base12* vk(std._Iterator_base12* s, std._Iterator_base12* _Right)
+	{
+		((int*)s)[1] = 0;
+		*(int*)s = *(int*)_Right;
+		return s;
+	}
+
+	internal unsafe static std._Iterator_base12* vl(std._Iterator_base12* s, std._Iterator_base12* _Right)
+	{
+		*(int*)s = *(int*)_Right;
+		return s;
+	}
+
+	// Module1.vv(DotNetNS.CPBArgumentList*)
+	internal unsafe static int vv(DotNetNS.CPBArgumentList* s)
+	{
+		int* fields = (int*)s;
+		// Element count of the argument list: the pointers at fields 1 and 2 bound an array of
+		// 4-byte slots. Subtraction binds before >>, so 0x1000 to 0x100C gives 3.
+		return fields[2] - fields[1] >> 2;
+	}
+
+	// Module1.vx(std.bs*, uint)
+	internal unsafe static DotNetNS.IPBValue** vx(std.bs* s, uint _Pos)
+	{
+		return *(DotNetNS.IPBValue***)s + _Pos;
+	}
+
+	// Module1.vy(std.bs*)
+	internal unsafe static uint vy(std.bs* s)
+	{
+		// Size is last minus first over 4, which is the same rule as in vv but with the pointers
+		// at offset 0.
+		return (uint)(((int*)s)[1] - *(int*)s >> 2);
+	}
+
+	// Module1.vz(std.bs*)
+	internal unsafe static void vz(std.bs* s)
+	{
+		DotNetNS.IPBValue*** fields = (DotNetNS.IPBValue***)s;
+		DotNetNS.IPBValue** _Myfirst = fields[0];
+		// Clearing only moves the end back to the start. The pointed-to values are not released
+		// here and capacity stays the same.
+		if (_Myfirst != fields[1])
+		{
+			fields[1] = _Myfirst;
+		}
+	}
+
+	// Module1.wa(std.bs*, DotNetNS.IPBValue**)
+	internal unsafe static void wa(std.bs* s, DotNetNS.IPBValue** _Val)
+	{
+		wi(s, _Val);
+	}
+
+	// Module1.wb(std.bs*)
+	internal unsafe static void wb(std.bs* s)
+	{
+		we(s);
+	}
+
+	// Module1.wc(std.bs*)
+	internal unsafe static std.bs* wc(std.bs* s)
+	{
+		((int*)s)[0] = 0;
+		((int*)s)[1] = 0;
+		((int*)s)[2] = 0;
+		// All three pointers zero means an empty vector with no storage.
+		return s;
+	}
+
+	// Module1.wd(std.bs*)
+	internal unsafe static std.ce* wd(std.bs* s)
+	{
+		return (std.ce*)s;
+	}
+
+	// Module1.wf(std.ch*)
+	internal unsafe static std.ce* wf(std.ch* s)
+	{
+		return (std.ce*)s;
+	}
+
+	// Module1.wh(DotNetNS.IPBValue**, DotNetNS.IPBValue**, std.ce*)
+	internal unsafe static void wh(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, std.ce* _Al)
+	{
+	}
+
+	// Module1.wj(std.ch*, std._Zero_then_variadic_args_t)
+	internal unsafe static std.ch* wj(std.ch* s, std._Zero_then_variadic_args_t A_0)
+	{
+		((int*)s)[0] = 0;
+		((int*)s)[1] = 0;
+		((int*)s)[2] = 0;
+		return s;
+	}
+
+	// Module1.wl(std.cf*, std.cf*)
+	[SpecialName]
+	internal unsafe static std.cf* wl(std.cf* s, std.cf* A_0)
+	{
+		return s;
+	}
+
+	// Module1.wm(std.cg*, std.cg*)
+	[SpecialName]
+	internal unsafe static std.cg* wm(std.cg* s, std.cg* A_0)
+	{
+		return s;
+	}
+
+	// Module1.wn(std.cs*)
+	internal unsafe static std.cs* wn(std.cs* s)
+	{
+		((int*)s)[0] = 0;
+		((int*)s)[1] = 0;
+		((int*)s)[2] = 0;
+		return s;
+	}
+
+	// Module1.wo(std.ce*)
+	internal unsafe static std.ce* wo(std.ce* s)
+	{
+		return s;
+	}
+
+	// Module1.wp(DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** wp(DotNetNS.IPBValue** _Arg)
+	{
+		return _Arg;
+	}
+
+	// Module1.ws(uint*, uint*)
+	internal unsafe static uint* ws(uint* _Left, uint* _Right)
+	{
+		uint* result;
+		// Returns the smaller value by pointer; on a tie _Left is returned.
+		if (*_Right >= *_Left)
+		{
+			result = _Left;
+		}
+		else
+		{
+			result = _Right;
+		}
+		return result;
+	}
+
+	// Module1.wt(std.bs*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
+	internal unsafe static void wt(std.bs* s, DotNetNS.IPBValue** A_0, DotNetNS.IPBValue** A_1)
+	{
+	}
+
+	// Module1.ww(std.bs*, uint)
+	internal unsafe static uint ww(std.bs* s, uint _Newsize)
+	{
+		// Capacity in elements, from the third slot (end of storage) minus the first, divided by
+		// 4.
+		uint num = (uint)(((int*)s)[2] - *(int*)s >> 2);
+		uint num2 = num >> 1;
+		// Growth is by half the current capacity unless that would pass the 1073741823 cap.
+		// Example: capacity 10 grows to 15, a request for 20 returns 20, and capacity 0 returns
+		// _Newsize.
+		if (num > 1073741823u - num2)
+		{
+			return 1073741823u;
+		}
+		uint num3 = num2 + num;
+		uint result;
+		if (num3 >= _Newsize)
+		{
+			result = num3;
+		}
+		else
+		{
+			result = _Newsize;
+		}
+		return result;
+	}
+
+	// Module1.wx(std.bs*)
+	internal unsafe static uint wx(std.bs* s)
+	{
+		return 1073741823u;
+	}
+
+	// Module1.bqh(std.bs*)
+	internal unsafe static std.ce* bqh(std.bs* s)
+	{
+		return (std.ce*)s;
+	}
+
+	// Module1.wy(std.bs*)
+	internal unsafe static uint wy(std.bs* s)
+	{
+		// Capacity uses the third slot (end of storage), not the second (last used).
+		return (uint)(((int*)s)[2] - *(int*)s >> 2);
+	}
+
+	// Module1.wz(std.ce*)
+	internal unsafe static uint wz(std.ce* A_0)
+	{
+		return 1073741823u;
+	}
+
+	// Module1.bqi(std.ch*)
+	internal unsafe static std.ce* bqi(std.ch* s)
+	{
+		return (std.ce*)s;
+	}
+
+	// Module1.xa(DotNetNS.IPBValue**, DotNetNS.IPBValue**)
+	internal unsafe static void xa(DotNetNS.IPBValue** _Obj, DotNetNS.IPBValue** s)
+	{
+		*_Obj = *s;
+	}
+
+	// Module1.xb(std.ce*, uint*)
+	internal unsafe static DotNetNS.IPBValue** xb(std.ce* _Al, uint* _Count)
+	{
+		return xj(_Al, *_Count);
+	}
+
+	// Module1.xc(DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** xc(DotNetNS.IPBValue** _Ptr)
+	{
+		return _Ptr;
+	}
+
+	// Module1.xd(std.ce*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
+	internal unsafe static void xd(std.ce* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
+	{
+		*_Ptr = *s;
+	}
+
+	// Module1.xe(DotNetNS.IPBValue**, DotNetNS.IPBValue**, DotNetNS.IPBValue**, std.ce*)
+	internal unsafe static DotNetNS.IPBValue** xe(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, DotNetNS.IPBValue** _Dest, std.ce* _Al)
+	{
+		// Byte length of the range. memmove allows source and destination to overlap.
+		int num = (int)((byte*)_Last - (byte*)_First);
+		memmove(_Dest, _First, (uint)num);
+		// The returned end is rounded down to whole 4-byte slots.
+		return (DotNetNS.IPBValue**)((byte*)_Dest + (num >> 2 << 2));
+	}
+
+	// Module1.xf(DotNetNS.IPBValue***)
+	internal unsafe static DotNetNS.IPBValue** xf(DotNetNS.IPBValue*** _It)
+	{
+		return *_It;
+	}
+
+	// Module1.xg(std.cz*)
+	internal unsafe static DotNetNS.IPBValue** xg(std.cz* s)
+	{
+		DotNetNS.IPBValue** _Mylast = ((DotNetNS.IPBValue***)s)[1];
+		*(DotNetNS.IPBValue***)s = _Mylast;
+		return _Mylast;
+	}
+
+	// Module1.xh(std.cz*)
+	internal unsafe static void xh(std.cz* s)
+	{
+	}
+
+	// Module1.xi(std.cz*, DotNetNS.IPBValue**, std.ce*)
+	internal unsafe static std.cz* xi(std.cz* s, DotNetNS.IPBValue** _Dest, std.ce* _Al_)
+	{
+		((DotNetNS.IPBValue***)s)[0] = _Dest;
+		((DotNetNS.IPBValue***)s)[1] = _Dest;
+		((std.ce**)s)[2] = _Al_;
+		// Both pointers start at _Dest. xg later copies the second slot into the first and returns
+		// it.
+		return s;
+	}
+
+	// Module1.xj(std.ce*, uint)
+	internal unsafe static DotNetNS.IPBValue** xj(std.ce* s, uint _Count)
+	{
+		// 1073741823 is the largest count whose size at 4 bytes per slot still fits in a uint.
+		if (_Count > 1073741823u)
+		{
+			va();
+		}
+		// Each slot holds one 4-byte IPBValue pointer.
+		uint num = _Count * 4;
+		void* result;
+		// Requests of 4096 bytes or more go through xt, so the pointer returned does not start at
+		// what @new returned but 4 bytes past a stored copy of that address. Smaller requests use
+		// @new directly, and a count of zero returns null without allocating.
+		if (num >= 4096u)
+		{
+			result = xt(num);
+		}
+		else if (num != 0)
+		{
+			result = @new(num);
+		}
+		else
+		{
+			result = null;
+		}
+		return (DotNetNS.IPBValue**)result;
+	}
+
+	// Module1.xk(DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** xk(DotNetNS.IPBValue** _Val)
+	{
+		return _Val;
+	}
+
+	// Module1.xl(DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** xl(DotNetNS.IPBValue** _Arg)
+	{
+		return _Arg;
+	}
+
+	// Module1.xm(DotNetNS.IPBValue**, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** xm(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, DotNetNS.IPBValue** _Dest)
+	{
+		uint num = (uint)((byte*)_Last - (byte*)_First);
+		memmove(_Dest, _First, num);
+		// Unlike xe, the end is not rounded; it is _Dest plus the exact byte count.
+		return (DotNetNS.IPBValue**)((byte*)_Dest + num);
+	}
+
+	// Module1.xn(DotNetNS.IPBValue***)
+	internal unsafe static DotNetNS.IPBValue** xn(DotNetNS.IPBValue*** _Val)
+	{
+		return *_Val;
+	}
+
+	// Module1.xp(uint)
+	internal static uint xp(uint _Count)
+	{
+		// Same cap as xj, so the byte count returned never wraps.
+		if (_Count > 1073741823u)
+		{
+			va();
+		}
+		return _Count << 2;
+	}
+
+	// Module1.xq(uint)
+	internal unsafe static void* xq(uint _Bytes)
+	{
+		void* result;
+		// Same size split as xj: xt from 4096 bytes up, @new below that, and null for zero.
+		if (_Bytes >= 4096u)
+		{
+			result = xt(_Bytes);
+		}
+		else if (_Bytes != 0u)
+		{
+			result = @new(_Bytes);
+		}
+		else
+		{
+			result = null;
+		}
+		return result;
+	}
+
+	// Module1.xr(DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** xr(DotNetNS.IPBValue** _Arg)
+	{
+		return _Arg;
+	}
+
+	// Module1.xs(std.ce*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
+	internal unsafe static void xs(std.ce* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
+	{
+		*_Ptr = *s;
+	}
+
+	// Module1.xt(uint)
+	internal unsafe static void* xt(uint _Bytes)
+	{
+		// Over-allocating by 35 bytes leaves room to round the start up to a 32-byte boundary and
+		// still keep 4 bytes below it for the address that @new returned.
+		uint num = _Bytes + 35u;
+		// Unsigned wraparound check: if _Bytes + 35 overflows, the sum comes out no larger than
+		// _Bytes. For example, 0xFFFFFFF0 + 35 wraps to 0x13.
+		if (num <= _Bytes)
+		{
+			va();
+		}
+		// Address arithmetic is done in 32 bits, matching the 4-byte pointer slots used throughout
+		// this file.
+		uint num2 = (uint)@new(num);
+		if (num2 != 0)
+		{
+			// Masking with 0xFFFFFFE0 clears the low five bits. Example: @new returns 0x1004,
+			// 0x1004 + 35 = 0x1027, which masks to 0x1020, and 0x1004 is stored at 0x101C. The
+			// block ends at 0x1020 + _Bytes, inside the allocation.
+			void* result = (void*)(num2 + 35u & 4294967264u);
+			*(int*)((byte*)result - 4) = (int)num2;
+			return result;
+		}
+		// Reached only when @new returned null.
+		_invalid_parameter_noinfo_noreturn();
+		return null;
+	}
+
+	internal unsafe static void* @new(uint __unnamed000, void* _Where, c.__clr_placement_new_t __unnamed002)
+	{
+		return _Where;
+	}
+
+	// Module1.xu(std._Container_base0*, std._Container_base0*)
+	internal unsafe static void xu(std._Container_base0* s, std._Container_base0* A_0)
+	{
+	}
+
+	// Module1.xv(std._Fake_proxy_ptr_impl*, std._Fake_allocator*, std._Container_base0*)
+	internal unsafe static std._Fake_proxy_ptr_impl* xv(std._Fake_proxy_ptr_impl* s, std._Fake_allocator* A_0, std._Container_base0* A_1)
+	{
+		return s;
+	}
+
+	// Module1.xw(std._Fake_proxy_ptr_impl*)
+	internal unsafe static void xw(std._Fake_proxy_ptr_impl* s)
+	{
+	}
+
+	// Module1.yf(DotNetNS.CPBValue*, short, int)
+	internal unsafe static void yf(DotNetNS.CPBValue* s, short nValue, int bIsRef)
+	{
+		// Layout shared by the CPBValue setters: field 1 is the type tag (1 here for short), field
+		// 2 the by-reference flag, field 4 is 0 for a scalar and 1 for an array, and field 5 holds
+		// the dimension count.
+		int* fields = (int*)s;
+		fields[1] = 1;
+		fields[2] = bIsRef;
+		fields[3] = 0;
+		fields[4] = 0;
+		*(short*)((byte*)s + 44) = nValue;
+	}
+
+	// Module1.yg(DotNetNS.CPBValue*, short*)
+	internal unsafe static int yg(DotNetNS.CPBValue* s, short* pValue)
+	{
+		int num = 0;
+		// Reads only when the tag is 1. Otherwise *pValue is left unchanged and 0 is returned.
+		if (1 == ((int*)s)[1])
+		{
+			*pValue = *(short*)((byte*)s + 44);
+			num = 1;
+		}
+		return num;
+	}
+
+	// Module1.yh(DotNetNS.CPBValue*, std.ej*, int)
+	internal unsafe static void yh(DotNetNS.CPBValue* s, std.ej* vctValue, int bIsRef)
+	{
+		int* fields = (int*)s;
+		fields[1] = 1;
+		fields[2] = bIsRef;
+		fields[3] = 0;
+		fields[4] = 1;
+		std.ej* ptr = (std.ej*)((byte*)s + 46);
+		// When the caller passes the stored vector itself, the copy is skipped.
+		if (ptr != vctValue)
+		{
+			int value = *(int*)vctValue;
+			// Element count for 2-byte items is (end - begin) >> 1, so 0x2000 to 0x2006 gives 3.
+			ajr(ptr, value, (uint)(((int*)vctValue)[1] - value >> 1));
+		}
+		fields[5] = 1;
+	}
+
+	// Module1.yi(DotNetNS.CPBValue*, std.ej**)
+	internal unsafe static int yi(DotNetNS.CPBValue* s, std.ej** ppValue)
+	{
+		int num = 0;
+		if (1 == ((int*)s)[1])
+		{
+			*ppValue = (std.ej*)((byte*)s + 46);
+			num = 1;
+		}
+		return num;
+	}
+
+	// Module1.yj(DotNetNS.CPBValue*, std.ej*, uint, uint, int)
+	internal unsafe static void yj(DotNetNS.CPBValue* s, std.ej* vctValue, uint lRows, uint lCols, int bIsRef)
+	{
+		int* fields = (int*)s;
+		fields[1] = 1;
+		fields[2] = bIsRef;
+		// Two-dimensional form: the dimension count is 2, and rows and columns go in fields 6 and
+		// 7.
+		fields[5] = 2;
+		fields[6] = (int)lRows;
+		fields[7] = (int)lCols;
+		fields[4] = 1;
+		std.ej* ptr = (std.ej*)((byte*)s + 46);
+		if (ptr != vctValue)
+		{
+			int value = *(int*)vctValue;
+			ajr(ptr, value, (uint)(((int*)vctValue)[1] - value >> 1));
+		}
+	}
+
+	// Module1.yl(DotNetNS.CPBValue*, ushort, int)
+	internal unsafe static void yl(DotNetNS.CPBValue* s, ushort unValue, int bIsRef)
+	{
+		int* fields = (int*)s;
+		// Tag 9 marks unsigned short. The scalar sits at byte 58 and the vector at byte 60.
+		fields[1] = 9;
+		fields[2] = bIsRef;
+		fields[3] = 0;
+		fields[4] = 0;
+		*(ushort*)((byte*)s + 58) = unValue;
+	}
+
+	// Module1.ym(DotNetNS.CPBValue*, ushort*)
+	internal unsafe static int ym(DotNetNS.CPBValue* s, ushort* pValue)
+	{
+		int num = 0;
+		// Reads only when the tag is 9. Otherwise *pValue is left unchanged.
+		if (9 == ((int*)s)[1])
+		{
+			*pValue = *(ushort*)((byte*)s + 58);
+			num = 1;
+		}
+		return num;
+	}
+
+	// Module1.yn(DotNetNS.CPBValue*, std.ek*, int)
+	internal unsafe static void yn(DotNetNS.CPBValue* s, std.ek* vctValue, int bIsRef)
+	{
+		int* fields = (int*)s;
+		fields[1] = 9;
+		fields[2] = bIsRef;
+		fields[3] = 0;
+		fields[4] = 1;
+		std.ek* ptr = (std.ek*)((byte*)s + 60);
+		if (ptr != vctValue)
+		{
+			int value = *(int*)vctValue;
+			ajn(ptr, value, (uint)(((int*)vctValue)[1] - value >> 1));
+		}
+		fields[5] = 1;
+	}
+
+	// Module1.yo(DotNetNS.CPBValue*, std.ek**)
+	internal unsafe static int yo(DotNetNS.CPBValue* s, std.ek** ppValue)
+	{
+		int num = 0;
+		if (9 == ((int*)s)[1])
+		{
+			*ppValue = (std.ek*)((byte*)s + 60);
+			num = 1;
+		}
+		return num;
+	}
+
+	// Module1.yp(DotNetNS.CPBValue*, std.ek*, uint, uint, int)
+	internal unsafe static void yp(DotNetNS.CPBValue* s, std.ek* vctValue, uint lRows, uint lCols, int bIsRef)
+	{
+		int* fields = (int*)s;
+		fields[1] = 9;
+		fields[2] = bIsRef;
+		fields[5] = 2;
+		fields[6] = (int)lRows;
+		fields[7] = (int)lCols;
+		fields[4] = 1;
+		std.ek* ptr = (std.ek*)((byte*)s + 60);
+		if (ptr != vctValue)
+		{
+			int value = *(int*)vctValue;
+			ajn(ptr, value, (uint)(((int*)vctValue)[1] - value >> 1));
+		}
+	}
+
+	// Module1.yr(DotNetNS.CPBValue*, int, int)
+	internal unsafe static void yr(DotNetNS.CPBValue* s, int nValue, int bIsRef)
+	{
+		int* fields = (int*)s;
+		// Tag 2 marks int. The scalar is field 18 (byte 72) and the vector sits at byte 76.
+		fields[1] = 2;
+		fields[2] = bIsRef;
+		fields[3] = 0;
+		fields[4] = 0;
+		fields[18] = nValue;
+	}
+
+	// Module1.ys(DotNetNS.CPBValue*, int*)
+	internal unsafe static int ys(DotNetNS.CPBValue* s, int* pValue)
+	{
+		int num = 0;
+		if (2 == ((int*)s)[1])
+		{
+			*pValue = ((int*)s)[18];
+			num = 1;
+		}
+		return num;
+	}
+
+	// Module1.yt(DotNetNS.CPBValue*, std.el*, int)
+	internal unsafe static void yt(DotNetNS.CPBValue* s, std.el* vctValue, int bIsRef)
+	{
+		int* fields = (int*)s;
+		fields[1] = 2;
+		fields[2] = bIsRef;
+		fields[3] = 0;
+		fields[4] = 1;
+		std.el* ptr = (std.el*)((byte*)s + 76);
+		if (ptr != vctValue)
+		{
+			int value = *(int*)vctValue;
+			// Four-byte items, so the byte span is shifted right by 2.
+			ajv(ptr, value, (uint)(((int*)vctValue)[1] - value >> 2));
+		}
+		fields[5] = 1;
+	}
+
+	// Module1.yu(DotNetNS.CPBValue*, std.el**)
+	internal unsafe static int yu(DotNetNS.CPBValue* s, std.el** ppValue)
+	{
+		int num = 0;
+		// Hands out a pointer into the value itself, so it stays valid only while s does.
+		if (2 == ((int*)s)[1])
+		{
+			*ppValue = (std.el*)((byte*)s + 76);
+			num = 1;
+		}
+		return num;
+	}
+}
