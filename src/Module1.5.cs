@@ -401,7 +401,7 @@ internal unsafe partial class Module1
 		if ((int)num != *(Int32*)((Int32)s + 8))
 		{
 			ptr = (std.br**)((Int32)s + 4);
-			afg((void*)(*(Int32*)ptr), (void*)t);
+			afg((std.br*)(*(Int32*)ptr), t);
 			result = *(Int32*)ptr;
 			*(Int32*)ptr = result + 24;
 			return (std.br*)result;
@@ -522,7 +522,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static std.br* bgs(std.er* s, std.br* t)
 	{
-		afg((void*)*(Int32*)((Int32)s + 4), (void*)t);
+		afg((std.br*)*(Int32*)((Int32)s + 4), t);
 		int num = *(Int32*)((Int32)s + 4);
 		int num2 = num;
 		*(Int32*)((Int32)s + 4) = num + 24;
@@ -753,7 +753,7 @@ internal unsafe partial class Module1
 
 	internal static void bjw(std.fc* __unnamed000, std.br* _Ptr, std.br* s)
 	{
-		afg((void*)_Ptr, (void*)s);
+		afg(_Ptr, s);
 		return;
 	}
 
@@ -1144,7 +1144,7 @@ internal unsafe partial class Module1
                 CRealInstanceManager.Set(nHandle, objReal);
             }
            
-            fResult = objReal.Load(lpLibraryPath);
+            fResult = objReal.Load((IntPtr)lpLibraryPath);
 
             // From the default domain, the loaded assembly object is also handed to a helper
             // created in the separate domain (mode 1) under the same handle. Later calls made from
@@ -1187,7 +1187,7 @@ internal unsafe partial class Module1
                 CRealInstanceManager.Set(nDotNetObjectHandle, objRealInstance);
             }
 
-            fResult = objReal.CreateInstance(lpClassName, objRealInstance, pArgList);
+            fResult = objReal.CreateInstance((IntPtr)lpClassName, objRealInstance, (IntPtr)pArgList);
             if (AppDomain.CurrentDomain.IsDefaultAppDomain())
             {
                 objNewInstance = CAppDomainContext.GetInstance().CreateInstanceAndUnwrap<CDotNetObjectReal>(1);
@@ -1207,7 +1207,7 @@ internal unsafe partial class Module1
 		CDotNetAssemblyReal objReal = (CDotNetAssemblyReal)CRealInstanceManager.Get(nHandle);
         if (null != objReal)
         {
-            objReal.GetErrorText(pErrorText);
+            objReal.GetErrorText((IntPtr)pErrorText);
         }
 
 		return;
@@ -1244,7 +1244,7 @@ internal unsafe partial class Module1
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
         if (null != objReal)
         {
-            fResult = objReal.RegisterObject(nHandle, nNativeObject, lpRegisterID);
+            fResult = objReal.RegisterObject(nHandle, nNativeObject, (IntPtr)lpRegisterID);
         }
 
 		return fResult;
@@ -1256,7 +1256,7 @@ internal unsafe partial class Module1
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
         if (null != objReal)
         {
-            fResult = objReal.UnRegisterObject(lpRegisterID);
+            fResult = objReal.UnRegisterObject((IntPtr)lpRegisterID);
         }
 
 		return fResult;
@@ -1268,7 +1268,7 @@ internal unsafe partial class Module1
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
         if (null != objReal)
         {
-            fResult = objReal.SetProperty(lpPropertyName, pValue);
+            fResult = objReal.SetProperty((IntPtr)lpPropertyName, (IntPtr)pValue);
         }
 
 		return fResult;
@@ -1283,7 +1283,7 @@ internal unsafe partial class Module1
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
         if (null != objReal)
         {
-            fResult = objReal.SetOneDimensionalArrayProperty(lpPropertyName, nIndex, pValue);
+            fResult = objReal.SetOneDimensionalArrayProperty((IntPtr)lpPropertyName, nIndex, (IntPtr)pValue);
         }
 
 		return fResult;
@@ -1295,7 +1295,7 @@ internal unsafe partial class Module1
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
         if (null != objReal)
         {
-            fResult = objReal.GetOneDimensionalArrayProperty(lpPropertyName, nIndex, ppReturnValue);
+            fResult = objReal.GetOneDimensionalArrayProperty((IntPtr)lpPropertyName, nIndex, (IntPtr)ppReturnValue);
         }
 
 		return fResult;
@@ -1310,7 +1310,7 @@ internal unsafe partial class Module1
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
         if (null != objReal)
         {
-            fResult = objReal.SetTwoDimensionalArrayProperty(lpPropertyName, nFirstIndex, nSecondIndex, pValue);
+            fResult = objReal.SetTwoDimensionalArrayProperty((IntPtr)lpPropertyName, nFirstIndex, nSecondIndex, (IntPtr)pValue);
         }
 
 		return fResult;
@@ -1322,7 +1322,7 @@ internal unsafe partial class Module1
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
         if (null != objReal)
         {
-            fResult = objReal.GetTwoDimensionalArrayProperty(lpPropertyName, nFirstIndex, nSecondIndex, ppReturnValue);
+            fResult = objReal.GetTwoDimensionalArrayProperty((IntPtr)lpPropertyName, nFirstIndex, nSecondIndex, (IntPtr)ppReturnValue);
         }
 
 		return fResult;
@@ -1336,7 +1336,7 @@ internal unsafe partial class Module1
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
         if (null != objReal)
         {
-            objReal.GetErrorText(pErrorText);
+            objReal.GetErrorText((IntPtr)pErrorText);
         }
 	}
 }

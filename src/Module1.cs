@@ -297,7 +297,7 @@ internal partial class Module1
 	// Module1.vx(std.bs*, uint)
 	internal unsafe static DotNetNS.IPBValue** vx(std.bs* s, uint _Pos)
 	{
-		return *(DotNetNS.IPBValue***)s + _Pos;
+		return (DotNetNS.IPBValue**)(*(int*)s + (int)(_Pos * 4));
 	}
 
 	// Module1.vy(std.bs*)

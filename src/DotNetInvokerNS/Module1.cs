@@ -45,7 +45,7 @@ internal unsafe partial class Module1
         // An unknown handle writes nothing to pAssemblyPath.
         if (null != realObject)
         {
-            realObject.GetAssemblyPath(pAssemblyPath);
+            realObject.GetAssemblyPath((IntPtr)pAssemblyPath);
         }
     }
     internal static unsafe void GetClassName(DotNetInvokerNS.CDotNetInvoker* invoker, ulong nHandle, char** pClassName)
@@ -53,7 +53,7 @@ internal unsafe partial class Module1
         DotNetInvokerNS.CDotNetObjectReal realObject = (DotNetInvokerNS.CDotNetObjectReal)DotNetInvokerNS.CRealInstanceManager.Get(nHandle);
         if (null != realObject)
         {
-            realObject.GetClassName(pClassName);
+            realObject.GetClassName((IntPtr)pClassName);
         }
     }
     internal static unsafe void UnLoad(DotNetInvokerNS.CDotNetInvoker* invoker)
