@@ -27,7 +27,7 @@ internal unsafe partial class Module1
             int first = *(int*)vctValue;
             // The element count is (end - start) >> 2 for 4-byte elements. For example, start 1000
             // and end 1016 give 4 elements. An empty source (end equal to start) gives 0.
-            ajv(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            ajv(target, (DotNetNS.CPBValue**)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
     }
 
@@ -78,7 +78,7 @@ internal unsafe partial class Module1
             int first = *(int*)vctValue;
             // The count is (end - start) >> 2. For example, 40 bytes between the start and end
             // addresses give 10 elements.
-            ajj(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            ajj(target, (uint*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -119,7 +119,7 @@ internal unsafe partial class Module1
             int first = *(int*)vctValue;
             // The source is copied whole. Its length, not lRows * lCols, decides how many elements
             // land in the holder.
-            ajj(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            ajj(target, (uint*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
     }
 
@@ -159,7 +159,7 @@ internal unsafe partial class Module1
             int first = *(int*)vctValue;
             // Elements are 8 bytes wide, so the count shifts by 3. For example, 64 bytes between
             // start and end give 8 elements.
-            ajf(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 3));
+            LongVectorAssignRange(target, (long*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 3));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -189,7 +189,7 @@ internal unsafe partial class Module1
             int first = *(int*)vctValue;
             // The count uses the same shift by 3 as the array form, so an empty source copies 0
             // elements.
-            ajf(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 3));
+            LongVectorAssignRange(target, (long*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 3));
         }
     }
 
@@ -226,7 +226,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            ajb(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            IntVectorAssignRange(target, (int*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -254,7 +254,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            ajb(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            IntVectorAssignRange(target, (int*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
     }
 
@@ -296,7 +296,7 @@ internal unsafe partial class Module1
             // For one-byte elements the count is simply end minus start, with no shift. For
             // example, start 500 and end 532 give 32 bytes.
             uint first = (uint)(*(int*)vctValue);
-            ail(target, first, (uint)(*(int*)((byte*)vctValue + 4)) - first);
+            ByteVectorAssignRange(target, (byte*)first, (uint)(*(int*)((byte*)vctValue + 4)) - first);
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -324,7 +324,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             uint first = (uint)(*(int*)vctValue);
-            ail(target, first, (uint)(*(int*)((byte*)vctValue + 4)) - first);
+            ByteVectorAssignRange(target, (byte*)first, (uint)(*(int*)((byte*)vctValue + 4)) - first);
         }
     }
 
@@ -365,7 +365,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            ajv(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            ajv(target, (DotNetNS.CPBValue**)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -393,7 +393,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            ajv(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            ajv(target, (DotNetNS.CPBValue**)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
     }
 
@@ -432,7 +432,7 @@ internal unsafe partial class Module1
         {
             int first = *(int*)vctValue;
             // Chars are 2 bytes, so the count shifts by 1. For example, 20 bytes give 10 chars.
-            aih(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 1));
+            CharVectorAssignRange(target, (char*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 1));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -460,7 +460,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aih(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 1));
+            CharVectorAssignRange(target, (char*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 1));
         }
     }
 
@@ -503,7 +503,7 @@ internal unsafe partial class Module1
             int first = *(int*)vctValue;
             // String elements are 24 bytes each, matching the slot layout above, so the byte span
             // is divided by 24. For example, 72 bytes give 3 strings.
-            aip(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -531,7 +531,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
     }
 
@@ -568,7 +568,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aix(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            FloatVectorAssignRange(target, (float*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -596,7 +596,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aix(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            FloatVectorAssignRange(target, (float*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
     }
 
@@ -633,7 +633,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            ait(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 3));
+            DoubleVectorAssignRange(target, (double*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 3));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -661,7 +661,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            ait(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 3));
+            DoubleVectorAssignRange(target, (double*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 3));
         }
     }
 
@@ -696,7 +696,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -724,7 +724,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
     }
 
@@ -759,7 +759,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -787,7 +787,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
     }
 
@@ -818,7 +818,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -846,7 +846,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
     }
 
@@ -877,7 +877,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -905,7 +905,7 @@ internal unsafe partial class Module1
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
     }
 
@@ -924,7 +924,7 @@ internal unsafe partial class Module1
         {
             uint first = (uint)(*(int*)vctValue);
             // The byte count is end minus start, the same as for byte arrays.
-            ail(target, first, (uint)(*(int*)((byte*)vctValue + 4)) - first);
+            ByteVectorAssignRange(target, (byte*)first, (uint)(*(int*)((byte*)vctValue + 4)) - first);
         }
     }
 
@@ -968,7 +968,7 @@ internal unsafe partial class Module1
             int first = *(int*)vctValue;
             // Blob-array elements are 12 bytes each, so the span is divided by 12. For example, 36
             // bytes give 3 blobs.
-            aid(target, first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 12));
+            BlobVectorAssignRange(target, (std.ep*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 12));
         }
     }
 

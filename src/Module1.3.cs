@@ -1206,7 +1206,7 @@ internal partial class Module1
 		if (_Newsize > (uint)(*(int*)((byte*)s + 8) - begin >> 2))
 		{
 			all(s, _Newsize);
-			*(int*)((byte*)s + 4) = (int)aqg(_First, _Newsize, (int*)(*(int*)s), (ff*)s);
+			*(int*)((byte*)s + 4) = (int)arf(_First, _Newsize, (int*)(*(int*)s), (fk*)s);
 		}
 		else
 		{
@@ -1214,14 +1214,14 @@ internal partial class Module1
 			if (_Newsize <= oldSize)
 			{
 				int newLast = (int)(_Newsize * 4u) + begin;
-				aqi(_First, _Newsize, (int*)begin);
+				arh(_First, _Newsize, (int*)begin);
 				*(int*)((byte*)s + 4) = newLast;
 			}
 			else
 			{
-				aqi(_First, oldSize, (int*)begin);
+				arh(_First, oldSize, (int*)begin);
 				_First += oldSize;
-				*(int*)((byte*)s + 4) = (int)aqg(_First, _Newsize - oldSize, (int*)(*(int*)((byte*)s + 4)), (ff*)s);
+				*(int*)((byte*)s + 4) = (int)arf(_First, _Newsize - oldSize, (int*)(*(int*)((byte*)s + 4)), (fk*)s);
 			}
 		}
 	}

@@ -1271,7 +1271,7 @@ internal partial class Module1
         uint num = *(uint*)s;
         if (num != 0U)
         {
-            afp(num);
+            afp((std.ep*)num);
         }
     }
 
@@ -1284,7 +1284,7 @@ internal partial class Module1
         {
             amn();
         }
-        amo(s, _Newcapacity);
+        amo((std.br*)s, _Newcapacity);
     }
 
     /// <summary>

@@ -352,7 +352,7 @@ internal unsafe partial class Module1
 		if ((int)num != *(Int32*)((Int32)s + 8))
 		{
 			ptr = (std.ep**)((Int32)s + 4);
-			ads((void*)(*(Int32*)ptr), (void*)t);
+			ads((std.ep*)(*(Int32*)ptr), t);
 			result = *(Int32*)ptr;
 			*(Int32*)ptr = result + 12;
 			return (std.ep*)result;
@@ -479,7 +479,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static std.ep* bga(std.eu* s, std.ep* t)
 	{
-		ads((void*)*(Int32*)((Int32)s + 4), (void*)t);
+		ads((std.ep*)*(Int32*)((Int32)s + 4), t);
 		int num = *(Int32*)((Int32)s + 4);
 		int num2 = num;
 		*(Int32*)((Int32)s + 4) = num + 12;
@@ -656,7 +656,7 @@ internal unsafe partial class Module1
 
 	internal static void bjf(std.fa* __unnamed000, std.ep* _Ptr, std.ep* s)
 	{
-		ads((void*)_Ptr, (void*)s);
+		ads(_Ptr, s);
 		return;
 	}
 

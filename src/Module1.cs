@@ -737,7 +737,7 @@ internal partial class Module1
 		{
 			int value = *(int*)vctValue;
 			// Element count for 2-byte items is (end - begin) >> 1, so 0x2000 to 0x2006 gives 3.
-			ajr(ptr, value, (uint)(((int*)vctValue)[1] - value >> 1));
+			ajr(ptr, (ushort*)value, (uint)(((int*)vctValue)[1] - value >> 1));
 		}
 		fields[5] = 1;
 	}
@@ -770,7 +770,7 @@ internal partial class Module1
 		if (ptr != vctValue)
 		{
 			int value = *(int*)vctValue;
-			ajr(ptr, value, (uint)(((int*)vctValue)[1] - value >> 1));
+			ajr(ptr, (ushort*)value, (uint)(((int*)vctValue)[1] - value >> 1));
 		}
 	}
 
@@ -811,7 +811,7 @@ internal partial class Module1
 		if (ptr != vctValue)
 		{
 			int value = *(int*)vctValue;
-			ajn(ptr, value, (uint)(((int*)vctValue)[1] - value >> 1));
+			ajn(ptr, (short*)value, (uint)(((int*)vctValue)[1] - value >> 1));
 		}
 		fields[5] = 1;
 	}
@@ -842,7 +842,7 @@ internal partial class Module1
 		if (ptr != vctValue)
 		{
 			int value = *(int*)vctValue;
-			ajn(ptr, value, (uint)(((int*)vctValue)[1] - value >> 1));
+			ajn(ptr, (short*)value, (uint)(((int*)vctValue)[1] - value >> 1));
 		}
 	}
 
@@ -883,7 +883,7 @@ internal partial class Module1
 		{
 			int value = *(int*)vctValue;
 			// Four-byte items, so the byte span is shifted right by 2.
-			ajv(ptr, value, (uint)(((int*)vctValue)[1] - value >> 2));
+			ajv(ptr, (DotNetNS.CPBValue**)value, (uint)(((int*)vctValue)[1] - value >> 2));
 		}
 		fields[5] = 1;
 	}

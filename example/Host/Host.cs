@@ -101,17 +101,17 @@ internal static unsafe class Host
         value = Module1.CreateValue();
         Module1.yr(value, 9, 0);
         Print("set Scores[1] = 9", Element(10, account, "Scores", value, 1));
-        Print("set Grid[1, 0] = 7", Element(12, account, "Grid", value, 1, 0));
+        Print("set Grid[1, 0] = 9", Element(12, account, "Grid", value, 1, 0));
         Module1.DestroyValue(value);
-        Print("get Scores[1]", GetElement(account, "Scores", 1));
-        Print("get Grid[1, 0]", GetElement(account, "Grid", 1, 0));
-        Print("get Scores[5]", GetElement(account, "Scores", 5));
+        GetElement("get Scores[1]", account, "Scores", 1);
+        GetElement("get Grid[1, 0]", account, "Grid", 1, 0);
+        GetElement("get Scores[5]", account, "Scores", 5);
         Console.WriteLine("  error text: " + Text(14, account));
-        Print("get Owner[0] (no array)", GetElement(account, "Owner", 0));
+        GetElement("get Id[0] (no array)", account, "Id", 0);
         Console.WriteLine("  error text: " + Text(14, account));
         for (int i = 0; i < 16; i++)
         {
-            Print("get Items[" + i + "]", GetElement(account, "Items", i));
+            GetElement("get Items[" + i + "]", account, "Items", i);
         }
 
         fixed (char* id = "OnChange")
@@ -183,9 +183,9 @@ internal static unsafe class Host
     }
 
     /// <summary>
-    /// Prints the element read back, then frees the holder the library made for it.
+    /// Prints the result and the element read back, then frees the holder the library made for it.
     /// </summary>
-    private static int GetElement(ulong target, string name, params int[] index)
+    private static void GetElement(string step, ulong target, string name, params int[] index)
     {
         IPBValue* value = null;
         int result;
@@ -195,12 +195,12 @@ internal static unsafe class Host
                 ? ((delegate*<CDotNetInvoker*, ulong, char*, int, IPBValue**, int>)s_table[11])(s_invoker, target, chars, index[0], &value)
                 : ((delegate*<CDotNetInvoker*, ulong, char*, int, int, IPBValue**, int>)s_table[13])(s_invoker, target, chars, index[0], index[1], &value);
         }
+        Print(step, result);
         if (null != value)
         {
             Console.WriteLine("  value: " + Show((CPBValue*)value));
             Module1.DestroyValue((CPBValue*)value);
         }
-        return result;
     }
 
     private static CPBValue* Holder(string text)
