@@ -77,15 +77,7 @@ internal unsafe partial class Module1
         uint capacity = (uint)((*(int*)((byte*)s + 8) - begin) / 24);
         if (_Newsize > capacity)
         {
-            uint newCapacity = capacity + (capacity >> 1);
-            if (capacity > 178956970u - (capacity >> 1))
-            {
-                newCapacity = 178956970u;
-            }
-            if (newCapacity < _Newsize)
-            {
-                newCapacity = _Newsize;
-            }
+            uint newCapacity = VectorGrowth(s, _Newsize, 24u);
             afr(s);
             std.br* ptr = att((std.fc*)s, newCapacity);
             *(int*)s = (int)ptr;
@@ -161,20 +153,7 @@ internal unsafe partial class Module1
         int begin = *(int*)s;
         int last = *(int*)((byte*)s + 4);
         uint size = (uint)((last - begin) / 24);
-        if (size == 178956970u)
-        {
-            va();
-        }
-        uint capacity = (uint)((*(int*)((byte*)s + 8) - begin) / 24);
-        uint newCapacity = capacity + (capacity >> 1);
-        if (capacity > 178956970u - (capacity >> 1))
-        {
-            newCapacity = 178956970u;
-        }
-        if (newCapacity < size + 1)
-        {
-            newCapacity = size + 1;
-        }
+        uint newCapacity = VectorGrowth(s, size + 1, 24u);
         std.br* ptr = att((std.fc*)s, newCapacity);
         uint before = _Whereptr - (uint)begin;
         std.br* result = (std.br*)((byte*)ptr + before);

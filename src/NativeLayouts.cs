@@ -100,7 +100,7 @@ namespace DotNetNS
 
 namespace DotNetInvokerNS
 {
-    // The invoker: one word, the address of its function table (Module1.6.cs).
+    // The invoker: one word, the address of its function table (Module1.9.cs).
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct CDotNetInvoker { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct IDotNetInvoker { }
 }

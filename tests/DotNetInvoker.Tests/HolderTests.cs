@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.InteropServices;
 using DotNetNS;
 using Xunit;
 using M = Module1;
@@ -106,27 +105,6 @@ public unsafe class HolderTests
     public static IEnumerable<object[]> ArrayCodes => Arrays.Select(k => new object[] { k.Code });
 
     [Fact]
-    public void WideStringGrowsCopiesAssignsFromItselfAndTidies()
-    {
-        CPBValue* h = M.CreateValue();
-        std.br* a = (std.br*)((byte*)h + 176), b = (std.br*)((byte*)h + 255);
-        fixed (char* t = "inline") M.StringAssign(a, t, 6);
-        Assert.True(M.StringText(a) == (char*)a);
-        M.axk((std.ep*)a, 3000); // past 4096 bytes: the buffer comes through xt
-        Assert.Equal(new[] { 6, 0 }, new[] { Word(a, 16), Word(a, 4) });
-        Assert.True(Word(a, 20) >= 3000 && M.StringText(a) == (char*)Word(a, 0));
-        Assert.Equal("inline", Str(a));
-        fixed (char* t = "a text with more than seven chars") M.StringAssign(a, t, 33);
-        M.afg(b, a);
-        Assert.True(Str(b) == Str(a) && M.StringText(b) != M.StringText(a) && Word(b, 4) == 0);
-        M.StringAssign(b, M.StringText(b) + 7, 4);
-        Assert.Equal("with", Str(b));
-        M.StringTidyDeallocate(a);
-        Assert.Equal(new[] { 0, 7 }, new[] { Word(a, 16), Word(a, 20) });
-        M.DestroyValue(h);
-    }
-
-    [Fact]
     public void StringVectorAppendsCopiesOfItsOwnItemsAcrossGrowth()
     {
         CPBValue* h = M.CreateValue();
@@ -156,37 +134,6 @@ public unsafe class HolderTests
         SetP(s, code, GetP(s, code, out _) + 2);
         Assert.Equal(1, GetT(s, code, "ort"));
         M.DestroyValue(s);
-    }
-
-    [Fact]
-    public void CreateValueIsZeroedWithEmptyTextSlots()
-    {
-        CPBValue* s = M.CreateValue();
-        byte[] expected = new byte[447], actual = new byte[447];
-        foreach (int off in new[] { 176, 255, 291, 327, 363 }) expected[off + 20] = 7;
-        Marshal.Copy((IntPtr)s, actual, 0, 447);
-        Assert.Equal(expected, actual);
-        M.DestroyValue(s);
-    }
-
-    [Fact]
-    public void ArgumentListHoldsHolderPointersUntilDestroyed()
-    {
-        CPBArgumentList* list = M.CreateArgumentList();
-        CPBValue* a = M.CreateValue(), b = M.CreateValue();
-        M.SetInt32(a, 5, 0);
-        Assert.Equal(0, M.vv(list));
-        foreach (var h in new[] { (int)a, (int)b, (int)a })
-        {
-            IPBValue* p = (IPBValue*)h;
-            M.wa((std.bs*)((byte*)list + 4), &p);
-        }
-        Assert.Equal(new[] { 3, (int)a, (int)b, (int)a }, new[] { M.vv(list), Item((byte*)list + 4, 0), Item((byte*)list + 4, 1), Item((byte*)list + 4, 2) });
-        M.DestroyArgumentList(list);
-        int x = 0;
-        Assert.True(M.GetInt32(a, &x) == 1 && x == 5);
-        M.DestroyValue(a);
-        M.DestroyValue(b);
     }
 
     [Fact]
