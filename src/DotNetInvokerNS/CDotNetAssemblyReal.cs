@@ -16,6 +16,14 @@ namespace DotNetInvokerNS
         private IntPtr m_pErrorText;
 
         /// <summary>
+        /// No lease: the host may keep a handle idle for as long as it likes.
+        /// </summary>
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
+        /// <summary>
         /// 1, or -2 with the error text when the path doesn't load.
         /// </summary>
         public unsafe int Load(IntPtr lpLibraryPath)

@@ -21,6 +21,14 @@ namespace DotNetInvokerNS
         private IntPtr m_pAssemblyPath;
         private IntPtr m_pErrorText;
 
+        /// <summary>
+        /// No lease: the host may keep a handle idle for as long as it likes.
+        /// </summary>
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
         public void SetDotNetClass(object objDotNetClass)
         {
             m_objDotNetClass = objDotNetClass;

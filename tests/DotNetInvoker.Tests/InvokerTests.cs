@@ -39,6 +39,7 @@ namespace DotNetInvoker.Tests
 
         public static ulong NewAssembly() { return ((delegate*<CDotNetInvoker*, ulong>)Table[0])(s_invoker); }
         public static ulong NewObject() { return ((delegate*<CDotNetInvoker*, ulong>)Table[5])(s_invoker); }
+        public static void Drop(ulong assembly) { ((delegate*<CDotNetInvoker*, ulong, void>)Table[1])(s_invoker, assembly); }
         public static void Destroy(ulong h) { ((delegate*<CDotNetInvoker*, ulong, void>)Table[6])(s_invoker, h); }
         public static void CleanUp(ulong h) { ((delegate*<CDotNetInvoker*, ulong, void>)Table[18])(s_invoker, h); }
         public static void UnLoad() { ((delegate*<CDotNetInvoker*, void>)Table[17])(s_invoker); }
@@ -172,6 +173,8 @@ namespace DotNetInvoker.Tests
             Assert.Contains("No.Such.Class", Invoker.Text(4, assembly));
             Assert.True(Invoker.Create(assembly, typeof(Gadget).FullName, Invoker.NewObject(), "only one") < 0);
             Assert.Equal(-1, Invoker.Create(assembly, typeof(Gadget).FullName, 999999));
+            Invoker.Drop(assembly);
+            Assert.Equal(-1, Invoker.Load(assembly, Invoker.GadgetPath, mode));
         }
 
         [Theory, InlineData(0), InlineData(1)]
