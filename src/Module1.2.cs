@@ -465,8 +465,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// There is no setter for the single string here. This getter only reads what was already
-    /// stored at offset 255.
+    /// The single string at offset 255 is stored by SetString (Module1.7.cs); this getter reads it.
     /// </summary>
     internal static int GetString(DotNetNS.CPBValue* s, char** lpValue)
     {
