@@ -1,46 +1,70 @@
 using System;
 using System.Globalization;
+using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    internal delegate TElement ItemReader<T, TElement>(T* item) where T : unmanaged;
-
-    // The converters aym and ayn dispatch to. The helpers read the array's rank, so each rank-2
-    // converter forwards to its rank-1 twin.
+    // The converters aym and ayn dispatch to. Each rank-1 converter reads the array's rank, so its
+    // rank-2 twin forwards to it.
     internal static void bco(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToVector<short, short, std.ej>(objValue, pPBValue, v => v, &UShortVectorInit, &bej, &yh, &yj, &UShortVectorTidy);
+        std.ej* vector = UShortVectorInit((std.ej*)@new(12));
+        PushItems<short, std.ej>((Array)objValue, vector, &bej);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &yh, &yj, &UShortVectorTidy);
     }
 
-    internal static void bdc(object objValue, DotNetNS.IPBValue* pPBValue) => bco(objValue, pPBValue);
+    internal static void bdc(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bco(objValue, pPBValue);
+    }
 
     internal static void bcp(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToVector<ushort, ushort, std.ek>(objValue, pPBValue, v => v, &ShortVectorInit, &beh, &yn, &yp, &ShortVectorTidy);
+        std.ek* vector = ShortVectorInit((std.ek*)@new(12));
+        PushItems<ushort, std.ek>((Array)objValue, vector, &beh);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &yn, &yp, &ShortVectorTidy);
     }
 
-    internal static void bdd(object objValue, DotNetNS.IPBValue* pPBValue) => bcp(objValue, pPBValue);
+    internal static void bdd(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bcp(objValue, pPBValue);
+    }
 
     internal static void bcq(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToVector<int, int, std.el>(objValue, pPBValue, v => v, &ValueVectorInit, &bel, &yt, &SetType2Matrix, &ValueVectorTidy);
+        std.el* vector = ValueVectorInit((std.el*)@new(12));
+        PushItems<int, std.el>((Array)objValue, vector, &bel);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &yt, &SetType2Matrix, &ValueVectorTidy);
     }
 
-    internal static void bde(object objValue, DotNetNS.IPBValue* pPBValue) => bcq(objValue, pPBValue);
+    internal static void bde(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bcq(objValue, pPBValue);
+    }
 
     internal static void bcr(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToVector<uint, uint, std.em>(objValue, pPBValue, v => v, &UIntVectorInit, &bef, &SetUInt32Array, &SetUInt32Matrix, &UIntVectorTidy);
+        std.em* vector = UIntVectorInit((std.em*)@new(12));
+        PushItems<uint, std.em>((Array)objValue, vector, &bef);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetUInt32Array, &SetUInt32Matrix, &UIntVectorTidy);
     }
 
-    internal static void bdf(object objValue, DotNetNS.IPBValue* pPBValue) => bcr(objValue, pPBValue);
+    internal static void bdf(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bcr(objValue, pPBValue);
+    }
 
     internal static void bcs(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToVector<long, long, std.en>(objValue, pPBValue, v => v, &LongVectorInit, &bed, &SetInt64Array, &SetInt64Matrix, &LongVectorTidy);
+        std.en* vector = LongVectorInit((std.en*)@new(12));
+        PushItems<long, std.en>((Array)objValue, vector, &bed);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetInt64Array, &SetInt64Matrix, &LongVectorTidy);
     }
 
-    internal static void bdg(object objValue, DotNetNS.IPBValue* pPBValue) => bcs(objValue, pPBValue);
+    internal static void bdg(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bcs(objValue, pPBValue);
+    }
 
     /// <summary>
     /// Code 20 has no unsigned form: the bits go in as long, so values above long.MaxValue come
@@ -48,187 +72,328 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void bct(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToVector<ulong, long, std.en>(objValue, pPBValue, v => (long)v, &LongVectorInit, &bed, &SetInt64Array, &SetInt64Matrix, &LongVectorTidy);
+        std.en* vector = LongVectorInit((std.en*)@new(12));
+        foreach (ulong item in (Array)objValue)
+        {
+            long value = (long)item;
+            bed(vector, &value);
+        }
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetInt64Array, &SetInt64Matrix, &LongVectorTidy);
     }
 
-    internal static void bdh(object objValue, DotNetNS.IPBValue* pPBValue) => bct(objValue, pPBValue);
+    internal static void bdh(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bct(objValue, pPBValue);
+    }
 
     internal static void bcu(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToVector<float, float, std.es>(objValue, pPBValue, v => v, &FloatVectorInit, &bea, &SetSingleArray, &SetSingleMatrix, &FloatVectorTidy);
+        std.es* vector = FloatVectorInit((std.es*)@new(12));
+        PushItems<float, std.es>((Array)objValue, vector, &bea);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetSingleArray, &SetSingleMatrix, &FloatVectorTidy);
     }
 
-    internal static void bdi(object objValue, DotNetNS.IPBValue* pPBValue) => bcu(objValue, pPBValue);
+    internal static void bdi(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bcu(objValue, pPBValue);
+    }
 
     internal static void bcv(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToVector<double, double, std.et>(objValue, pPBValue, v => v, &DoubleVectorInit, &bdy, &SetDoubleArray, &SetDoubleMatrix, &DoubleVectorTidy);
+        std.et* vector = DoubleVectorInit((std.et*)@new(12));
+        PushItems<double, std.et>((Array)objValue, vector, &bdy);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetDoubleArray, &SetDoubleMatrix, &DoubleVectorTidy);
     }
 
-    internal static void bdj(object objValue, DotNetNS.IPBValue* pPBValue) => bcv(objValue, pPBValue);
+    internal static void bdj(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bcv(objValue, pPBValue);
+    }
 
+    /// <summary>
+    /// Code 7 keeps a bool as an int: 1 for true, 0 for false.
+    /// </summary>
     internal static void bcm(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToVector<bool, int, std.el>(objValue, pPBValue, v => v ? 1 : 0, &ValueVectorInit, &bel, &SetBooleanArray, &SetBooleanMatrix, &ValueVectorTidy);
+        std.el* vector = ValueVectorInit((std.el*)@new(12));
+        foreach (bool item in (Array)objValue)
+        {
+            int value = 0;
+            if (item)
+            {
+                value = 1;
+            }
+            bel(vector, &value);
+        }
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetBooleanArray, &SetBooleanMatrix, &ValueVectorTidy);
     }
 
-    internal static void bda(object objValue, DotNetNS.IPBValue* pPBValue) => bcm(objValue, pPBValue);
+    internal static void bda(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bcm(objValue, pPBValue);
+    }
 
     internal static void bcz(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToVector<char, char, std.eq>(objValue, pPBValue, v => v, &CharVectorInit, &bds, &SetCharArray, &SetCharMatrix, &CharVectorTidy);
+        std.eq* vector = CharVectorInit((std.eq*)@new(12));
+        PushItems<char, std.eq>((Array)objValue, vector, &bds);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetCharArray, &SetCharMatrix, &CharVectorTidy);
     }
 
-    internal static void bdn(object objValue, DotNetNS.IPBValue* pPBValue) => bcz(objValue, pPBValue);
+    internal static void bdn(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bcz(objValue, pPBValue);
+    }
 
     internal static void bcn(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToVector<byte, byte, std.ep>(objValue, pPBValue, v => v, &ByteVectorInit, &bdu, &SetByteArray, &SetByteMatrix, &ByteVectorTidy);
+        std.ep* vector = ByteVectorInit((std.ep*)@new(12));
+        PushItems<byte, std.ep>((Array)objValue, vector, &bdu);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetByteArray, &SetByteMatrix, &ByteVectorTidy);
     }
 
-    internal static void bdb(object objValue, DotNetNS.IPBValue* pPBValue) => bcn(objValue, pPBValue);
+    internal static void bdb(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bcn(objValue, pPBValue);
+    }
 
     internal static void bar(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToTexts<string>(objValue, pPBValue, v => v, &SetStringArray, &SetStringMatrix);
+        std.er* vector = StringVectorInit((std.er*)@new(12));
+        foreach (string item in (Array)objValue)
+        {
+            PushText(vector, item);
+        }
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetStringArray, &SetStringMatrix, &StringVectorTidy);
     }
 
-    internal static void bcg(object objValue, DotNetNS.IPBValue* pPBValue) => bar(objValue, pPBValue);
+    internal static void bcg(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bar(objValue, pPBValue);
+    }
 
     internal static void bcx(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToTexts<decimal>(objValue, pPBValue, DecimalText, &SetType5TextArray, &SetType5TextMatrix);
+        std.er* vector = StringVectorInit((std.er*)@new(12));
+        foreach (decimal item in (Array)objValue)
+        {
+            PushText(vector, DecimalText(item));
+        }
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetType5TextArray, &SetType5TextMatrix, &StringVectorTidy);
     }
 
-    internal static void bdl(object objValue, DotNetNS.IPBValue* pPBValue) => bcx(objValue, pPBValue);
+    internal static void bdl(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bcx(objValue, pPBValue);
+    }
 
     internal static void bcy(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        ArrayToTexts<DateTime>(objValue, pPBValue, DateTimeText, &SetType14TextArray, &SetType14TextMatrix);
-    }
-
-    internal static void bdm(object objValue, DotNetNS.IPBValue* pPBValue) => bcy(objValue, pPBValue);
-
-    internal static void bbv(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToBlobs(objValue, pPBValue);
-
-    internal static void bbf(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToBlobs(objValue, pPBValue);
-
-    internal static void bbc(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 14);
-
-    internal static void bbd(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 14);
-
-    internal static void azz(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 21);
-
-    internal static void bbx(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 21);
-
-    internal static void bbh(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 18);
-
-    internal static void bbe(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 18);
-
-    internal static void bab(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 1);
-
-    internal static void bby(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 1);
-
-    internal static void bad(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 9);
-
-    internal static void bbz(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 9);
-
-    internal static void baf(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 2);
-
-    internal static void bca(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 2);
-
-    internal static void bah(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 10);
-
-    internal static void bcb(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 10);
-
-    internal static void baj(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 20);
-
-    internal static void bcc(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 20);
-
-    internal static void bak(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 20);
-
-    internal static void bcd(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 20);
-
-    internal static void ban(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 3);
-
-    internal static void bce(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 3);
-
-    internal static void bap(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 4);
-
-    internal static void bcf(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 4);
-
-    internal static void bat(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 5);
-
-    internal static void bch(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 5);
-
-    internal static void azx(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 7);
-
-    internal static void bbw(object objValue, DotNetNS.IPBValue* pPBValue) => ArrayToItems(objValue, pPBValue, 7);
-
-    /// <summary>
-    /// Pushes the array's elements, row-major, into a new vector and hands it to the 1-D or 2-D
-    /// setter by the array's rank.
-    /// </summary>
-    internal static void ArrayToVector<TElement, T, TVector>(object objValue, DotNetNS.IPBValue* pPBValue, Func<TElement, T> convert,
-        delegate*<TVector*, TVector*> init, delegate*<TVector*, T*, void> push,
-        delegate*<DotNetNS.CPBValue*, TVector*, int, void> setArray,
-        delegate*<DotNetNS.CPBValue*, TVector*, uint, uint, int, void> setMatrix, delegate*<TVector*, void> tidy)
-        where T : unmanaged where TVector : unmanaged
-    {
-        Array array = (Array)objValue;
-        TVector* vector = init((TVector*)@new(12));
-        foreach (TElement element in array)
-        {
-            T value = convert(element);
-            push(vector, &value);
-        }
-        SetVectorByRank(pPBValue, array, vector, setArray, setMatrix, tidy);
-    }
-
-    /// <summary>
-    /// A null string goes in as an empty text.
-    /// </summary>
-    internal static void ArrayToTexts<TElement>(object objValue, DotNetNS.IPBValue* pPBValue, Func<TElement, string> text,
-        delegate*<DotNetNS.CPBValue*, std.er*, int, void> setArray,
-        delegate*<DotNetNS.CPBValue*, std.er*, uint, uint, int, void> setMatrix)
-    {
-        Array array = (Array)objValue;
         std.er* vector = StringVectorInit((std.er*)@new(12));
-        std.br* item = (std.br*)@new(24);
-        StringTidyInit(item);
-        foreach (TElement element in array)
+        foreach (DateTime item in (Array)objValue)
         {
-            string value = text(element);
-            fixed (char* chars = value)
-            {
-                StringAssign(item, chars, (uint)(value?.Length ?? 0));
-            }
-            bdw(vector, item);
+            PushText(vector, DateTimeText(item));
         }
-        StringTidyDeallocate(item);
-        delete(item, 24);
-        SetVectorByRank(pPBValue, array, vector, setArray, setMatrix, &StringVectorTidy);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetType14TextArray, &SetType14TextMatrix, &StringVectorTidy);
+    }
+
+    internal static void bdm(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bcy(objValue, pPBValue);
     }
 
     /// <summary>
     /// byte[][] and byte[,][]: each byte array is one blob; a null one goes in empty.
     /// </summary>
-    internal static void ArrayToBlobs(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void bbv(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        Array array = (Array)objValue;
         std.eu* vector = BlobVectorInit((std.eu*)@new(12));
         std.ep* blob = ByteVectorInit((std.ep*)@new(12));
-        foreach (byte[] element in array)
+        foreach (byte[] item in (Array)objValue)
         {
-            fixed (byte* bytes = element)
+            uint length = 0;
+            if (null != item)
             {
-                ByteVectorAssignRange(blob, bytes, (uint)(element?.Length ?? 0));
+                length = (uint)item.Length;
+            }
+            fixed (byte* bytes = item)
+            {
+                ByteVectorAssignRange(blob, bytes, length);
             }
             bdq(vector, blob);
         }
         ByteVectorTidy(blob);
         delete(blob, 12);
-        SetVectorByRank(pPBValue, array, vector, &SetBlobArray, &SetBlobMatrix, &BlobVectorTidy);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetBlobArray, &SetBlobMatrix, &BlobVectorTidy);
+    }
+
+    internal static void bbf(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        bbv(objValue, pPBValue);
+    }
+
+    internal static void bbc(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 14);
+    }
+
+    internal static void bbd(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 14);
+    }
+
+    internal static void azz(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 21);
+    }
+
+    internal static void bbx(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 21);
+    }
+
+    internal static void bbh(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 18);
+    }
+
+    internal static void bbe(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 18);
+    }
+
+    internal static void bab(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 1);
+    }
+
+    internal static void bby(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 1);
+    }
+
+    internal static void bad(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 9);
+    }
+
+    internal static void bbz(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 9);
+    }
+
+    internal static void baf(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 2);
+    }
+
+    internal static void bca(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 2);
+    }
+
+    internal static void bah(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 10);
+    }
+
+    internal static void bcb(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 10);
+    }
+
+    internal static void baj(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 20);
+    }
+
+    internal static void bcc(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 20);
+    }
+
+    internal static void bak(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 20);
+    }
+
+    internal static void bcd(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 20);
+    }
+
+    internal static void ban(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 3);
+    }
+
+    internal static void bce(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 3);
+    }
+
+    internal static void bap(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 4);
+    }
+
+    internal static void bcf(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 4);
+    }
+
+    internal static void bat(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 5);
+    }
+
+    internal static void bch(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 5);
+    }
+
+    internal static void azx(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 7);
+    }
+
+    internal static void bbw(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 7);
+    }
+
+    /// <summary>
+    /// Pushes the array's elements, row-major, onto the vector as they are.
+    /// </summary>
+    internal static void PushItems<T, TVector>(Array array, TVector* vector, delegate*<TVector*, T*, void> push)
+        where T : unmanaged where TVector : unmanaged
+    {
+        foreach (T item in array)
+        {
+            T value = item;
+            push(vector, &value);
+        }
+    }
+
+    /// <summary>
+    /// A null text goes in as an empty one.
+    /// </summary>
+    internal static void PushText(std.er* vector, string text)
+    {
+        std.br* item = (std.br*)@new(24);
+        StringTidyInit(item);
+        uint length = 0;
+        if (null != text)
+        {
+            length = (uint)text.Length;
+        }
+        fixed (char* chars = text)
+        {
+            StringAssign(item, chars, length);
+        }
+        bdw(vector, item);
+        StringTidyDeallocate(item);
+        delete(item, 24);
     }
 
     internal static void SetVectorByRank<TVector>(DotNetNS.IPBValue* pPBValue, Array array, TVector* vector,
@@ -272,7 +437,11 @@ internal unsafe partial class Module1
             int address = (int)item;
             bel(items, &address);
         }
-        uint cols = (uint)(2 == array.Rank ? array.GetLength(1) : 0);
+        uint cols = 0;
+        if (2 == array.Rank)
+        {
+            cols = (uint)array.GetLength(1);
+        }
         InitArrayValue((DotNetNS.CPBValue*)pPBValue, nType, 0, 0, array.Rank, (uint)array.GetLength(0), cols);
         SetArrayValue((DotNetNS.CPBValue*)pPBValue, items);
         ValueVectorTidy(items);
@@ -287,60 +456,44 @@ internal unsafe partial class Module1
     internal static void SetObjectValue(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         DotNetNS.CPBValue* s = (DotNetNS.CPBValue*)pPBValue;
-        switch (objValue)
+        if (null == objValue)
         {
-            case null:
-                SetNull(s);
-                break;
-            case Array _:
-                ayl(objValue, pPBValue);
-                break;
-            case short value:
-                yf(s, value, 0);
-                break;
-            case ushort value:
-                yl(s, value, 0);
-                break;
-            case int value:
-                yr(s, value, 0);
-                break;
-            case uint value:
-                SetUInt32(s, value, 0);
-                break;
-            case long value:
-                SetInt64(s, value, 0);
-                break;
-            case ulong value:
-                SetInt64(s, (long)value, 0);
-                break;
-            case float value:
-                SetSingle(s, value, 0);
-                break;
-            case double value:
-                SetDouble(s, value, 0);
-                break;
-            case bool value:
-                SetBoolean(s, value ? 1 : 0, 0);
-                break;
-            case byte value:
-                SetByte(s, value, 0);
-                break;
-            case char value:
-                SetChar(s, value, 0);
-                break;
-            case string value:
-                SetTextValue(s, value, &SetString);
-                break;
-            case decimal value:
-                SetTextValue(s, DecimalText(value), &SetType5Text);
-                break;
-            case DateTime value:
-                SetTextValue(s, DateTimeText(value), &SetType14Text);
-                break;
-            default:
-                SetUInt64Value(s, bdo(objValue, objValue.GetType()), 0);
-                break;
+            SetNull(s);
+            return;
         }
+        Type type = objValue.GetType();
+        if (type.IsArray)
+            ayl(objValue, pPBValue);
+        else if (type == typeof(short))
+            yf(s, (short)objValue, 0);
+        else if (type == typeof(ushort))
+            yl(s, (ushort)objValue, 0);
+        else if (type == typeof(int))
+            yr(s, (int)objValue, 0);
+        else if (type == typeof(uint))
+            SetUInt32(s, (uint)objValue, 0);
+        else if (type == typeof(long))
+            SetInt64(s, (long)objValue, 0);
+        else if (type == typeof(ulong))
+            SetInt64(s, (long)(ulong)objValue, 0);
+        else if (type == typeof(float))
+            SetSingle(s, (float)objValue, 0);
+        else if (type == typeof(double))
+            SetDouble(s, (double)objValue, 0);
+        else if (type == typeof(bool))
+            SetBoolean(s, (bool)objValue ? 1 : 0, 0);
+        else if (type == typeof(byte))
+            SetByte(s, (byte)objValue, 0);
+        else if (type == typeof(char))
+            SetChar(s, (char)objValue, 0);
+        else if (type == typeof(string))
+            SetTextValue(s, (string)objValue, &SetString);
+        else if (type == typeof(decimal))
+            SetTextValue(s, DecimalText((decimal)objValue), &SetType5Text);
+        else if (type == typeof(DateTime))
+            SetTextValue(s, DateTimeText((DateTime)objValue), &SetType14Text);
+        else
+            SetUInt64Value(s, bdo(objValue, type), 0);
     }
 
     internal static void SetTextValue(DotNetNS.CPBValue* s, string text, delegate*<DotNetNS.CPBValue*, char*, int, void> setter)
@@ -377,7 +530,8 @@ internal unsafe partial class Module1
     /// <summary>
     /// The holder's value as a .NET object, the inverse of SetObjectValue. A 1-D array comes back
     /// as T[] and a matrix as T[rows, cols]; a non-empty +32 list as an array of the nullable
-    /// element type, where a null item (or a null slot) is null. Code 20 comes back as long.
+    /// element type, where a null item (or a null slot) is null. Code 20 comes back as long, a
+    /// SQLCA as the value of its VARIANT.
     /// </summary>
     internal static object bci(DotNetNS.IPBValue* pValue)
     {
@@ -417,6 +571,7 @@ internal unsafe partial class Module1
             case 21: { byte value; GetByte(s, &value); return value; }
             case 18: { char value; GetChar(s, &value); return value; }
             case 11: { std.ep* value; GetBlob(s, &value); return BytesOf(value); }
+            case 16539: { tagVARIANT* value; GetSqlca(s, &value); return Marshal.GetObjectForNativeVariant((IntPtr)value); }
             case 5: GetType5Text(s, &text); return ParseDecimal(new string(text));
             case 12: GetType12Text(s, &text); return ParseDateTime(new string(text));
             case 13: GetType13Text(s, &text); return ParseDateTime(new string(text));
@@ -424,7 +579,12 @@ internal unsafe partial class Module1
             case 6: GetString(s, &text); return new string(text);
             case 16749:
                 object real = DotNetInvokerNS.CRealInstanceManager.Get(GetUInt64Value(s));
-                return real is DotNetInvokerNS.CDotNetObjectReal objReal ? objReal.GetDotNetClass() : real;
+                DotNetInvokerNS.CDotNetObjectReal objReal = real as DotNetInvokerNS.CDotNetObjectReal;
+                if (null != objReal)
+                {
+                    return objReal.GetDotNetClass();
+                }
+                return real;
             default:
                 return null;
         }
@@ -440,74 +600,100 @@ internal unsafe partial class Module1
         {
             case 1:
                 yi(s, (std.ej**)&v);
-                return VectorToArray(v, UShortVectorSize((std.ej*)v), (short* item) => *item);
+                return VectorToArray<short>(v, UShortVectorSize((std.ej*)v));
             case 9:
                 yo(s, (std.ek**)&v);
-                return VectorToArray(v, ShortVectorSize((std.ek*)v), (ushort* item) => *item);
+                return VectorToArray<ushort>(v, ShortVectorSize((std.ek*)v));
             case 2:
                 yu(s, (std.el**)&v);
-                return VectorToArray(v, ValueVectorSize((std.el*)v), (int* item) => *item);
+                return VectorToArray<int>(v, ValueVectorSize((std.el*)v));
             case 19:
                 GetInt32Array(s, (std.eo**)&v);
-                return VectorToArray(v, IntVectorSize((std.eo*)v), (int* item) => *item);
+                return VectorToArray<int>(v, IntVectorSize((std.eo*)v));
             case 10:
                 GetUInt32Array(s, (std.em**)&v);
-                return VectorToArray(v, UIntVectorSize((std.em*)v), (uint* item) => *item);
+                return VectorToArray<uint>(v, UIntVectorSize((std.em*)v));
             case 20:
                 GetInt64Array(s, (std.en**)&v);
-                return VectorToArray(v, LongVectorSize((std.en*)v), (long* item) => *item);
+                return VectorToArray<long>(v, LongVectorSize((std.en*)v));
             case 3:
                 GetSingleArray(s, (std.es**)&v);
-                return VectorToArray(v, FloatVectorSize((std.es*)v), (float* item) => *item);
+                return VectorToArray<float>(v, FloatVectorSize((std.es*)v));
             case 4:
                 GetDoubleArray(s, (std.et**)&v);
-                return VectorToArray(v, DoubleVectorSize((std.et*)v), (double* item) => *item);
+                return VectorToArray<double>(v, DoubleVectorSize((std.et*)v));
             case 7:
                 GetBooleanArray(s, (std.el**)&v);
-                return VectorToArray(v, ValueVectorSize((std.el*)v), (int* item) => 0 != *item);
+                return BooleansOf((std.el*)v);
             case 21:
                 GetByteArray(s, (std.ep**)&v);
                 return BytesOf((std.ep*)v);
             case 18:
                 GetCharArray(s, (std.eq**)&v);
-                return VectorToArray(v, CharVectorSize((std.eq*)v), (char* item) => *item);
+                return VectorToArray<char>(v, CharVectorSize((std.eq*)v));
             case 11:
                 GetBlobArray(s, (std.eu**)&v);
-                return VectorToArray(v, BlobVectorSize((std.eu*)v), (std.ep* item) => BytesOf(item));
+                return BlobsOf((std.eu*)v);
             case 6:
                 GetStringArray(s, (std.er**)&v);
-                return VectorToArray(v, StringVectorSize((std.er*)v), (std.br* item) => TextOf(item));
+                return TextsOf((std.er*)v);
             case 5:
                 GetType5TextArray(s, (std.er**)&v);
-                return VectorToArray(v, StringVectorSize((std.er*)v), (std.br* item) => ParseDecimal(TextOf(item)));
+                return DecimalsOf((std.er*)v);
             case 12:
                 GetType12TextArray(s, (std.er**)&v);
-                return VectorToArray(v, StringVectorSize((std.er*)v), (std.br* item) => ParseDateTime(TextOf(item)));
+                return DateTimesOf((std.er*)v);
             case 13:
                 GetType13TextArray(s, (std.er**)&v);
-                return VectorToArray(v, StringVectorSize((std.er*)v), (std.br* item) => ParseDateTime(TextOf(item)));
+                return DateTimesOf((std.er*)v);
             case 14:
                 GetType14TextArray(s, (std.er**)&v);
-                return VectorToArray(v, StringVectorSize((std.er*)v), (std.br* item) => ParseDateTime(TextOf(item)));
+                return DateTimesOf((std.er*)v);
             default:
                 return null;
         }
     }
 
-    internal static TElement[] VectorToArray<T, TElement>(void* vector, uint count, ItemReader<T, TElement> read) where T : unmanaged
+    /// <summary>
+    /// Copies count items of T from the vector's storage.
+    /// </summary>
+    internal static T[] VectorToArray<T>(void* vector, uint count) where T : unmanaged
     {
-        TElement[] items = new TElement[count];
+        T[] items = new T[count];
         T* first = (T*)(*(int*)vector);
         for (uint i = 0; i < count; i++)
         {
-            items[i] = read(first + i);
+            items[i] = first[i];
         }
         return items;
     }
 
     internal static byte[] BytesOf(std.ep* vector)
     {
-        return VectorToArray(vector, ByteVectorSize(vector), (byte* item) => *item);
+        return VectorToArray<byte>(vector, ByteVectorSize(vector));
+    }
+
+    internal static bool[] BooleansOf(std.el* vector)
+    {
+        uint count = ValueVectorSize(vector);
+        bool[] items = new bool[count];
+        int* first = (int*)(*(int*)vector);
+        for (uint i = 0; i < count; i++)
+        {
+            items[i] = 0 != first[i];
+        }
+        return items;
+    }
+
+    internal static byte[][] BlobsOf(std.eu* vector)
+    {
+        uint count = BlobVectorSize(vector);
+        byte[][] items = new byte[count][];
+        for (uint i = 0; i < count; i++)
+        {
+            items[i] = BytesOf(bdp(vector, i));
+        }
+        return items;
     }
 
     internal static string TextOf(std.br* s)
@@ -515,32 +701,74 @@ internal unsafe partial class Module1
         return new string(StringText(s), 0, *(int*)((byte*)s + 16));
     }
 
+    internal static string[] TextsOf(std.er* vector)
+    {
+        uint count = StringVectorSize(vector);
+        string[] items = new string[count];
+        for (uint i = 0; i < count; i++)
+        {
+            items[i] = TextOf(bdv(vector, i));
+        }
+        return items;
+    }
+
+    internal static decimal[] DecimalsOf(std.er* vector)
+    {
+        uint count = StringVectorSize(vector);
+        decimal[] items = new decimal[count];
+        for (uint i = 0; i < count; i++)
+        {
+            items[i] = ParseDecimal(TextOf(bdv(vector, i)));
+        }
+        return items;
+    }
+
+    internal static DateTime[] DateTimesOf(std.er* vector)
+    {
+        uint count = StringVectorSize(vector);
+        DateTime[] items = new DateTime[count];
+        for (uint i = 0; i < count; i++)
+        {
+            items[i] = ParseDateTime(TextOf(bdv(vector, i)));
+        }
+        return items;
+    }
+
+    /// <summary>
+    /// The +32 list's items as an array of the type code's nullable element type.
+    /// </summary>
     internal static Array ItemsToArray(DotNetNS.CPBValue* s, std.el* items)
     {
-        Type type = GetValueType(s) switch
+        Type type = typeof(object);
+        switch (GetValueType(s))
         {
-            1 => typeof(short?),
-            9 => typeof(ushort?),
-            2 or 19 => typeof(int?),
-            10 => typeof(uint?),
-            20 => typeof(long?),
-            3 => typeof(float?),
-            4 => typeof(double?),
-            5 => typeof(decimal?),
-            12 or 13 or 14 => typeof(DateTime?),
-            6 => typeof(string),
-            7 => typeof(bool?),
-            21 => typeof(byte?),
-            18 => typeof(char?),
-            11 => typeof(byte[]),
-            _ => typeof(object),
-        };
+            case 1: type = typeof(short?); break;
+            case 9: type = typeof(ushort?); break;
+            case 2:
+            case 19: type = typeof(int?); break;
+            case 10: type = typeof(uint?); break;
+            case 20: type = typeof(long?); break;
+            case 3: type = typeof(float?); break;
+            case 4: type = typeof(double?); break;
+            case 5: type = typeof(decimal?); break;
+            case 12:
+            case 13:
+            case 14: type = typeof(DateTime?); break;
+            case 6: type = typeof(string); break;
+            case 7: type = typeof(bool?); break;
+            case 21: type = typeof(byte?); break;
+            case 18: type = typeof(char?); break;
+            case 11: type = typeof(byte[]); break;
+        }
         uint count = ValueVectorSize(items);
         Array array = Array.CreateInstance(type, (int)count);
         for (uint i = 0; i < count; i++)
         {
             int item = *bek(items, i);
-            array.SetValue(0 == item ? null : bci((DotNetNS.IPBValue*)item), i);
+            if (0 != item)
+            {
+                array.SetValue(bci((DotNetNS.IPBValue*)item), i);
+            }
         }
         return array;
     }

@@ -109,7 +109,7 @@ internal partial class Module1
 	internal unsafe extern static void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("msvcp140.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "?_Xlength_error@std@@YAXPBD@Z", SetLastError = true)]
+	[DllImport("msvcp140.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "bpq", SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe extern static void bpq(sbyte* p0);
 

@@ -90,7 +90,9 @@ namespace std
 
 namespace DotNetNS
 {
-    // The value holder: a vtable word, then the words and slots listed in shared/DESIGN.md.
+    // The value holder: a vtable word, then +4 type code, +8 by-ref, +12 null, +16 array,
+    // +20 dimensions, +24 rows, +28 cols, +32 the item holder list, and from +44 one slot per kind
+    // of value, at the offsets its setter and getter in Module1 use.
     [StructLayout(LayoutKind.Sequential, Size = 447)] public struct CPBValue { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct IPBValue { }
     // The argument list: a vtable word, then the vector of IPBValue pointers at +4.

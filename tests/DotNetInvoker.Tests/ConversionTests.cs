@@ -170,6 +170,21 @@ public unsafe class ConversionTests
     }
 
     [Fact]
+    public void SqlcaArrivesInAnObjectPropertyAsItsVariantsValue()
+    {
+        ulong gadget = DotNetInvoker.Tests.Invoker.NewGadget(0, out _);
+        CPBValue* h = M.CreateValue();
+        long[] variant = { 3, 42 }; // VT_I4 and its value
+        fixed (long* p = variant)
+        {
+            M.SetSqlca(h, (tagVARIANT*)p);
+        }
+        Assert.Equal(1, DotNetInvoker.Tests.Invoker.SetProperty(gadget, "Tag", h));
+        M.DestroyValue(h);
+        Assert.Equal(42, DotNetInvoker.Tests.Invoker.Read(gadget).Tag);
+    }
+
+    [Fact]
     public void OtherObjectTravelsAsHandle()
     {
         object sent = new StringBuilder("kept");

@@ -1,154 +1,286 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using DotNetNS;
 using Xunit;
-using M = Module1;
 
 public unsafe class HolderTests
 {
-    delegate void Push(CPBValue* src, void* v, int i);
-    delegate void SetS(CPBValue* s);
-    delegate int GetS(CPBValue* s); // 1: value read back, 0: refused with the output untouched, -1: wrong
+    // Array setter, matrix setter and array getter are kept as void* and cast at the call: a static field
+    // typed as a function pointer to function pointer aborts Mono 6.8; plain delegate*<...> calls work.
+    class ArrayKind { public int Code, Offset, ItemSize; public void* SetArray, SetMatrix, GetArray; }
 
-    // Set, Mat and Read are the array setter, matrix setter and array getter, as void* (see DESIGN.md).
-    class Kind { public int Code, Off, Size; public Push P; public void* Set, Mat, Read; public SetS Put; public GetS Get; }
+    static int Word(void* p, int offset) { return *(int*)((byte*)p + offset); }
+    static int Item(void* vector, int i) { return Word((void*)Word(vector, 0), i * 4); }
+    static string TextOf(std.br* str) { return new string(Module1.StringText(str), 0, Word(str, 16)); }
+    static string ItemText(int i) { return new string((char)('a' + i), i % 7 * 3); } // 0 to 18 chars
 
-    static int Word(void* s, int off) => *(int*)((byte*)s + off);
-    static int Item(void* vector, int i) => Word((void*)Word(vector, 0), i * 4);
-    static string Str(std.br* s) => new string(M.StringText(s), 0, Word(s, 16));
-    static string T(int i) => new string((char)('a' + i), i % 7 * 3); // 0 to 18 chars
-    static int R(int r, bool untouched, bool matched) => r == 0 && untouched ? 0 : r == 1 && matched ? 1 : -1;
-    static int Rd<T>(delegate*<CPBValue*, T*, int> get, CPBValue* s, T want) where T : unmanaged
+    // 1: value read back, 0: refused with the output untouched, -1: wrong.
+    static int Outcome(int result, bool untouched, bool matched)
     {
-        T x = default;
-        int r = get(s, &x);
-        return R(r, x.Equals(default(T)), x.Equals(want));
+        if (result == 0 && untouched) return 0;
+        if (result == 1 && matched) return 1;
+        return -1;
+    }
+
+    static int ReadScalar<T>(delegate*<CPBValue*, T*, int> getter, CPBValue* s, T want) where T : unmanaged
+    {
+        T value = default;
+        int result = getter(s, &value);
+        return Outcome(result, value.Equals(default(T)), value.Equals(want));
     }
 
     // Compares two vectors item by item: 24-byte items as strings, 12-byte items as blobs.
     static bool Same(void* a, void* b, int size)
     {
-        int n = Word(a, 4) - Word(a, 0);
-        if (n != Word(b, 4) - Word(b, 0)) return false;
-        for (int i = 0; i < n; i += size == 24 || size == 12 ? size : 1)
+        int cb = Word(a, 4) - Word(a, 0), step = 1;
+        if (cb != Word(b, 4) - Word(b, 0)) return false;
+        if (size == 24 || size == 12) step = size;
+        for (int i = 0; i < cb; i += step)
         {
             byte* x = (byte*)Word(a, 0) + i, y = (byte*)Word(b, 0) + i;
-            if (size == 24 ? Str((std.br*)x) != Str((std.br*)y) : size == 12 ? !Same(x, y, 1) : *x != *y) return false;
+            if (size == 24) { if (TextOf((std.br*)x) != TextOf((std.br*)y)) return false; }
+            else if (size == 12) { if (!Same(x, y, 1)) return false; }
+            else if (*x != *y) return false;
         }
         return true;
     }
 
-    static void SetP(CPBValue* s, int c, char* t) =>
-        (c == 6 ? &M.SetString : c == 5 ? &M.SetType5Text : c == 12 ? &M.SetType12Text : c == 13 ? (delegate*<CPBValue*, char*, int, void>)&M.SetType13Text : &M.SetType14Text)(s, t, 1);
-    static void SetT(CPBValue* s, int code, string text) { fixed (char* t = text) SetP(s, code, t); }
-    static char* GetP(CPBValue* s, int c, out int r)
+    static void SetTextPointer(CPBValue* s, int code, char* text)
     {
-        char* p = (char*)1;
-        r = (c == 6 ? &M.GetString : c == 5 ? &M.GetType5Text : c == 12 ? &M.GetType12Text : c == 13 ? (delegate*<CPBValue*, char**, int>)&M.GetType13Text : &M.GetType14Text)(s, &p);
-        return p;
+        switch (code)
+        {
+            case 6: Module1.SetString(s, text, 1); break;
+            case 5: Module1.SetType5Text(s, text, 1); break;
+            case 12: Module1.SetType12Text(s, text, 1); break;
+            case 13: Module1.SetType13Text(s, text, 1); break;
+            default: Module1.SetType14Text(s, text, 1); break;
+        }
     }
-    static int GetT(CPBValue* s, int code, string text) { char* p = GetP(s, code, out int r); return R(r, p == (char*)1, r == 1 && new string(p) == text); }
 
-    static Kind A<V>(int code, int off, int size, delegate*<CPBValue*, V*, int, void> set, delegate*<CPBValue*, V*, uint, uint, int, void> mat,
-        delegate*<CPBValue*, V**, int> read, Push p) where V : unmanaged => new Kind { Code = code, Off = off, Size = size, P = p, Set = set, Mat = mat, Read = read };
-    static void Set(Kind k, CPBValue* s, void* v, int r) => ((delegate*<CPBValue*, void*, int, void>)k.Set)(s, v, r);
-    static int Read(Kind k, CPBValue* s, void** pp) => ((delegate*<CPBValue*, void**, int>)k.Read)(s, pp);
-    static Kind S(int code, SetS set, GetS get) => new Kind { Code = code, Put = set, Get = get };
-    static Kind Tx(int code, string text) => S(code, s => SetT(s, code, text), s => GetT(s, code, text));
-    static void PushText(CPBValue* h, void* v, int i) { SetT(h, 6, T(i)); M.bdw((std.er*)v, (std.br*)((byte*)h + 255)); }
-
-    static readonly Kind[] Arrays =
+    static void SetText(CPBValue* s, int code, string text)
     {
-        A<std.ej>(1, 46, 2, &M.yh, &M.yj, &M.yi, (h, v, i) => { short x = (short)(i * 1000 - 2500); M.bej((std.ej*)v, &x); }),
-        A<std.ek>(9, 60, 2, &M.yn, &M.yp, &M.yo, (h, v, i) => { ushort x = (ushort)(60000 + i); M.beh((std.ek*)v, &x); }),
-        A<std.el>(2, 76, 4, &M.yt, &M.SetType2Matrix, &M.yu, (h, v, i) => { int x = i * -70001; M.bel((std.el*)v, &x); }),
-        A<std.em>(10, 92, 4, &M.SetUInt32Array, &M.SetUInt32Matrix, &M.GetUInt32Array, (h, v, i) => { uint x = 4000000000u + (uint)i; M.bef((std.em*)v, &x); }),
-        A<std.en>(20, 112, 8, &M.SetInt64Array, &M.SetInt64Matrix, &M.GetInt64Array, (h, v, i) => { long x = (long)i << 40 | 7; M.bed((std.en*)v, &x); }),
-        // The int vector at +128 has the 4-byte layout of el, so bel builds it.
-        A<std.eo>(19, 128, 4, &M.SetInt32Array, &M.SetInt32Matrix, &M.GetInt32Array, (h, v, i) => { int x = i * 12345; M.bel((std.el*)v, &x); }),
-        A<std.es>(3, 144, 4, &M.SetSingleArray, &M.SetSingleMatrix, &M.GetSingleArray, (h, v, i) => { float x = i * 1.5f; M.bea((std.es*)v, &x); }),
-        A<std.et>(4, 164, 8, &M.SetDoubleArray, &M.SetDoubleMatrix, &M.GetDoubleArray, (h, v, i) => { double x = i / 3.0; M.bdy((std.et*)v, &x); }),
-        A<std.el>(7, 216, 4, &M.SetBooleanArray, &M.SetBooleanMatrix, &M.GetBooleanArray, (h, v, i) => { int x = i & 1; M.bel((std.el*)v, &x); }),
-        A<std.ep>(21, 229, 1, &M.SetByteArray, &M.SetByteMatrix, &M.GetByteArray, (h, v, i) => { byte x = (byte)(250 + i); M.bdu((std.ep*)v, &x); }),
-        A<std.eq>(18, 243, 2, &M.SetCharArray, &M.SetCharMatrix, &M.GetCharArray, (h, v, i) => { char x = (char)(0x4E00 + i); M.bds((std.eq*)v, &x); }),
-        A<std.er>(6, 279, 24, &M.SetStringArray, &M.SetStringMatrix, &M.GetStringArray, PushText),
-        A<std.er>(5, 200, 24, &M.SetType5TextArray, &M.SetType5TextMatrix, &M.GetType5TextArray, PushText),
-        A<std.er>(12, 351, 24, &M.SetType12TextArray, &M.SetType12TextMatrix, &M.GetType12TextArray, PushText),
-        A<std.er>(13, 387, 24, &M.SetType13TextArray, &M.SetType13TextMatrix, &M.GetType13TextArray, PushText),
-        A<std.er>(14, 315, 24, &M.SetType14TextArray, &M.SetType14TextMatrix, &M.GetType14TextArray, PushText),
-        // Blob i is the scratch byte vector at +399 after i + 1 pushes.
-        A<std.eu>(11, 411, 12, &M.SetBlobArray, &M.SetBlobMatrix, &M.GetBlobArray, (h, v, i) => { byte b = (byte)(i * 9); M.bdu((std.ep*)((byte*)h + 399), &b); M.bdq((std.eu*)v, (std.ep*)((byte*)h + 399)); }),
+        fixed (char* pText = text) SetTextPointer(s, code, pText);
+    }
+
+    static char* GetTextPointer(CPBValue* s, int code, out int result)
+    {
+        char* pText = (char*)1;
+        switch (code)
+        {
+            case 6: result = Module1.GetString(s, &pText); break;
+            case 5: result = Module1.GetType5Text(s, &pText); break;
+            case 12: result = Module1.GetType12Text(s, &pText); break;
+            case 13: result = Module1.GetType13Text(s, &pText); break;
+            default: result = Module1.GetType14Text(s, &pText); break;
+        }
+        return pText;
+    }
+
+    static int CheckText(CPBValue* s, int code, string text)
+    {
+        char* pText = GetTextPointer(s, code, out int result);
+        return Outcome(result, pText == (char*)1, result == 1 && new string(pText) == text);
+    }
+
+    static ArrayKind MakeArrayKind<V>(int code, int offset, int itemSize, delegate*<CPBValue*, V*, int, void> setArray,
+        delegate*<CPBValue*, V*, uint, uint, int, void> setMatrix, delegate*<CPBValue*, V**, int> getArray) where V : unmanaged
+    {
+        return new ArrayKind { Code = code, Offset = offset, ItemSize = itemSize, SetArray = setArray, SetMatrix = setMatrix, GetArray = getArray };
+    }
+
+    static void SetArray(ArrayKind kind, CPBValue* s, void* vector, int newStorage)
+    {
+        ((delegate*<CPBValue*, void*, int, void>)kind.SetArray)(s, vector, newStorage);
+    }
+
+    static int GetArray(ArrayKind kind, CPBValue* s, void** ppVector)
+    {
+        return ((delegate*<CPBValue*, void**, int>)kind.GetArray)(s, ppVector);
+    }
+
+    static void PushItem(int code, CPBValue* holder, void* vector, int i)
+    {
+        short sItem; ushort usItem; int nItem; uint uItem; long llItem; float fItem; double dItem; byte bItem; char chItem;
+        switch (code)
+        {
+            case 1: sItem = (short)(i * 1000 - 2500); Module1.bej((std.ej*)vector, &sItem); break;
+            case 9: usItem = (ushort)(60000 + i); Module1.beh((std.ek*)vector, &usItem); break;
+            case 2: nItem = i * -70001; Module1.bel((std.el*)vector, &nItem); break;
+            case 10: uItem = 4000000000u + (uint)i; Module1.bef((std.em*)vector, &uItem); break;
+            case 20: llItem = (long)i << 40 | 7; Module1.bed((std.en*)vector, &llItem); break;
+            // The int vector at +128 has the 4-byte layout of el, so bel builds it.
+            case 19: nItem = i * 12345; Module1.bel((std.el*)vector, &nItem); break;
+            case 3: fItem = i * 1.5f; Module1.bea((std.es*)vector, &fItem); break;
+            case 4: dItem = i / 3.0; Module1.bdy((std.et*)vector, &dItem); break;
+            case 7: nItem = i & 1; Module1.bel((std.el*)vector, &nItem); break;
+            case 21: bItem = (byte)(250 + i); Module1.bdu((std.ep*)vector, &bItem); break;
+            case 18: chItem = (char)(0x4E00 + i); Module1.bds((std.eq*)vector, &chItem); break;
+            // Blob i is the scratch byte vector at +399 after i + 1 pushes.
+            case 11:
+                bItem = (byte)(i * 9);
+                Module1.bdu((std.ep*)((byte*)holder + 399), &bItem);
+                Module1.bdq((std.eu*)vector, (std.ep*)((byte*)holder + 399));
+                break;
+            default: // 6, 5, 12, 13, 14: text
+                SetText(holder, 6, ItemText(i));
+                Module1.bdw((std.er*)vector, (std.br*)((byte*)holder + 255));
+                break;
+        }
+    }
+
+    static readonly ArrayKind[] Arrays =
+    {
+        MakeArrayKind<std.ej>(1, 46, 2, &Module1.yh, &Module1.yj, &Module1.yi),
+        MakeArrayKind<std.ek>(9, 60, 2, &Module1.yn, &Module1.yp, &Module1.yo),
+        MakeArrayKind<std.el>(2, 76, 4, &Module1.yt, &Module1.SetType2Matrix, &Module1.yu),
+        MakeArrayKind<std.em>(10, 92, 4, &Module1.SetUInt32Array, &Module1.SetUInt32Matrix, &Module1.GetUInt32Array),
+        MakeArrayKind<std.en>(20, 112, 8, &Module1.SetInt64Array, &Module1.SetInt64Matrix, &Module1.GetInt64Array),
+        MakeArrayKind<std.eo>(19, 128, 4, &Module1.SetInt32Array, &Module1.SetInt32Matrix, &Module1.GetInt32Array),
+        MakeArrayKind<std.es>(3, 144, 4, &Module1.SetSingleArray, &Module1.SetSingleMatrix, &Module1.GetSingleArray),
+        MakeArrayKind<std.et>(4, 164, 8, &Module1.SetDoubleArray, &Module1.SetDoubleMatrix, &Module1.GetDoubleArray),
+        MakeArrayKind<std.el>(7, 216, 4, &Module1.SetBooleanArray, &Module1.SetBooleanMatrix, &Module1.GetBooleanArray),
+        MakeArrayKind<std.ep>(21, 229, 1, &Module1.SetByteArray, &Module1.SetByteMatrix, &Module1.GetByteArray),
+        MakeArrayKind<std.eq>(18, 243, 2, &Module1.SetCharArray, &Module1.SetCharMatrix, &Module1.GetCharArray),
+        MakeArrayKind<std.er>(6, 279, 24, &Module1.SetStringArray, &Module1.SetStringMatrix, &Module1.GetStringArray),
+        MakeArrayKind<std.er>(5, 200, 24, &Module1.SetType5TextArray, &Module1.SetType5TextMatrix, &Module1.GetType5TextArray),
+        MakeArrayKind<std.er>(12, 351, 24, &Module1.SetType12TextArray, &Module1.SetType12TextMatrix, &Module1.GetType12TextArray),
+        MakeArrayKind<std.er>(13, 387, 24, &Module1.SetType13TextArray, &Module1.SetType13TextMatrix, &Module1.GetType13TextArray),
+        MakeArrayKind<std.er>(14, 315, 24, &Module1.SetType14TextArray, &Module1.SetType14TextMatrix, &Module1.GetType14TextArray),
+        MakeArrayKind<std.eu>(11, 411, 12, &Module1.SetBlobArray, &Module1.SetBlobMatrix, &Module1.GetBlobArray),
     };
 
-    static readonly Kind[] Scalars =
-    {
-        S(1, s => M.yf(s, -12, 1), s => Rd<short>(&M.yg, s, -12)),
-        S(9, s => M.yl(s, 60001, 1), s => Rd<ushort>(&M.ym, s, 60001)),
-        S(2, s => M.yr(s, -70000, 1), s => Rd<int>(&M.ys, s, -70000)),
-        S(10, s => M.SetUInt32(s, 4000000001u, 1), s => Rd<uint>(&M.GetUInt32, s, 4000000001u)),
-        S(20, s => M.SetInt64(s, -5000000000000L, 1), s => Rd<long>(&M.GetInt64, s, -5000000000000L)),
-        S(19, s => M.SetInt32(s, 123456, 1), s => Rd<int>(&M.GetInt32, s, 123456)),
-        S(3, s => M.SetSingle(s, 1.25f, 1), s => Rd<float>(&M.GetSingle, s, 1.25f)),
-        S(4, s => M.SetDouble(s, -2.5e300, 1), s => Rd<double>(&M.GetDouble, s, -2.5e300)),
-        S(7, s => M.SetBoolean(s, 1, 1), s => Rd<int>(&M.GetBoolean, s, 1)),
-        S(21, s => M.SetByte(s, 201, 1), s => Rd<byte>(&M.GetByte, s, 201)),
-        S(18, s => M.SetChar(s, '\u4E2D', 1), s => Rd<char>(&M.GetChar, s, '\u4E2D')),
-        S(11, s => { for (byte b = 1; b < 4; b++) M.bdu((std.ep*)((byte*)s + 229), &b); M.SetBlob(s, (std.ep*)((byte*)s + 229), 1); },
-            s => { std.ep* p = (std.ep*)1; int r = M.GetBlob(s, &p); return R(r, p == (std.ep*)1, r == 1 && p == (byte*)s + 399 && Same(p, (byte*)s + 229, 1) && Word(p, 4) - Word(p, 0) == 3); }),
-        Tx(6, "six"), Tx(5, "1.5"), Tx(12, ""), Tx(13, "13:00"), Tx(14, "7 chars"),
-        S(16539, s => { long[] v = { 3, 42 }; fixed (long* p = v) M.SetSqlca(s, (tagVARIANT*)p); },
-            s => { tagVARIANT* p = (tagVARIANT*)1; int r = M.GetSqlca(s, &p); return R(r, p == (tagVARIANT*)1, r == 1 && *(short*)p == 3 && Word(p, 8) == 42); }),
-        S(16749, s => M.SetUInt64Value(s, 0xFEDCBA9876543210UL, 1), s => M.GetUInt64Value(s) == 0xFEDCBA9876543210UL ? 1 : -1),
-    };
+    static readonly int[] ScalarCodes = { 1, 9, 2, 10, 20, 19, 3, 4, 7, 21, 18, 11, 6, 5, 12, 13, 14, 16539, 16749 };
 
-    public static IEnumerable<object[]> ArrayCodes => Arrays.Select(k => new object[] { k.Code });
+    static string ScalarText(int code)
+    {
+        switch (code)
+        {
+            case 6: return "six";
+            case 5: return "1.5";
+            case 12: return "";
+            case 13: return "13:00";
+            default: return "7 chars"; // 14
+        }
+    }
+
+    static void PutScalar(int code, CPBValue* s)
+    {
+        switch (code)
+        {
+            case 1: Module1.yf(s, -12, 1); break;
+            case 9: Module1.yl(s, 60001, 1); break;
+            case 2: Module1.yr(s, -70000, 1); break;
+            case 10: Module1.SetUInt32(s, 4000000001u, 1); break;
+            case 20: Module1.SetInt64(s, -5000000000000L, 1); break;
+            case 19: Module1.SetInt32(s, 123456, 1); break;
+            case 3: Module1.SetSingle(s, 1.25f, 1); break;
+            case 4: Module1.SetDouble(s, -2.5e300, 1); break;
+            case 7: Module1.SetBoolean(s, 1, 1); break;
+            case 21: Module1.SetByte(s, 201, 1); break;
+            case 18: Module1.SetChar(s, '\u4E2D', 1); break;
+            case 11:
+                for (byte b = 1; b < 4; b++) Module1.bdu((std.ep*)((byte*)s + 229), &b);
+                Module1.SetBlob(s, (std.ep*)((byte*)s + 229), 1);
+                break;
+            case 16539:
+                long[] sqlca = { 3, 42 };
+                fixed (long* pSqlca = sqlca) Module1.SetSqlca(s, (tagVARIANT*)pSqlca);
+                break;
+            case 16749: Module1.SetUInt64Value(s, 0xFEDCBA9876543210UL, 1); break;
+            default: SetText(s, code, ScalarText(code)); break;
+        }
+    }
+
+    static int GetScalar(int code, CPBValue* s)
+    {
+        int result;
+        switch (code)
+        {
+            case 1: return ReadScalar<short>(&Module1.yg, s, -12);
+            case 9: return ReadScalar<ushort>(&Module1.ym, s, 60001);
+            case 2: return ReadScalar<int>(&Module1.ys, s, -70000);
+            case 10: return ReadScalar<uint>(&Module1.GetUInt32, s, 4000000001u);
+            case 20: return ReadScalar<long>(&Module1.GetInt64, s, -5000000000000L);
+            case 19: return ReadScalar<int>(&Module1.GetInt32, s, 123456);
+            case 3: return ReadScalar<float>(&Module1.GetSingle, s, 1.25f);
+            case 4: return ReadScalar<double>(&Module1.GetDouble, s, -2.5e300);
+            case 7: return ReadScalar<int>(&Module1.GetBoolean, s, 1);
+            case 21: return ReadScalar<byte>(&Module1.GetByte, s, 201);
+            case 18: return ReadScalar<char>(&Module1.GetChar, s, '\u4E2D');
+            case 11:
+                std.ep* pBlob = (std.ep*)1;
+                result = Module1.GetBlob(s, &pBlob);
+                return Outcome(result, pBlob == (std.ep*)1, result == 1 && pBlob == (byte*)s + 399
+                    && Same(pBlob, (byte*)s + 229, 1) && Word(pBlob, 4) - Word(pBlob, 0) == 3);
+            case 16539:
+                tagVARIANT* pSqlca = (tagVARIANT*)1;
+                result = Module1.GetSqlca(s, &pSqlca);
+                return Outcome(result, pSqlca == (tagVARIANT*)1, result == 1 && *(short*)pSqlca == 3 && Word(pSqlca, 8) == 42);
+            case 16749:
+                if (Module1.GetUInt64Value(s) == 0xFEDCBA9876543210UL) return 1;
+                return -1;
+            default: return CheckText(s, code, ScalarText(code));
+        }
+    }
+
+    public static IEnumerable<object[]> ArrayCodes()
+    {
+        List<object[]> codes = new List<object[]>();
+        foreach (ArrayKind kind in Arrays) codes.Add(new object[] { kind.Code });
+        return codes;
+    }
 
     [Fact]
     public void StringVectorAppendsCopiesOfItsOwnItemsAcrossGrowth()
     {
-        CPBValue* h = M.CreateValue();
+        CPBValue* h = Module1.CreateValue();
         std.er* v = (std.er*)((byte*)h + 279);
-        SetT(h, 6, "first item, on the heap");
-        M.bdw(v, (std.br*)((byte*)h + 255));
+        SetText(h, 6, "first item, on the heap");
+        Module1.bdw(v, (std.br*)((byte*)h + 255));
         for (int i = 1; i < 8; i++)
         {
             // Each source is an item of v, so a full vector must copy it before freeing the old storage.
-            if (i % 2 == 0) Assert.True(M.bey(v, M.bdv(v, (uint)i - 1)) == M.bdv(v, (uint)i)); else M.bdw(v, M.bdv(v, 0));
+            if (i % 2 == 0) Assert.True(Module1.bey(v, Module1.bdv(v, (uint)i - 1)) == Module1.bdv(v, (uint)i));
+            else Module1.bdw(v, Module1.bdv(v, 0));
         }
-        Assert.Equal(8u, M.StringVectorSize(v));
-        for (uint i = 0; i < 8; i++) Assert.Equal("first item, on the heap", Str(M.bdv(v, i)));
-        Assert.True(M.StringText(M.bdv(v, 0)) != M.StringText(M.bdv(v, 7)));
-        M.DestroyValue(h);
+        Assert.Equal(8u, Module1.StringVectorSize(v));
+        for (uint i = 0; i < 8; i++) Assert.Equal("first item, on the heap", TextOf(Module1.bdv(v, i)));
+        Assert.True(Module1.StringText(Module1.bdv(v, 0)) != Module1.StringText(Module1.bdv(v, 7)));
+        Module1.DestroyValue(h);
     }
 
     [Theory]
     [InlineData(6)] [InlineData(5)] [InlineData(12)] [InlineData(13)] [InlineData(14)]
     public void TextSetterKeepsLongThenShortTextAndItsOwnSuffix(int code)
     {
-        CPBValue* s = M.CreateValue();
-        SetT(s, code, "2024-01-31 23:59:59.1234567");
-        Assert.Equal(1, GetT(s, code, "2024-01-31 23:59:59.1234567"));
-        SetT(s, code, "short");
-        Assert.Equal(1, GetT(s, code, "short"));
-        SetP(s, code, GetP(s, code, out _) + 2);
-        Assert.Equal(1, GetT(s, code, "ort"));
-        M.DestroyValue(s);
+        CPBValue* s = Module1.CreateValue();
+        SetText(s, code, "2024-01-31 23:59:59.1234567");
+        Assert.Equal(1, CheckText(s, code, "2024-01-31 23:59:59.1234567"));
+        SetText(s, code, "short");
+        Assert.Equal(1, CheckText(s, code, "short"));
+        SetTextPointer(s, code, GetTextPointer(s, code, out _) + 2);
+        Assert.Equal(1, CheckText(s, code, "ort"));
+        Module1.DestroyValue(s);
     }
 
     [Fact]
     public void EveryScalarReadsBackAndEveryOtherCodesGetterRefuses()
     {
-        foreach (var k in Scalars)
+        foreach (int code in ScalarCodes)
         {
-            CPBValue* s = M.CreateValue();
-            M.SetNull(s);
-            M.SetIsArray(s, 1);
-            k.Put(s);
-            Assert.Equal(new[] { k.Code, k.Code == 16539 ? 0 : 1, 0, 0, 1 }, new[] { M.GetValueType(s), Word(s, 8), Word(s, 12), Word(s, 16), k.Get(s) });
+            CPBValue* s = Module1.CreateValue();
+            Module1.SetNull(s);
+            Module1.SetIsArray(s, 1);
+            PutScalar(code, s);
+            int byRef = 1;
+            if (code == 16539) byRef = 0;
+            Assert.Equal(new[] { code, byRef, 0, 0, 1 }, new[] { Module1.GetValueType(s), Word(s, 8), Word(s, 12), Word(s, 16), GetScalar(code, s) });
             // 16749 has no type check, so its getter is not asked to refuse.
-            foreach (var o in Scalars.Where(o => o.Code != k.Code && o.Code != 16749)) Assert.True(o.Get(s) == 0, o.Code + " read a " + k.Code);
-            M.DestroyValue(s);
+            foreach (int otherCode in ScalarCodes)
+            {
+                if (otherCode != code && otherCode != 16749) Assert.True(GetScalar(otherCode, s) == 0, otherCode + " read a " + code);
+            }
+            Module1.DestroyValue(s);
         }
     }
 
@@ -156,45 +288,54 @@ public unsafe class HolderTests
     [MemberData(nameof(ArrayCodes))]
     public void ArrayAndMatrixKeepItemsShapeAndTheirOwnBuffer(int code)
     {
-        Kind k = Arrays.First(x => x.Code == code), other = Arrays.First(x => x.Code != code);
-        CPBValue* six = M.CreateValue(), three = M.CreateValue(), s = M.CreateValue();
-        void* v = (byte*)six + k.Off, w = (byte*)three + k.Off, slot = (byte*)s + k.Off, got = null, untouched = (void*)1;
-        for (int i = 0; i < 6; i++) k.P(six, v, i);
-        for (int i = 10; i < 13; i++) k.P(three, w, i);
-        M.SetNull(s);
-        Set(k, s, v, 1); // new storage
-        int read = Read(k, s, &got), refused = Read(other, s, &untouched);
-        Assert.Equal(new[] { 6 * k.Size, 3 * k.Size, code, 1, 0, 1, 1, 1, 0 },
+        ArrayKind kind = null, other = null;
+        foreach (ArrayKind candidate in Arrays)
+        {
+            if (candidate.Code == code && kind == null) kind = candidate;
+            if (candidate.Code != code && other == null) other = candidate;
+        }
+        CPBValue* six = Module1.CreateValue(), three = Module1.CreateValue(), s = Module1.CreateValue();
+        void* v = (byte*)six + kind.Offset, w = (byte*)three + kind.Offset, slot = (byte*)s + kind.Offset, got = null, untouched = (void*)1;
+        for (int i = 0; i < 6; i++) PushItem(code, six, v, i);
+        for (int i = 10; i < 13; i++) PushItem(code, three, w, i);
+        Module1.SetNull(s);
+        SetArray(kind, s, v, 1); // new storage
+        int read = GetArray(kind, s, &got), refused = GetArray(other, s, &untouched);
+        Assert.Equal(new[] { 6 * kind.ItemSize, 3 * kind.ItemSize, code, 1, 0, 1, 1, 1, 0 },
             new[] { Word(v, 4) - Word(v, 0), Word(w, 4) - Word(w, 0), Word(s, 4), Word(s, 8), Word(s, 12), Word(s, 16), Word(s, 20), read, refused });
-        Assert.True(got == slot && untouched == (void*)1 && Same(slot, v, k.Size));
-        ((delegate*<CPBValue*, void*, uint, uint, int, void>)k.Mat)(s, w, 1, 3, 0); // fewer items, in place
-        Assert.Equal(new[] { code, 0, 1, 2, 1, 3 }, new[] { Word(s, 4), Word(s, 8), Word(s, 16), Word(s, 20), (int)M.GetRows(s), (int)M.GetCols(s) });
-        Assert.True(Same(slot, w, k.Size));
-        Set(k, s, v, 0); // more items, within capacity
-        Assert.True(Same(slot, v, k.Size));
-        Set(k, s, slot, 0);
-        Assert.True(Same(slot, v, k.Size));
-        M.DestroyValue(six);
-        M.DestroyValue(three);
-        M.DestroyValue(s);
+        Assert.True(got == slot && untouched == (void*)1 && Same(slot, v, kind.ItemSize));
+        ((delegate*<CPBValue*, void*, uint, uint, int, void>)kind.SetMatrix)(s, w, 1, 3, 0); // fewer items, in place
+        Assert.Equal(new[] { code, 0, 1, 2, 1, 3 }, new[] { Word(s, 4), Word(s, 8), Word(s, 16), Word(s, 20), (int)Module1.GetRows(s), (int)Module1.GetCols(s) });
+        Assert.True(Same(slot, w, kind.ItemSize));
+        SetArray(kind, s, v, 0); // more items, within capacity
+        Assert.True(Same(slot, v, kind.ItemSize));
+        SetArray(kind, s, slot, 0);
+        Assert.True(Same(slot, v, kind.ItemSize));
+        Module1.DestroyValue(six);
+        Module1.DestroyValue(three);
+        Module1.DestroyValue(s);
     }
 
     [Fact]
     public void ItemListHoldsNestedHoldersAndNulls()
     {
-        CPBValue* s = M.CreateValue(), src = M.CreateValue(), a = M.CreateValue(), b = M.CreateValue();
-        M.SetInt32(a, 7, 0);
-        SetT(b, 6, "nested text on the heap");
-        foreach (int h in new[] { (int)a, 0, (int)b }) { int x = h; M.bel((std.el*)((byte*)src + 76), &x); }
-        M.SetArrayValue(s, (std.el*)((byte*)src + 76));
+        CPBValue* s = Module1.CreateValue(), src = Module1.CreateValue(), a = Module1.CreateValue(), b = Module1.CreateValue();
+        Module1.SetInt32(a, 7, 0);
+        SetText(b, 6, "nested text on the heap");
+        foreach (int address in new[] { (int)a, 0, (int)b })
+        {
+            int item = address;
+            Module1.bel((std.el*)((byte*)src + 76), &item);
+        }
+        Module1.SetArrayValue(s, (std.el*)((byte*)src + 76));
         std.el* list = (std.el*)1;
-        Assert.Equal(0, M.GetArrayValue(s, &list));
+        Assert.Equal(0, Module1.GetArrayValue(s, &list));
         Assert.True(list == (std.el*)1);
-        M.InitArrayValue(s, 2, 0, 0, 1, 3, 0);
-        M.SetArrayValue(s, (std.el*)((byte*)s + 32));
-        Assert.Equal(new[] { 1, 3, (int)a, 0, (int)b }, new[] { M.GetArrayValue(s, &list), (int)M.ValueVectorSize(list), Item(list, 0), Item(list, 1), Item(list, 2) });
-        Assert.True(list == (byte*)s + 32 && GetT(b, 6, "nested text on the heap") == 1);
-        M.DestroyValue(src);
-        M.DestroyValue(s);
+        Module1.InitArrayValue(s, 2, 0, 0, 1, 3, 0);
+        Module1.SetArrayValue(s, (std.el*)((byte*)s + 32));
+        Assert.Equal(new[] { 1, 3, (int)a, 0, (int)b }, new[] { Module1.GetArrayValue(s, &list), (int)Module1.ValueVectorSize(list), Item(list, 0), Item(list, 1), Item(list, 2) });
+        Assert.True(list == (byte*)s + 32 && CheckText(b, 6, "nested text on the heap") == 1);
+        Module1.DestroyValue(src);
+        Module1.DestroyValue(s);
     }
 }

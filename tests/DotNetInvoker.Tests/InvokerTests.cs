@@ -21,6 +21,7 @@ namespace DotNetInvoker.Tests
         public bool On { get; set; }
         public DateTime Made { get; set; }
         public decimal Price { get; set; }
+        public object Tag { get; set; }
         public long[] Sizes { get; set; } = { 1, 2, 3 };
         public double[,] Grid { get; set; } = { { 1, 2 }, { 3, 4 } };
         public int Id { get { return 1; } }
@@ -204,6 +205,17 @@ namespace DotNetInvoker.Tests
         {
             ulong before = Invoker.NewGadget(1, out _);
             Invoker.UnLoad();
+            // The object made before lived in the domain that UnLoad ended.
+            bool unloaded = false;
+            try
+            {
+                Invoker.Read(before);
+            }
+            catch (AppDomainUnloadedException)
+            {
+                unloaded = true;
+            }
+            Assert.True(unloaded);
             ulong after = Invoker.NewGadget(1, out _);
             Assert.Equal(1, Invoker.Set(after, "Name", "again"));
             Assert.Equal("again", Invoker.Read(after).Name);
