@@ -981,9 +981,9 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 0;
         tagVARIANT* target = (tagVARIANT*)((byte*)s + 423);
-        // VariantCopy clears its destination before copying. The slot is initialised first so that
-        // the clear never acts on whatever bytes were left there before.
-        VariantInit(target);
+        // The slot always holds a valid VARIANT (zeroed when the holder is made), so the one an
+        // earlier call copied in is cleared here and its owned memory freed.
+        VariantClear(target);
         // The result of VariantCopy is not checked. If the copy fails, the type code still reads
         // as set while the slot holds only an empty initialised variant.
         VariantCopy(target, varSQLCA);

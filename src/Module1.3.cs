@@ -126,13 +126,14 @@ internal partial class Module1
 		*(int*)((byte*)s + 16) = bIsAarray;
 	}
 	/// <summary>
-	/// Writes the type, reference flag and shape, and always sets the array flag at +16 to 1. It
-	/// does not touch the null word at +12, so that word keeps whatever value it had before.
+	/// Writes the type, reference and null flags and the shape, and always sets the array flag at
+	/// +16 to 1.
 	/// </summary>
 	internal unsafe static void InitArrayValue(CPBValue* s, int nDataType, int bIsRef, int bIsNuLL, int nArrayDimensional, uint lRows, uint lCols)
 	{
 		*(int*)((byte*)s + 4) = nDataType;
 		*(int*)((byte*)s + 8) = bIsRef;
+		*(int*)((byte*)s + 12) = bIsNuLL;
 		*(int*)((byte*)s + 20) = nArrayDimensional;
 		*(int*)((byte*)s + 24) = (int)lRows;
 		*(int*)((byte*)s + 28) = (int)lCols;

@@ -331,9 +331,10 @@ public unsafe class HolderTests
         std.el* list = (std.el*)1;
         Assert.Equal(0, Module1.GetArrayValue(s, &list));
         Assert.True(list == (std.el*)1);
+        Module1.SetNull(s);
         Module1.InitArrayValue(s, 2, 0, 0, 1, 3, 0);
         Module1.SetArrayValue(s, (std.el*)((byte*)s + 32));
-        Assert.Equal(new[] { 1, 3, (int)a, 0, (int)b }, new[] { Module1.GetArrayValue(s, &list), (int)Module1.ValueVectorSize(list), Item(list, 0), Item(list, 1), Item(list, 2) });
+        Assert.Equal(new[] { 0, 1, 3, (int)a, 0, (int)b }, new[] { Module1.GetIsNull(s), Module1.GetArrayValue(s, &list), (int)Module1.ValueVectorSize(list), Item(list, 0), Item(list, 1), Item(list, 2) });
         Assert.True(list == (byte*)s + 32 && CheckText(b, 6, "nested text on the heap") == 1);
         Module1.DestroyValue(src);
         Module1.DestroyValue(s);
