@@ -8,7 +8,7 @@ internal unsafe partial class Module1
     /// holds 2 for a matrix, offsets 24 and 28 hold rows and columns, and offset 16 is set to 1 as
     /// it is for every array or matrix.
     /// </summary>
-    internal static void SetType2Matrix(DotNetNS.CPBValue* s, std.el* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetType2Matrix(DotNetNS.CPBValue* s, std.ValueVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 2;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -18,7 +18,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 16) = 1;
         // The destination buffer is embedded in the holder itself, so a caller that got this
         // pointer back from a getter can pass it straight in again.
-        std.el* target = (std.el*)((byte*)s + 76);
+        std.ValueVector* target = (std.ValueVector*)((byte*)s + 76);
         // When the caller hands in the holder's own buffer, the copy is skipped, so the routine
         // never reads and writes the same storage.
         if (target != vctValue)
@@ -27,7 +27,7 @@ internal unsafe partial class Module1
             int first = *(int*)vctValue;
             // The element count is (end - start) >> 2 for 4-byte elements. For example, start 1000
             // and end 1016 give 4 elements. An empty source (end equal to start) gives 0.
-            ajv(target, (DotNetNS.CPBValue**)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            ValueVectorAssignRange(target, (DotNetNS.CPBValue**)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
     }
 
@@ -66,19 +66,19 @@ internal unsafe partial class Module1
     /// Array form: offset 16 is set to 1 here and offset 20 is set to 1 after the copy. Offsets 24
     /// and 28 keep their previous contents.
     /// </summary>
-    internal static void SetUInt32Array(DotNetNS.CPBValue* s, std.em* vctValue, int bIsRef)
+    internal static void SetUInt32Array(DotNetNS.CPBValue* s, std.UIntVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 10;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.em* target = (std.em*)((byte*)s + 92);
+        std.UIntVector* target = (std.UIntVector*)((byte*)s + 92);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
             // The count is (end - start) >> 2. For example, 40 bytes between the start and end
             // addresses give 10 elements.
-            ajj(target, (uint*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            UIntVectorAssignRange(target, (uint*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -87,7 +87,7 @@ internal unsafe partial class Module1
     /// The getter hands out a pointer into the holder, not a copy. The pointer stays valid only as
     /// long as the holder itself.
     /// </summary>
-    internal static int GetUInt32Array(DotNetNS.CPBValue* s, std.em** ppValue)
+    internal static int GetUInt32Array(DotNetNS.CPBValue* s, std.UIntVector** ppValue)
     {
         int result = 0; // value not returned
         // Arrays and matrices share this buffer and this type code. The dimension fields at
@@ -95,7 +95,7 @@ internal unsafe partial class Module1
         // separately.
         if (10 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.em*)((byte*)s + 92);
+            *ppValue = (std.UIntVector*)((byte*)s + 92);
             result = 1; // value returned
         }
         return result;
@@ -105,7 +105,7 @@ internal unsafe partial class Module1
     /// Rows and columns are stored as given and are not checked against the element count copied
     /// below. For example, 2 rows by 3 columns is stored as 2 and 3 whatever the source length is.
     /// </summary>
-    internal static void SetUInt32Matrix(DotNetNS.CPBValue* s, std.em* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetUInt32Matrix(DotNetNS.CPBValue* s, std.UIntVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 10;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -113,13 +113,13 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.em* target = (std.em*)((byte*)s + 92);
+        std.UIntVector* target = (std.UIntVector*)((byte*)s + 92);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
             // The source is copied whole. Its length, not lRows * lCols, decides how many elements
             // land in the holder.
-            ajj(target, (uint*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            UIntVectorAssignRange(target, (uint*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
     }
 
@@ -147,13 +147,13 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void SetInt64Array(DotNetNS.CPBValue* s, std.en* vctValue, int bIsRef)
+    internal static void SetInt64Array(DotNetNS.CPBValue* s, std.LongVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 20;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.en* target = (std.en*)((byte*)s + 112);
+        std.LongVector* target = (std.LongVector*)((byte*)s + 112);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
@@ -164,18 +164,18 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetInt64Array(DotNetNS.CPBValue* s, std.en** ppValue)
+    internal static int GetInt64Array(DotNetNS.CPBValue* s, std.LongVector** ppValue)
     {
         int result = 0; // value not returned
         if (20 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.en*)((byte*)s + 112);
+            *ppValue = (std.LongVector*)((byte*)s + 112);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetInt64Matrix(DotNetNS.CPBValue* s, std.en* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetInt64Matrix(DotNetNS.CPBValue* s, std.LongVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 20;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -183,7 +183,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.en* target = (std.en*)((byte*)s + 112);
+        std.LongVector* target = (std.LongVector*)((byte*)s + 112);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
@@ -216,13 +216,13 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void SetInt32Array(DotNetNS.CPBValue* s, std.eo* vctValue, int bIsRef)
+    internal static void SetInt32Array(DotNetNS.CPBValue* s, std.IntVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 19;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.eo* target = (std.eo*)((byte*)s + 128);
+        std.IntVector* target = (std.IntVector*)((byte*)s + 128);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
@@ -231,18 +231,18 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetInt32Array(DotNetNS.CPBValue* s, std.eo** ppValue)
+    internal static int GetInt32Array(DotNetNS.CPBValue* s, std.IntVector** ppValue)
     {
         int result = 0; // value not returned
         if (19 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.eo*)((byte*)s + 128);
+            *ppValue = (std.IntVector*)((byte*)s + 128);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetInt32Matrix(DotNetNS.CPBValue* s, std.eo* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetInt32Matrix(DotNetNS.CPBValue* s, std.IntVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 19;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -250,7 +250,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.eo* target = (std.eo*)((byte*)s + 128);
+        std.IntVector* target = (std.IntVector*)((byte*)s + 128);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
@@ -282,7 +282,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void SetByteArray(DotNetNS.CPBValue* s, std.ep* vctValue, int bIsRef)
+    internal static void SetByteArray(DotNetNS.CPBValue* s, std.ByteVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 21;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -290,7 +290,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 16) = 1;
         // Several slots in this holder start at odd offsets (229, 241, 243, 255 and others), so
         // the fields are packed with no alignment padding between them.
-        std.ep* target = (std.ep*)((byte*)s + 229);
+        std.ByteVector* target = (std.ByteVector*)((byte*)s + 229);
         if (target != vctValue)
         {
             // For one-byte elements the count is simply end minus start, with no shift. For
@@ -301,18 +301,18 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetByteArray(DotNetNS.CPBValue* s, std.ep** ppValue)
+    internal static int GetByteArray(DotNetNS.CPBValue* s, std.ByteVector** ppValue)
     {
         int result = 0; // value not returned
         if (21 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.ep*)((byte*)s + 229);
+            *ppValue = (std.ByteVector*)((byte*)s + 229);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetByteMatrix(DotNetNS.CPBValue* s, std.ep* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetByteMatrix(DotNetNS.CPBValue* s, std.ByteVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 21;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -320,7 +320,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.ep* target = (std.ep*)((byte*)s + 229);
+        std.ByteVector* target = (std.ByteVector*)((byte*)s + 229);
         if (target != vctValue)
         {
             uint first = (uint)(*(int*)vctValue);
@@ -355,33 +355,33 @@ internal unsafe partial class Module1
     /// <summary>
     /// Boolean arrays use the same element kind as type code 2, and the same count shift by 2.
     /// </summary>
-    internal static void SetBooleanArray(DotNetNS.CPBValue* s, std.el* vctValue, int bIsRef)
+    internal static void SetBooleanArray(DotNetNS.CPBValue* s, std.ValueVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 7;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.el* target = (std.el*)((byte*)s + 216);
+        std.ValueVector* target = (std.ValueVector*)((byte*)s + 216);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            ajv(target, (DotNetNS.CPBValue**)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            ValueVectorAssignRange(target, (DotNetNS.CPBValue**)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetBooleanArray(DotNetNS.CPBValue* s, std.el** ppValue)
+    internal static int GetBooleanArray(DotNetNS.CPBValue* s, std.ValueVector** ppValue)
     {
         int result = 0; // value not returned
         if (7 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.el*)((byte*)s + 216);
+            *ppValue = (std.ValueVector*)((byte*)s + 216);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetBooleanMatrix(DotNetNS.CPBValue* s, std.el* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetBooleanMatrix(DotNetNS.CPBValue* s, std.ValueVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 7;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -389,11 +389,11 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.el* target = (std.el*)((byte*)s + 216);
+        std.ValueVector* target = (std.ValueVector*)((byte*)s + 216);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            ajv(target, (DotNetNS.CPBValue**)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
+            ValueVectorAssignRange(target, (DotNetNS.CPBValue**)first, (uint)((*(int*)((byte*)vctValue + 4) - first) >> 2));
         }
     }
 
@@ -421,13 +421,13 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void SetCharArray(DotNetNS.CPBValue* s, std.eq* vctValue, int bIsRef)
+    internal static void SetCharArray(DotNetNS.CPBValue* s, std.CharVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 18;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.eq* target = (std.eq*)((byte*)s + 243);
+        std.CharVector* target = (std.CharVector*)((byte*)s + 243);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
@@ -437,18 +437,18 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetCharArray(DotNetNS.CPBValue* s, std.eq** ppValue)
+    internal static int GetCharArray(DotNetNS.CPBValue* s, std.CharVector** ppValue)
     {
         int result = 0; // value not returned
         if (18 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.eq*)((byte*)s + 243);
+            *ppValue = (std.CharVector*)((byte*)s + 243);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetCharMatrix(DotNetNS.CPBValue* s, std.eq* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetCharMatrix(DotNetNS.CPBValue* s, std.CharVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 18;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -456,7 +456,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.eq* target = (std.eq*)((byte*)s + 243);
+        std.CharVector* target = (std.CharVector*)((byte*)s + 243);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
@@ -490,35 +490,35 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void SetStringArray(DotNetNS.CPBValue* s, std.er* vctValue, int bIsRef)
+    internal static void SetStringArray(DotNetNS.CPBValue* s, std.StringVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 6;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.er* target = (std.er*)((byte*)s + 279);
+        std.StringVector* target = (std.StringVector*)((byte*)s + 279);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
             // String elements are 24 bytes each, matching the slot layout above, so the byte span
             // is divided by 24. For example, 72 bytes give 3 strings.
-            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            StringVectorAssignRange(target, (std.WideString*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetStringArray(DotNetNS.CPBValue* s, std.er** ppValue)
+    internal static int GetStringArray(DotNetNS.CPBValue* s, std.StringVector** ppValue)
     {
         int result = 0; // value not returned
         if (6 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.er*)((byte*)s + 279);
+            *ppValue = (std.StringVector*)((byte*)s + 279);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetStringMatrix(DotNetNS.CPBValue* s, std.er* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetStringMatrix(DotNetNS.CPBValue* s, std.StringVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 6;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -526,11 +526,11 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.er* target = (std.er*)((byte*)s + 279);
+        std.StringVector* target = (std.StringVector*)((byte*)s + 279);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            StringVectorAssignRange(target, (std.WideString*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
     }
 
@@ -557,13 +557,13 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void SetSingleArray(DotNetNS.CPBValue* s, std.es* vctValue, int bIsRef)
+    internal static void SetSingleArray(DotNetNS.CPBValue* s, std.FloatVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 3;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.es* target = (std.es*)((byte*)s + 144);
+        std.FloatVector* target = (std.FloatVector*)((byte*)s + 144);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
@@ -572,18 +572,18 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetSingleArray(DotNetNS.CPBValue* s, std.es** ppValue)
+    internal static int GetSingleArray(DotNetNS.CPBValue* s, std.FloatVector** ppValue)
     {
         int result = 0; // value not returned
         if (3 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.es*)((byte*)s + 144);
+            *ppValue = (std.FloatVector*)((byte*)s + 144);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetSingleMatrix(DotNetNS.CPBValue* s, std.es* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetSingleMatrix(DotNetNS.CPBValue* s, std.FloatVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 3;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -591,7 +591,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.es* target = (std.es*)((byte*)s + 144);
+        std.FloatVector* target = (std.FloatVector*)((byte*)s + 144);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
@@ -622,13 +622,13 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void SetDoubleArray(DotNetNS.CPBValue* s, std.et* vctValue, int bIsRef)
+    internal static void SetDoubleArray(DotNetNS.CPBValue* s, std.DoubleVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 4;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.et* target = (std.et*)((byte*)s + 164);
+        std.DoubleVector* target = (std.DoubleVector*)((byte*)s + 164);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
@@ -637,18 +637,18 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetDoubleArray(DotNetNS.CPBValue* s, std.et** ppValue)
+    internal static int GetDoubleArray(DotNetNS.CPBValue* s, std.DoubleVector** ppValue)
     {
         int result = 0; // value not returned
         if (4 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.et*)((byte*)s + 164);
+            *ppValue = (std.DoubleVector*)((byte*)s + 164);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetDoubleMatrix(DotNetNS.CPBValue* s, std.et* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetDoubleMatrix(DotNetNS.CPBValue* s, std.DoubleVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 4;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -656,7 +656,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.et* target = (std.et*)((byte*)s + 164);
+        std.DoubleVector* target = (std.DoubleVector*)((byte*)s + 164);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
@@ -685,33 +685,33 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void SetType5TextArray(DotNetNS.CPBValue* s, std.er* vctValue, int bIsRef)
+    internal static void SetType5TextArray(DotNetNS.CPBValue* s, std.StringVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 5;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.er* target = (std.er*)((byte*)s + 200);
+        std.StringVector* target = (std.StringVector*)((byte*)s + 200);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            StringVectorAssignRange(target, (std.WideString*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetType5TextArray(DotNetNS.CPBValue* s, std.er** ppValue)
+    internal static int GetType5TextArray(DotNetNS.CPBValue* s, std.StringVector** ppValue)
     {
         int result = 0; // value not returned
         if (5 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.er*)((byte*)s + 200);
+            *ppValue = (std.StringVector*)((byte*)s + 200);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetType5TextMatrix(DotNetNS.CPBValue* s, std.er* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetType5TextMatrix(DotNetNS.CPBValue* s, std.StringVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 5;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -719,11 +719,11 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.er* target = (std.er*)((byte*)s + 200);
+        std.StringVector* target = (std.StringVector*)((byte*)s + 200);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            StringVectorAssignRange(target, (std.WideString*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
     }
 
@@ -748,33 +748,33 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void SetType12TextArray(DotNetNS.CPBValue* s, std.er* vctValue, int bIsRef)
+    internal static void SetType12TextArray(DotNetNS.CPBValue* s, std.StringVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 12;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.er* target = (std.er*)((byte*)s + 351);
+        std.StringVector* target = (std.StringVector*)((byte*)s + 351);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            StringVectorAssignRange(target, (std.WideString*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetType12TextArray(DotNetNS.CPBValue* s, std.er** ppValue)
+    internal static int GetType12TextArray(DotNetNS.CPBValue* s, std.StringVector** ppValue)
     {
         int result = 0; // value not returned
         if (12 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.er*)((byte*)s + 351);
+            *ppValue = (std.StringVector*)((byte*)s + 351);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetType12TextMatrix(DotNetNS.CPBValue* s, std.er* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetType12TextMatrix(DotNetNS.CPBValue* s, std.StringVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 12;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -782,11 +782,11 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.er* target = (std.er*)((byte*)s + 351);
+        std.StringVector* target = (std.StringVector*)((byte*)s + 351);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            StringVectorAssignRange(target, (std.WideString*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
     }
 
@@ -807,33 +807,33 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void SetType13TextArray(DotNetNS.CPBValue* s, std.er* vctValue, int bIsRef)
+    internal static void SetType13TextArray(DotNetNS.CPBValue* s, std.StringVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 13;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.er* target = (std.er*)((byte*)s + 387);
+        std.StringVector* target = (std.StringVector*)((byte*)s + 387);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            StringVectorAssignRange(target, (std.WideString*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetType13TextArray(DotNetNS.CPBValue* s, std.er** ppValue)
+    internal static int GetType13TextArray(DotNetNS.CPBValue* s, std.StringVector** ppValue)
     {
         int result = 0; // value not returned
         if (13 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.er*)((byte*)s + 387);
+            *ppValue = (std.StringVector*)((byte*)s + 387);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetType13TextMatrix(DotNetNS.CPBValue* s, std.er* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetType13TextMatrix(DotNetNS.CPBValue* s, std.StringVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 13;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -841,11 +841,11 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.er* target = (std.er*)((byte*)s + 387);
+        std.StringVector* target = (std.StringVector*)((byte*)s + 387);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            StringVectorAssignRange(target, (std.WideString*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
     }
 
@@ -866,33 +866,33 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void SetType14TextArray(DotNetNS.CPBValue* s, std.er* vctValue, int bIsRef)
+    internal static void SetType14TextArray(DotNetNS.CPBValue* s, std.StringVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 14;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.er* target = (std.er*)((byte*)s + 315);
+        std.StringVector* target = (std.StringVector*)((byte*)s + 315);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            StringVectorAssignRange(target, (std.WideString*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
         *(int*)((byte*)s + 20) = 1;
     }
 
-    internal static int GetType14TextArray(DotNetNS.CPBValue* s, std.er** ppValue)
+    internal static int GetType14TextArray(DotNetNS.CPBValue* s, std.StringVector** ppValue)
     {
         int result = 0; // value not returned
         if (14 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.er*)((byte*)s + 315);
+            *ppValue = (std.StringVector*)((byte*)s + 315);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetType14TextMatrix(DotNetNS.CPBValue* s, std.er* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetType14TextMatrix(DotNetNS.CPBValue* s, std.StringVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 14;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -900,11 +900,11 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.er* target = (std.er*)((byte*)s + 315);
+        std.StringVector* target = (std.StringVector*)((byte*)s + 315);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            aip(target, (std.br*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
+            StringVectorAssignRange(target, (std.WideString*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 24));
         }
     }
 
@@ -912,13 +912,13 @@ internal unsafe partial class Module1
     /// The blob is a byte sequence, yet offset 16 is set to 0 here, as for scalars. A getter that
     /// tests offset 16 would therefore treat a blob as a single value.
     /// </summary>
-    internal static void SetBlob(DotNetNS.CPBValue* s, std.ep* vctValue, int bIsRef)
+    internal static void SetBlob(DotNetNS.CPBValue* s, std.ByteVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 11;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 0;
-        std.ep* target = (std.ep*)((byte*)s + 399);
+        std.ByteVector* target = (std.ByteVector*)((byte*)s + 399);
         if (target != vctValue)
         {
             uint first = (uint)(*(int*)vctValue);
@@ -927,12 +927,12 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static int GetBlob(DotNetNS.CPBValue* s, std.ep** ppValue)
+    internal static int GetBlob(DotNetNS.CPBValue* s, std.ByteVector** ppValue)
     {
         int result = 0; // value not returned
         if (11 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.ep*)((byte*)s + 399);
+            *ppValue = (std.ByteVector*)((byte*)s + 399);
             result = 1; // value returned
         }
         return result;
@@ -942,18 +942,18 @@ internal unsafe partial class Module1
     /// The blob array slot at offset 411 is separate from the single blob at 399. Both getters
     /// accept the same code 11, so either pointer is returned whichever form was stored.
     /// </summary>
-    internal static int GetBlobArray(DotNetNS.CPBValue* s, std.eu** ppValue)
+    internal static int GetBlobArray(DotNetNS.CPBValue* s, std.BlobVector** ppValue)
     {
         int result = 0; // value not returned
         if (11 == *(int*)((byte*)s + 4))
         {
-            *ppValue = (std.eu*)((byte*)s + 411);
+            *ppValue = (std.BlobVector*)((byte*)s + 411);
             result = 1; // value returned
         }
         return result;
     }
 
-    internal static void SetBlobMatrix(DotNetNS.CPBValue* s, std.eu* vctValue, uint lRows, uint lCols, int bIsRef)
+    internal static void SetBlobMatrix(DotNetNS.CPBValue* s, std.BlobVector* vctValue, uint lRows, uint lCols, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 11;
         *(int*)((byte*)s + 8) = bIsRef;
@@ -961,13 +961,13 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 24) = (int)lRows;
         *(int*)((byte*)s + 28) = (int)lCols;
         *(int*)((byte*)s + 16) = 1;
-        std.eu* target = (std.eu*)((byte*)s + 411);
+        std.BlobVector* target = (std.BlobVector*)((byte*)s + 411);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
             // Blob-array elements are 12 bytes each, so the span is divided by 12. For example, 36
             // bytes give 3 blobs.
-            BlobVectorAssignRange(target, (std.ep*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 12));
+            BlobVectorAssignRange(target, (std.ByteVector*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 12));
         }
     }
 

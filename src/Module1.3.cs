@@ -36,21 +36,21 @@ internal partial class Module1
 	/// Copies the array items from vArrayNull into the list at +32. Passing the same list does
 	/// nothing. The count is (end - begin) / 4, one pointer per item, which fits 32-bit pointers.
 	/// </summary>
-	internal unsafe static void SetArrayValue(CPBValue* s, el* vArrayNull)
+	internal unsafe static void SetArrayValue(CPBValue* s, ValueVector* vArrayNull)
 	{
-		el* values = (el*)((byte*)s + 32);
+		ValueVector* values = (ValueVector*)((byte*)s + 32);
 		if (values != vArrayNull)
 		{
 			int first;
 			first = *(int*)vArrayNull;
-			ajv(values, (CPBValue**)first, (uint)(*(int*)((byte*)vArrayNull + 4) - first >> 2));
+			ValueVectorAssignRange(values, (CPBValue**)first, (uint)(*(int*)((byte*)vArrayNull + 4) - first >> 2));
 		}
 	}
 	/// <summary>
 	/// Sets *ppValue to the list at +32 and returns 1 only when the array flag at +16 is set.
 	/// Otherwise it returns 0 and leaves *ppValue unchanged.
 	/// </summary>
-	internal unsafe static int GetArrayValue(CPBValue* s, el** ppValue)
+	internal unsafe static int GetArrayValue(CPBValue* s, ValueVector** ppValue)
 	{
 		int result;
 		if (*(int*)((byte*)s + 16) != 0)
@@ -159,19 +159,19 @@ internal partial class Module1
 	/// Each list is three 32-bit words: begin, end and capacity end. The size is (end - begin)
 	/// divided by the item width. Here the width is 8, so 24 bytes give 3.
 	/// </summary>
-	internal unsafe static uint UInt64VectorSize(ez* s)
+	internal unsafe static uint UInt64VectorSize(UInt64Vector* s)
 	{
 		return (uint)(*(int*)((byte*)s + 4) - *(int*)s >> 3);
 	}
-	internal unsafe static void UInt64VectorTidy(ez* s)
+	internal unsafe static void UInt64VectorTidy(UInt64Vector* s)
 	{
-		afj(s);
+		UInt64VectorFreeStorage(s);
 	}
 	/// <summary>
 	/// Sets begin, end and capacity to zero, which gives an empty list that owns no storage.
 	/// Calling it on a list that owns storage drops that storage without freeing it.
 	/// </summary>
-	internal unsafe static ez* UInt64VectorInit(ez* s)
+	internal unsafe static UInt64Vector* UInt64VectorInit(UInt64Vector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
@@ -181,7 +181,7 @@ internal partial class Module1
 	/// <summary>
 	/// Items here are 12 bytes, so the count needs a real division rather than a shift.
 	/// </summary>
-	internal unsafe static uint BlobVectorSize(eu* s)
+	internal unsafe static uint BlobVectorSize(BlobVector* s)
 	{
 		return (uint)((*(int*)((byte*)s + 4) - *(int*)s) / 12);
 	}
@@ -189,14 +189,14 @@ internal partial class Module1
 	/// Assigning a list to itself returns at once, so the list is never rebuilt from its own
 	/// storage.
 	/// </summary>
-	internal unsafe static eu* BlobVectorAssign(eu* s, eu* right)
+	internal unsafe static BlobVector* BlobVectorAssign(BlobVector* s, BlobVector* right)
 	{
-		eu* result;
+		BlobVector* result;
 		if (s != right)
 		{
 			int first;
 			first = *(int*)right;
-			BlobVectorAssignRange(s, (ep*)first, (uint)((*(int*)((byte*)right + 4) - first) / 12));
+			BlobVectorAssignRange(s, (ByteVector*)first, (uint)((*(int*)((byte*)right + 4) - first) / 12));
 			result = s;
 		}
 		else
@@ -205,24 +205,24 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void BlobVectorTidy(eu* s)
+	internal unsafe static void BlobVectorTidy(BlobVector* s)
 	{
-		afl(s);
+		BlobVectorFreeStorage(s);
 	}
-	internal unsafe static eu* BlobVectorInit(eu* s)
+	internal unsafe static BlobVector* BlobVectorInit(BlobVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static uint CharVectorSize(eq* s)
+	internal unsafe static uint CharVectorSize(CharVector* s)
 	{
 		return (uint)(*(int*)((byte*)s + 4) - *(int*)s >> 1);
 	}
-	internal unsafe static eq* CharVectorAssign(eq* s, eq* right)
+	internal unsafe static CharVector* CharVectorAssign(CharVector* s, CharVector* right)
 	{
-		eq* result;
+		CharVector* result;
 		if (s != right)
 		{
 			int first;
@@ -236,24 +236,24 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void CharVectorTidy(eq* s)
+	internal unsafe static void CharVectorTidy(CharVector* s)
 	{
-		afn(s);
+		CharVectorFreeStorage(s);
 	}
-	internal unsafe static eq* CharVectorInit(eq* s)
+	internal unsafe static CharVector* CharVectorInit(CharVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static uint ByteVectorSize(ep* s)
+	internal unsafe static uint ByteVectorSize(ByteVector* s)
 	{
 		return (uint)(*(int*)((byte*)s + 4) - *(int*)s);
 	}
-	internal unsafe static ep* ByteVectorAssign(ep* s, ep* right)
+	internal unsafe static ByteVector* ByteVectorAssign(ByteVector* s, ByteVector* right)
 	{
-		ep* result;
+		ByteVector* result;
 		if (s != right)
 		{
 			uint first;
@@ -267,11 +267,11 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void ByteVectorTidy(ep* s)
+	internal unsafe static void ByteVectorTidy(ByteVector* s)
 	{
-		afp(s);
+		ByteVectorFreeStorage(s);
 	}
-	internal unsafe static ep* ByteVectorInit(ep* s)
+	internal unsafe static ByteVector* ByteVectorInit(ByteVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
@@ -281,19 +281,19 @@ internal partial class Module1
 	/// <summary>
 	/// Each item is a 24-byte string record.
 	/// </summary>
-	internal unsafe static uint StringVectorSize(er* s)
+	internal unsafe static uint StringVectorSize(StringVector* s)
 	{
 		return (uint)((*(int*)((byte*)s + 4) - *(int*)s) / 24);
 	}
-	internal unsafe static er* StringVectorAssign(er* s, er* right)
+	internal unsafe static StringVector* StringVectorAssign(StringVector* s, StringVector* right)
 	{
-		er* result;
+		StringVector* result;
 		if (s != right)
 		{
 			int first;
 			first = *(int*)right;
-			// Copies the count of 24-byte items from the source range with aip.
-			aip(s, (br*)first, (uint)((*(int*)((byte*)right + 4) - first) / 24));
+			// Copies the count of 24-byte items from the source range with StringVectorAssignRange.
+			StringVectorAssignRange(s, (WideString*)first, (uint)((*(int*)((byte*)right + 4) - first) / 24));
 			result = s;
 		}
 		else
@@ -302,24 +302,24 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void StringVectorTidy(er* s)
+	internal unsafe static void StringVectorTidy(StringVector* s)
 	{
-		afr(s);
+		StringVectorFreeStorage(s);
 	}
-	internal unsafe static er* StringVectorInit(er* s)
+	internal unsafe static StringVector* StringVectorInit(StringVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static uint DoubleVectorSize(et* s)
+	internal unsafe static uint DoubleVectorSize(DoubleVector* s)
 	{
 		return (uint)(*(int*)((byte*)s + 4) - *(int*)s >> 3);
 	}
-	internal unsafe static et* DoubleVectorAssign(et* s, et* right)
+	internal unsafe static DoubleVector* DoubleVectorAssign(DoubleVector* s, DoubleVector* right)
 	{
-		et* result;
+		DoubleVector* result;
 		if (s != right)
 		{
 			int first;
@@ -333,24 +333,24 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void DoubleVectorTidy(et* s)
+	internal unsafe static void DoubleVectorTidy(DoubleVector* s)
 	{
-		aft(s);
+		DoubleVectorFreeStorage(s);
 	}
-	internal unsafe static et* DoubleVectorInit(et* s)
+	internal unsafe static DoubleVector* DoubleVectorInit(DoubleVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static uint FloatVectorSize(es* s)
+	internal unsafe static uint FloatVectorSize(FloatVector* s)
 	{
 		return (uint)(*(int*)((byte*)s + 4) - *(int*)s >> 2);
 	}
-	internal unsafe static es* FloatVectorAssign(es* s, es* right)
+	internal unsafe static FloatVector* FloatVectorAssign(FloatVector* s, FloatVector* right)
 	{
-		es* result;
+		FloatVector* result;
 		if (s != right)
 		{
 			int first;
@@ -364,24 +364,24 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void FloatVectorTidy(es* s)
+	internal unsafe static void FloatVectorTidy(FloatVector* s)
 	{
-		afv(s);
+		FloatVectorFreeStorage(s);
 	}
-	internal unsafe static es* FloatVectorInit(es* s)
+	internal unsafe static FloatVector* FloatVectorInit(FloatVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static uint IntVectorSize(eo* s)
+	internal unsafe static uint IntVectorSize(IntVector* s)
 	{
 		return (uint)(*(int*)((byte*)s + 4) - *(int*)s >> 2);
 	}
-	internal unsafe static eo* IntVectorAssign(eo* s, eo* right)
+	internal unsafe static IntVector* IntVectorAssign(IntVector* s, IntVector* right)
 	{
-		eo* result;
+		IntVector* result;
 		if (s != right)
 		{
 			int first;
@@ -395,24 +395,24 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void IntVectorTidy(eo* s)
+	internal unsafe static void IntVectorTidy(IntVector* s)
 	{
-		afx(s);
+		IntVectorFreeStorage(s);
 	}
-	internal unsafe static eo* IntVectorInit(eo* s)
+	internal unsafe static IntVector* IntVectorInit(IntVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static uint LongVectorSize(en* s)
+	internal unsafe static uint LongVectorSize(LongVector* s)
 	{
 		return (uint)(*(int*)((byte*)s + 4) - *(int*)s >> 3);
 	}
-	internal unsafe static en* LongVectorAssign(en* s, en* right)
+	internal unsafe static LongVector* LongVectorAssign(LongVector* s, LongVector* right)
 	{
-		en* result;
+		LongVector* result;
 		if (s != right)
 		{
 			int first;
@@ -426,29 +426,29 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void LongVectorTidy(en* s)
+	internal unsafe static void LongVectorTidy(LongVector* s)
 	{
-		afz(s);
+		LongVectorFreeStorage(s);
 	}
-	internal unsafe static en* LongVectorInit(en* s)
+	internal unsafe static LongVector* LongVectorInit(LongVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static uint UIntVectorSize(em* s)
+	internal unsafe static uint UIntVectorSize(UIntVector* s)
 	{
 		return (uint)(*(int*)((byte*)s + 4) - *(int*)s >> 2);
 	}
-	internal unsafe static em* UIntVectorAssign(em* s, em* right)
+	internal unsafe static UIntVector* UIntVectorAssign(UIntVector* s, UIntVector* right)
 	{
-		em* result;
+		UIntVector* result;
 		if (s != right)
 		{
 			int first;
 			first = *(int*)right;
-			ajj(s, (uint*)first, (uint)(*(int*)((byte*)right + 4) - first >> 2));
+			UIntVectorAssignRange(s, (uint*)first, (uint)(*(int*)((byte*)right + 4) - first >> 2));
 			result = s;
 		}
 		else
@@ -457,29 +457,29 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void UIntVectorTidy(em* s)
+	internal unsafe static void UIntVectorTidy(UIntVector* s)
 	{
-		agb(s);
+		UIntVectorFreeStorage(s);
 	}
-	internal unsafe static em* UIntVectorInit(em* s)
+	internal unsafe static UIntVector* UIntVectorInit(UIntVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static uint ShortVectorSize(ek* s)
+	internal unsafe static uint UShortVectorSize(UShortVector* s)
 	{
 		return (uint)(*(int*)((byte*)s + 4) - *(int*)s >> 1);
 	}
-	internal unsafe static ek* ShortVectorAssign(ek* s, ek* right)
+	internal unsafe static UShortVector* UShortVectorAssign(UShortVector* s, UShortVector* right)
 	{
-		ek* result;
+		UShortVector* result;
 		if (s != right)
 		{
 			int first;
 			first = *(int*)right;
-			ajn(s, (short*)first, (uint)(*(int*)((byte*)right + 4) - first >> 1));
+			UShortVectorAssignRange(s, (short*)first, (uint)(*(int*)((byte*)right + 4) - first >> 1));
 			result = s;
 		}
 		else
@@ -488,29 +488,29 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void ShortVectorTidy(ek* s)
+	internal unsafe static void UShortVectorTidy(UShortVector* s)
 	{
-		agd(s);
+		UShortVectorFreeStorage(s);
 	}
-	internal unsafe static ek* ShortVectorInit(ek* s)
+	internal unsafe static UShortVector* UShortVectorInit(UShortVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static uint UShortVectorSize(ej* s)
+	internal unsafe static uint ShortVectorSize(ShortVector* s)
 	{
 		return (uint)(*(int*)((byte*)s + 4) - *(int*)s >> 1);
 	}
-	internal unsafe static ej* UShortVectorAssign(ej* s, ej* right)
+	internal unsafe static ShortVector* ShortVectorAssign(ShortVector* s, ShortVector* right)
 	{
-		ej* result;
+		ShortVector* result;
 		if (s != right)
 		{
 			int first;
 			first = *(int*)right;
-			ajr(s, (ushort*)first, (uint)(*(int*)((byte*)right + 4) - first >> 1));
+			ShortVectorAssignRange(s, (ushort*)first, (uint)(*(int*)((byte*)right + 4) - first >> 1));
 			result = s;
 		}
 		else
@@ -519,11 +519,11 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void UShortVectorTidy(ej* s)
+	internal unsafe static void ShortVectorTidy(ShortVector* s)
 	{
-		agf(s);
+		ShortVectorFreeStorage(s);
 	}
-	internal unsafe static ej* UShortVectorInit(ej* s)
+	internal unsafe static ShortVector* ShortVectorInit(ShortVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
@@ -533,18 +533,18 @@ internal partial class Module1
 	/// <summary>
 	/// Items are 4-byte value pointers.
 	/// </summary>
-	internal unsafe static uint ValueVectorSize(el* s)
+	internal unsafe static uint ValueVectorSize(ValueVector* s)
 	{
 		return (uint)(*(int*)((byte*)s + 4) - *(int*)s >> 2);
 	}
-	internal unsafe static el* ValueVectorAssign(el* s, el* right)
+	internal unsafe static ValueVector* ValueVectorAssign(ValueVector* s, ValueVector* right)
 	{
-		el* result;
+		ValueVector* result;
 		if (s != right)
 		{
 			int first;
 			first = *(int*)right;
-			ajv(s, (CPBValue**)first, (uint)(*(int*)((byte*)right + 4) - first >> 2));
+			ValueVectorAssignRange(s, (CPBValue**)first, (uint)(*(int*)((byte*)right + 4) - first >> 2));
 			result = s;
 		}
 		else
@@ -553,11 +553,11 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static void ValueVectorTidy(el* s)
+	internal unsafe static void ValueVectorTidy(ValueVector* s)
 	{
-		agh(s);
+		ValueVectorFreeStorage(s);
 	}
-	internal unsafe static el* ValueVectorInit(el* s)
+	internal unsafe static ValueVector* ValueVectorInit(ValueVector* s)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
@@ -569,7 +569,7 @@ internal partial class Module1
 	/// follows the char. When the capacity word at +20 is above 7, the text lives behind the
 	/// pointer stored at the start. Otherwise it lives inline in the first bytes.
 	/// </summary>
-	internal unsafe static br* StringAssignChar(br* s, [MarshalAs(UnmanagedType.U2)] char ch)
+	internal unsafe static WideString* StringAssignChar(WideString* s, [MarshalAs(UnmanagedType.U2)] char ch)
 	{
 		*(int*)((byte*)s + 16) = 1;
 		char* buffer = (char*)s;
@@ -583,132 +583,132 @@ internal partial class Module1
 		buffer[1] = '\0';
 		return s;
 	}
-	internal unsafe static void StringAllocDestroy(bx* value)
+	internal unsafe static void StringAllocDestroy(WideStringPair* value)
 	{
 	}
-	internal unsafe static void StringValDestroy(cc* value)
+	internal unsafe static void StringValDestroy(WideStringVal* value)
 	{
 	}
-	internal unsafe static fa* BlobVectorGetAl(eu* value)
+	internal unsafe static BlobAllocator* BlobVectorGetAl(BlobVector* value)
 	{
-		return (fa*)value;
+		return (BlobAllocator*)value;
 	}
-	internal unsafe static fa* BlobVectorGetAlConst(eu* value)
+	internal unsafe static BlobAllocator* BlobVectorGetAlConst(BlobVector* value)
 	{
-		return (fa*)value;
+		return (BlobAllocator*)value;
 	}
-	internal unsafe static cf* CharVectorGetAl(eq* value)
+	internal unsafe static CharAllocator* CharVectorGetAl(CharVector* value)
 	{
-		return (cf*)value;
+		return (CharAllocator*)value;
 	}
-	internal unsafe static cf* CharVectorGetAlConst(eq* value)
+	internal unsafe static CharAllocator* CharVectorGetAlConst(CharVector* value)
 	{
-		return (cf*)value;
+		return (CharAllocator*)value;
 	}
-	internal unsafe static fb* ByteVectorGetAl(ep* value)
+	internal unsafe static ByteAllocator* ByteVectorGetAl(ByteVector* value)
 	{
-		return (fb*)value;
+		return (ByteAllocator*)value;
 	}
-	internal unsafe static fb* ByteVectorGetAlConst(ep* value)
+	internal unsafe static ByteAllocator* ByteVectorGetAlConst(ByteVector* value)
 	{
-		return (fb*)value;
+		return (ByteAllocator*)value;
 	}
-	internal unsafe static fc* StringVectorGetAl(er* value)
+	internal unsafe static StringAllocator* StringVectorGetAl(StringVector* value)
 	{
-		return (fc*)value;
+		return (StringAllocator*)value;
 	}
-	internal unsafe static fc* StringVectorGetAlConst(er* value)
+	internal unsafe static StringAllocator* StringVectorGetAlConst(StringVector* value)
 	{
-		return (fc*)value;
+		return (StringAllocator*)value;
 	}
-	internal unsafe static fd* DoubleVectorGetAl(et* value)
+	internal unsafe static DoubleAllocator* DoubleVectorGetAl(DoubleVector* value)
 	{
-		return (fd*)value;
+		return (DoubleAllocator*)value;
 	}
-	internal unsafe static fd* DoubleVectorGetAlConst(et* value)
+	internal unsafe static DoubleAllocator* DoubleVectorGetAlConst(DoubleVector* value)
 	{
-		return (fd*)value;
+		return (DoubleAllocator*)value;
 	}
-	internal unsafe static fe* FloatVectorGetAl(es* value)
+	internal unsafe static FloatAllocator* FloatVectorGetAl(FloatVector* value)
 	{
-		return (fe*)value;
+		return (FloatAllocator*)value;
 	}
-	internal unsafe static fe* FloatVectorGetAlConst(es* value)
+	internal unsafe static FloatAllocator* FloatVectorGetAlConst(FloatVector* value)
 	{
-		return (fe*)value;
+		return (FloatAllocator*)value;
 	}
-	internal unsafe static ff* IntVectorGetAl(eo* value)
+	internal unsafe static IntAllocator* IntVectorGetAl(IntVector* value)
 	{
-		return (ff*)value;
+		return (IntAllocator*)value;
 	}
-	internal unsafe static ff* IntVectorGetAlConst(eo* value)
+	internal unsafe static IntAllocator* IntVectorGetAlConst(IntVector* value)
 	{
-		return (ff*)value;
+		return (IntAllocator*)value;
 	}
-	internal unsafe static fg* LongVectorGetAl(en* value)
+	internal unsafe static LongAllocator* LongVectorGetAl(LongVector* value)
 	{
-		return (fg*)value;
+		return (LongAllocator*)value;
 	}
-	internal unsafe static fg* LongVectorGetAlConst(en* value)
+	internal unsafe static LongAllocator* LongVectorGetAlConst(LongVector* value)
 	{
-		return (fg*)value;
+		return (LongAllocator*)value;
 	}
-	internal unsafe static fh* UIntVectorGetAl(em* value)
+	internal unsafe static UIntAllocator* UIntVectorGetAl(UIntVector* value)
 	{
-		return (fh*)value;
+		return (UIntAllocator*)value;
 	}
-	internal unsafe static fh* UIntVectorGetAlConst(em* value)
+	internal unsafe static UIntAllocator* UIntVectorGetAlConst(UIntVector* value)
 	{
-		return (fh*)value;
+		return (UIntAllocator*)value;
 	}
-	internal unsafe static fi* ShortVectorGetAl(ek* value)
+	internal unsafe static UShortAllocator* UShortVectorGetAl(UShortVector* value)
 	{
-		return (fi*)value;
+		return (UShortAllocator*)value;
 	}
-	internal unsafe static fi* ShortVectorGetAlConst(ek* value)
+	internal unsafe static UShortAllocator* UShortVectorGetAlConst(UShortVector* value)
 	{
-		return (fi*)value;
+		return (UShortAllocator*)value;
 	}
-	internal unsafe static fj* UShortVectorGetAl(ej* value)
+	internal unsafe static ShortAllocator* ShortVectorGetAl(ShortVector* value)
 	{
-		return (fj*)value;
+		return (ShortAllocator*)value;
 	}
-	internal unsafe static fj* UShortVectorGetAlConst(ej* value)
+	internal unsafe static ShortAllocator* ShortVectorGetAlConst(ShortVector* value)
 	{
-		return (fj*)value;
+		return (ShortAllocator*)value;
 	}
-	internal unsafe static fk* ValueVectorGetAl(el* value)
+	internal unsafe static ValueAllocator* ValueVectorGetAl(ValueVector* value)
 	{
-		return (fk*)value;
+		return (ValueAllocator*)value;
 	}
-	internal unsafe static fk* ValueVectorGetAlConst(el* value)
+	internal unsafe static ValueAllocator* ValueVectorGetAlConst(ValueVector* value)
 	{
-		return (fk*)value;
+		return (ValueAllocator*)value;
 	}
-	internal unsafe static cf* StringGetAl(br* value)
+	internal unsafe static CharAllocator* StringGetAl(WideString* value)
 	{
-		return (cf*)value;
+		return (CharAllocator*)value;
 	}
 	/// <summary>
 	/// Resets the string to empty inline storage: length 0, capacity 7, and a null in the first
 	/// slot. Any heap buffer the string held is not released here.
 	/// </summary>
-	internal unsafe static void StringTidyInit(br* s)
+	internal unsafe static void StringTidyInit(WideString* s)
 	{
 		*(int*)((byte*)s + 16) = 0;
 		*(int*)((byte*)s + 20) = 7;
 		*(char*)s = '\0';
 	}
-	internal unsafe static void StringBufferDestroy(cc._Bxty* value)
+	internal unsafe static void StringBufferDestroy(WideStringVal._Bxty* value)
 	{
 	}
 	internal unsafe static void CharTraitsAssign(char* left, char* right)
 	{
 		*(char*)left = *(char*)right;
 	}
-	internal unsafe static fl* UInt64VectorGetAl(ez* value)
+	internal unsafe static UInt64Allocator* UInt64VectorGetAl(UInt64Vector* value)
 	{
-		return (fl*)value;
+		return (UInt64Allocator*)value;
 	}
 	/// <summary>
 	/// On a tie it returns left. It returns a pointer to one of its arguments, not a copy of the
@@ -727,107 +727,107 @@ internal partial class Module1
 		}
 		return result;
 	}
-	internal unsafe static fa* BlobPairGetFirst(fm* value)
+	internal unsafe static BlobAllocator* BlobPairGetFirst(BlobPair* value)
 	{
-		return (fa*)value;
+		return (BlobAllocator*)value;
 	}
-	internal unsafe static fa* BlobPairGetFirstConst(fm* value)
+	internal unsafe static BlobAllocator* BlobPairGetFirstConst(BlobPair* value)
 	{
-		return (fa*)value;
+		return (BlobAllocator*)value;
 	}
-	internal unsafe static cf* CharPairGetFirst(fn* value)
+	internal unsafe static CharAllocator* CharPairGetFirst(CharPair* value)
 	{
-		return (cf*)value;
+		return (CharAllocator*)value;
 	}
-	internal unsafe static cf* CharPairGetFirstConst(fn* value)
+	internal unsafe static CharAllocator* CharPairGetFirstConst(CharPair* value)
 	{
-		return (cf*)value;
+		return (CharAllocator*)value;
 	}
-	internal unsafe static fb* BytePairGetFirst(fo* value)
+	internal unsafe static ByteAllocator* BytePairGetFirst(BytePair* value)
 	{
-		return (fb*)value;
+		return (ByteAllocator*)value;
 	}
-	internal unsafe static fb* BytePairGetFirstConst(fo* value)
+	internal unsafe static ByteAllocator* BytePairGetFirstConst(BytePair* value)
 	{
-		return (fb*)value;
+		return (ByteAllocator*)value;
 	}
-	internal unsafe static fc* StringPairGetFirst(fp* value)
+	internal unsafe static StringAllocator* StringPairGetFirst(StringPair* value)
 	{
-		return (fc*)value;
+		return (StringAllocator*)value;
 	}
-	internal unsafe static fc* StringPairGetFirstConst(fp* value)
+	internal unsafe static StringAllocator* StringPairGetFirstConst(StringPair* value)
 	{
-		return (fc*)value;
+		return (StringAllocator*)value;
 	}
-	internal unsafe static fd* DoublePairGetFirst(fq* value)
+	internal unsafe static DoubleAllocator* DoublePairGetFirst(DoublePair* value)
 	{
-		return (fd*)value;
+		return (DoubleAllocator*)value;
 	}
-	internal unsafe static fd* DoublePairGetFirstConst(fq* value)
+	internal unsafe static DoubleAllocator* DoublePairGetFirstConst(DoublePair* value)
 	{
-		return (fd*)value;
+		return (DoubleAllocator*)value;
 	}
-	internal unsafe static fe* FloatPairGetFirst(fr* value)
+	internal unsafe static FloatAllocator* FloatPairGetFirst(FloatPair* value)
 	{
-		return (fe*)value;
+		return (FloatAllocator*)value;
 	}
-	internal unsafe static fe* FloatPairGetFirstConst(fr* value)
+	internal unsafe static FloatAllocator* FloatPairGetFirstConst(FloatPair* value)
 	{
-		return (fe*)value;
+		return (FloatAllocator*)value;
 	}
-	internal unsafe static ff* IntPairGetFirst(fs* value)
+	internal unsafe static IntAllocator* IntPairGetFirst(IntPair* value)
 	{
-		return (ff*)value;
+		return (IntAllocator*)value;
 	}
-	internal unsafe static ff* IntPairGetFirstConst(fs* value)
+	internal unsafe static IntAllocator* IntPairGetFirstConst(IntPair* value)
 	{
-		return (ff*)value;
+		return (IntAllocator*)value;
 	}
-	internal unsafe static fg* LongPairGetFirst(ft* value)
+	internal unsafe static LongAllocator* LongPairGetFirst(LongPair* value)
 	{
-		return (fg*)value;
+		return (LongAllocator*)value;
 	}
-	internal unsafe static fg* LongPairGetFirstConst(ft* value)
+	internal unsafe static LongAllocator* LongPairGetFirstConst(LongPair* value)
 	{
-		return (fg*)value;
+		return (LongAllocator*)value;
 	}
-	internal unsafe static fh* UIntPairGetFirst(fu* value)
+	internal unsafe static UIntAllocator* UIntPairGetFirst(UIntPair* value)
 	{
-		return (fh*)value;
+		return (UIntAllocator*)value;
 	}
-	internal unsafe static fh* UIntPairGetFirstConst(fu* value)
+	internal unsafe static UIntAllocator* UIntPairGetFirstConst(UIntPair* value)
 	{
-		return (fh*)value;
+		return (UIntAllocator*)value;
 	}
-	internal unsafe static fi* ShortPairGetFirst(fv* value)
+	internal unsafe static UShortAllocator* UShortPairGetFirst(UShortPair* value)
 	{
-		return (fi*)value;
+		return (UShortAllocator*)value;
 	}
-	internal unsafe static fi* ShortPairGetFirstConst(fv* value)
+	internal unsafe static UShortAllocator* UShortPairGetFirstConst(UShortPair* value)
 	{
-		return (fi*)value;
+		return (UShortAllocator*)value;
 	}
-	internal unsafe static fj* UShortPairGetFirst(fw* value)
+	internal unsafe static ShortAllocator* ShortPairGetFirst(ShortPair* value)
 	{
-		return (fj*)value;
+		return (ShortAllocator*)value;
 	}
-	internal unsafe static fj* UShortPairGetFirstConst(fw* value)
+	internal unsafe static ShortAllocator* ShortPairGetFirstConst(ShortPair* value)
 	{
-		return (fj*)value;
+		return (ShortAllocator*)value;
 	}
-	internal unsafe static fk* ValuePairGetFirst(fx* value)
+	internal unsafe static ValueAllocator* ValuePairGetFirst(ValuePair* value)
 	{
-		return (fk*)value;
+		return (ValueAllocator*)value;
 	}
-	internal unsafe static fk* ValuePairGetFirstConst(fx* value)
+	internal unsafe static ValueAllocator* ValuePairGetFirstConst(ValuePair* value)
 	{
-		return (fk*)value;
+		return (ValueAllocator*)value;
 	}
-	internal unsafe static cf* StringAllocGetAl(bx* value)
+	internal unsafe static CharAllocator* StringAllocGetAl(WideStringPair* value)
 	{
-		return (cf*)value;
+		return (CharAllocator*)value;
 	}
-	internal unsafe static void StringValOrphanAll(cc* s)
+	internal unsafe static void StringValOrphanAll(WideStringVal* s)
 	{
 	}
 	/// <summary>
@@ -835,7 +835,7 @@ internal partial class Module1
 	/// exceeds 7.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool StringValLargeMode(cc* s)
+	internal unsafe static bool StringValLargeMode(WideStringVal* s)
 	{
 		bool result;
 		if ((uint)(*(int*)((byte*)s + 20)) > 7u)
@@ -865,9 +865,9 @@ internal partial class Module1
 		}
 		return (uint)(int)((long)ptr - (long)_First >> 1);
 	}
-	internal unsafe static fl* UInt64PairGetFirst(fy* value)
+	internal unsafe static UInt64Allocator* UInt64PairGetFirst(UInt64Pair* value)
 	{
-		return (fl*)value;
+		return (UInt64Allocator*)value;
 	}
 	/// <summary>
 	/// _Count is in chars and is shifted left to get bytes, so 5 chars copy 10 bytes. memmove
@@ -878,7 +878,7 @@ internal partial class Module1
 		memmove(_First1, _First2, _Count << 1);
 		return _First1;
 	}
-	internal unsafe static fy* UInt64PairInit(fy* s, _Zero_then_variadic_args_t tag)
+	internal unsafe static UInt64Pair* UInt64PairInit(UInt64Pair* s, _Zero_then_variadic_args_t tag)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
@@ -887,10 +887,10 @@ internal partial class Module1
 	}
 	/// <summary>
 	/// Resizes the list to newSize items of 12 bytes each. An equal size does nothing. A smaller
-	/// size passes the dropped tail to afp. A larger size beyond capacity calls apb; within
-	/// capacity it builds the new items after the old end with apc.
+	/// size passes the dropped tail to ByteVectorFreeStorage. A larger size beyond capacity calls BlobVectorResizeReallocate; within
+	/// capacity it builds the new items after the old end with BlobUninitializedValueConstructCount.
 	/// </summary>
-	internal unsafe static void BlobVectorResize(eu* s, uint newSize, _Value_init_tag* value)
+	internal unsafe static void BlobVectorResize(BlobVector* s, uint newSize, _Value_init_tag* value)
 	{
 		int last = *(int*)((byte*)s + 4);
 		int begin = *(int*)s;
@@ -898,14 +898,14 @@ internal partial class Module1
 		if (newSize < oldSize)
 		{
 			int newLast = (int)(newSize * 12u) + begin;
-			ep* end = (ep*)last;
-			ep* current = (ep*)newLast;
+			ByteVector* end = (ByteVector*)last;
+			ByteVector* current = (ByteVector*)newLast;
 			if (current != end)
 			{
 				do
 				{
-					afp(current);
-					current = (ep*)((byte*)current + 12);
+					ByteVectorFreeStorage(current);
+					current = (ByteVector*)((byte*)current + 12);
 				}
 				while (current != end);
 			}
@@ -917,34 +917,34 @@ internal partial class Module1
 			// is room for 4 items.
 			if (newSize > (uint)((*(int*)((byte*)s + 8) - begin) / 12))
 			{
-				apb(s, newSize, value);
+				BlobVectorResizeReallocate(s, newSize, value);
 			}
 			else
 			{
-				ep* end = (ep*)last;
-				*(int*)((byte*)s + 4) = (int)apc(end, newSize - oldSize, (fa*)s);
+				ByteVector* end = (ByteVector*)last;
+				*(int*)((byte*)s + 4) = (int)BlobUninitializedValueConstructCount(end, newSize - oldSize, (BlobAllocator*)s);
 			}
 		}
 	}
-	internal unsafe static eu* MoveBlobVector(eu* _Val)
+	internal unsafe static BlobVector* MoveBlobVector(BlobVector* _Val)
 	{
 		return _Val;
 	}
-	internal unsafe static void BlobAllocatorCopy(fa* left, fa* right)
+	internal unsafe static void BlobAllocatorCopy(BlobAllocator* left, BlobAllocator* right)
 	{
 	}
 	/// <summary>
 	/// Makes this list hold _Newsize items copied from _First, each item 12 bytes. When capacity is
-	/// too small it calls aku and then ape on the fresh storage. Otherwise it reuses the storage in
+	/// too small it calls BlobVectorClearAndReserve and then BlobUninitializedCopyCount on the fresh storage. Otherwise it reuses the storage in
 	/// place.
 	/// </summary>
-	internal unsafe static void BlobVectorAssignRange(eu* s, ep* _First, uint _Newsize)
+	internal unsafe static void BlobVectorAssignRange(BlobVector* s, ByteVector* _First, uint _Newsize)
 	{
 		int begin = *(int*)s;
 		if (_Newsize > (uint)((*(int*)((byte*)s + 8) - begin) / 12))
 		{
-			aku(s, _Newsize);
-			*(int*)((byte*)s + 4) = (int)ape(_First, _Newsize, (ep*)(*(int*)s), (fa*)s);
+			BlobVectorClearAndReserve(s, _Newsize);
+			*(int*)((byte*)s + 4) = (int)BlobUninitializedCopyCount(_First, _Newsize, (ByteVector*)(*(int*)s), (BlobAllocator*)s);
 		}
 		else
 		{
@@ -953,18 +953,18 @@ internal partial class Module1
 			if (_Newsize <= oldSize)
 			{
 				// This branch shrinks within capacity. It copies the first _Newsize items over the
-				// front, then passes each item in [newLast, old end) to afp before moving the end
+				// front, then passes each item in [newLast, old end) to ByteVectorFreeStorage before moving the end
 				// pointer. That order means nothing past the new end is left holding storage.
 				int newLast = (int)(_Newsize * 12u) + begin;
-				apg(_First, _Newsize, (ep*)begin);
-				ep* end = (ep*)(*(int*)((byte*)s + 4));
-				ep* current = (ep*)newLast;
+				BlobCopyCount(_First, _Newsize, (ByteVector*)begin);
+				ByteVector* end = (ByteVector*)(*(int*)((byte*)s + 4));
+				ByteVector* current = (ByteVector*)newLast;
 				if (current != end)
 				{
 					do
 					{
-						afp(current);
-						current = (ep*)((byte*)current + 12);
+						ByteVectorFreeStorage(current);
+						current = (ByteVector*)((byte*)current + 12);
 					}
 					while (current != end);
 				}
@@ -974,10 +974,10 @@ internal partial class Module1
 			{
 				// This branch grows within capacity. The existing items are reassigned one by one,
 				// and then the remaining _Newsize - oldSize items are built after the old end by
-				// ape. For example, with oldSize 2 and _Newsize 5, two items are reassigned and
+				// BlobUninitializedCopyCount. For example, with oldSize 2 and _Newsize 5, two items are reassigned and
 				// three are appended.
-				ep* current = (ep*)begin;
-				if (current != (ep*)last)
+				ByteVector* current = (ByteVector*)begin;
+				if (current != (ByteVector*)last)
 				{
 					do
 					{
@@ -988,41 +988,41 @@ internal partial class Module1
 							uint first = (uint)(*(int*)_First);
 							ByteVectorAssignRange(current, (byte*)first, (uint)(*(int*)((byte*)_First + 4)) - first);
 						}
-						current = (ep*)((byte*)current + 12);
-						_First = (ep*)((byte*)_First + 12);
+						current = (ByteVector*)((byte*)current + 12);
+						_First = (ByteVector*)((byte*)_First + 12);
 					}
-					while (current != (ep*)(*(int*)((byte*)s + 4)));
+					while (current != (ByteVector*)(*(int*)((byte*)s + 4)));
 				}
-				*(int*)((byte*)s + 4) = (int)ape(_First, _Newsize - oldSize, (ep*)(*(int*)((byte*)s + 4)), (fa*)s);
+				*(int*)((byte*)s + 4) = (int)BlobUninitializedCopyCount(_First, _Newsize - oldSize, (ByteVector*)(*(int*)((byte*)s + 4)), (BlobAllocator*)s);
 			}
 		}
 	}
-	internal unsafe static fm* BlobPairInit(fm* s, _Zero_then_variadic_args_t tag)
+	internal unsafe static BlobPair* BlobPairInit(BlobPair* s, _Zero_then_variadic_args_t tag)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static eq* MoveCharVector(eq* _Val)
+	internal unsafe static CharVector* MoveCharVector(CharVector* _Val)
 	{
 		return _Val;
 	}
-	internal unsafe static void CharAllocatorCopy(cf* left, cf* right)
+	internal unsafe static void CharAllocatorCopy(CharAllocator* left, CharAllocator* right)
 	{
 	}
 	/// <summary>
-	/// Same three-way plan as the 12-byte list, for 2-byte chars: reallocate with akx when capacity
+	/// Same three-way plan as the 12-byte list, for 2-byte chars: reallocate with CharVectorClearAndReserve when capacity
 	/// is too small, overwrite in place when shrinking, or overwrite oldSize chars and append the
-	/// rest with api. Plain chars need no per-item teardown when the list shrinks.
+	/// rest with CharUninitializedCopyCount. Plain chars need no per-item teardown when the list shrinks.
 	/// </summary>
-	internal unsafe static void CharVectorAssignRange(eq* s, char* _First, uint _Newsize)
+	internal unsafe static void CharVectorAssignRange(CharVector* s, char* _First, uint _Newsize)
 	{
 		int begin = *(int*)s;
 		if (_Newsize > (uint)(*(int*)((byte*)s + 8) - begin >> 1))
 		{
-			akx(s, _Newsize);
-			*(int*)((byte*)s + 4) = (int)api(_First, _Newsize, (char*)(*(int*)s), (cf*)s);
+			CharVectorClearAndReserve(s, _Newsize);
+			*(int*)((byte*)s + 4) = (int)CharUninitializedCopyCount(_First, _Newsize, (char*)(*(int*)s), (CharAllocator*)s);
 		}
 		else
 		{
@@ -1030,44 +1030,44 @@ internal partial class Module1
 			if (_Newsize <= oldSize)
 			{
 				int newLast = (int)(_Newsize * 2u) + begin;
-				apk(_First, _Newsize, (char*)begin);
+				CharCopyCount(_First, _Newsize, (char*)begin);
 				*(int*)((byte*)s + 4) = newLast;
 			}
 			else
 			{
-				// Copies the first oldSize chars, then moves _First past them so that api appends
+				// Copies the first oldSize chars, then moves _First past them so that CharUninitializedCopyCount appends
 				// only the new tail.
-				apk(_First, oldSize, (char*)begin);
+				CharCopyCount(_First, oldSize, (char*)begin);
 				_First += oldSize;
-				*(int*)((byte*)s + 4) = (int)api(_First, _Newsize - oldSize, (char*)(*(int*)((byte*)s + 4)), (cf*)s);
+				*(int*)((byte*)s + 4) = (int)CharUninitializedCopyCount(_First, _Newsize - oldSize, (char*)(*(int*)((byte*)s + 4)), (CharAllocator*)s);
 			}
 		}
 	}
-	internal unsafe static fn* CharPairInit(fn* s, _Zero_then_variadic_args_t tag)
+	internal unsafe static CharPair* CharPairInit(CharPair* s, _Zero_then_variadic_args_t tag)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static ep* MoveByteVector(ep* _Val)
+	internal unsafe static ByteVector* MoveByteVector(ByteVector* _Val)
 	{
 		return _Val;
 	}
-	internal unsafe static void ByteAllocatorCopy(fb* left, fb* right)
+	internal unsafe static void ByteAllocatorCopy(ByteAllocator* left, ByteAllocator* right)
 	{
 	}
 	/// <summary>
 	/// Byte version of the assign plan. Sizes are raw byte differences, so there is no shift. For
 	/// example, begin 0x2000 and end 0x2005 give oldSize 5.
 	/// </summary>
-	internal unsafe static void ByteVectorAssignRange(ep* s, byte* _First, uint _Newsize)
+	internal unsafe static void ByteVectorAssignRange(ByteVector* s, byte* _First, uint _Newsize)
 	{
 		uint begin = (uint)(*(int*)s);
 		if (_Newsize > (uint)(*(int*)((byte*)s + 8) - (int)begin))
 		{
-			akz(s, _Newsize);
-			*(int*)((byte*)s + 4) = (int)apn(_First, _Newsize, (byte*)(*(int*)s), (fb*)s);
+			ByteVectorClearAndReserve(s, _Newsize);
+			*(int*)((byte*)s + 4) = (int)ByteUninitializedCopyCount(_First, _Newsize, (byte*)(*(int*)s), (ByteAllocator*)s);
 		}
 		else
 		{
@@ -1075,55 +1075,55 @@ internal partial class Module1
 			if (_Newsize <= oldSize)
 			{
 				byte* ptr = (byte*)(begin + _Newsize);
-				app(_First, _Newsize, (byte*)begin);
+				ByteCopyCount(_First, _Newsize, (byte*)begin);
 				*(int*)((byte*)s + 4) = (int)ptr;
 			}
 			else
 			{
-				app(_First, oldSize, (byte*)begin);
+				ByteCopyCount(_First, oldSize, (byte*)begin);
 				_First += oldSize;
-				*(int*)((byte*)s + 4) = (int)apn(_First, _Newsize - oldSize, (byte*)(*(int*)((byte*)s + 4)), (fb*)s);
+				*(int*)((byte*)s + 4) = (int)ByteUninitializedCopyCount(_First, _Newsize - oldSize, (byte*)(*(int*)((byte*)s + 4)), (ByteAllocator*)s);
 			}
 		}
 	}
-	internal unsafe static fo* BytePairInit(fo* s, _Zero_then_variadic_args_t tag)
+	internal unsafe static BytePair* BytePairInit(BytePair* s, _Zero_then_variadic_args_t tag)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static er* MoveStringVector(er* _Val)
+	internal unsafe static StringVector* MoveStringVector(StringVector* _Val)
 	{
 		return _Val;
 	}
-	internal unsafe static void StringAllocatorCopy(fc* left, fc* right)
+	internal unsafe static void StringAllocatorCopy(StringAllocator* left, StringAllocator* right)
 	{
 	}
-	internal unsafe static fp* StringPairInit(fp* s, _Zero_then_variadic_args_t tag)
+	internal unsafe static StringPair* StringPairInit(StringPair* s, _Zero_then_variadic_args_t tag)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static et* MoveDoubleVector(et* _Val)
+	internal unsafe static DoubleVector* MoveDoubleVector(DoubleVector* _Val)
 	{
 		return _Val;
 	}
-	internal unsafe static void DoubleAllocatorCopy(fd* left, fd* right)
+	internal unsafe static void DoubleAllocatorCopy(DoubleAllocator* left, DoubleAllocator* right)
 	{
 	}
 	/// <summary>
 	/// Eight-byte version of the assign plan. Counts are byte differences shifted right by 3.
 	/// </summary>
-	internal unsafe static void DoubleVectorAssignRange(et* s, double* _First, uint _Newsize)
+	internal unsafe static void DoubleVectorAssignRange(DoubleVector* s, double* _First, uint _Newsize)
 	{
 		int begin = *(int*)s;
 		if (_Newsize > (uint)(*(int*)((byte*)s + 8) - begin >> 3))
 		{
-			alf(s, _Newsize);
-			*(int*)((byte*)s + 4) = (int)apw(_First, _Newsize, (double*)(*(int*)s), (fd*)s);
+			DoubleVectorClearAndReserve(s, _Newsize);
+			*(int*)((byte*)s + 4) = (int)DoubleUninitializedCopyCount(_First, _Newsize, (double*)(*(int*)s), (DoubleAllocator*)s);
 		}
 		else
 		{
@@ -1131,41 +1131,41 @@ internal partial class Module1
 			if (_Newsize <= oldSize)
 			{
 				int newLast = (int)(_Newsize * 8u) + begin;
-				apy(_First, _Newsize, (double*)begin);
+				DoubleCopyCount(_First, _Newsize, (double*)begin);
 				*(int*)((byte*)s + 4) = newLast;
 			}
 			else
 			{
-				apy(_First, oldSize, (double*)begin);
+				DoubleCopyCount(_First, oldSize, (double*)begin);
 				_First += oldSize;
-				*(int*)((byte*)s + 4) = (int)apw(_First, _Newsize - oldSize, (double*)(*(int*)((byte*)s + 4)), (fd*)s);
+				*(int*)((byte*)s + 4) = (int)DoubleUninitializedCopyCount(_First, _Newsize - oldSize, (double*)(*(int*)((byte*)s + 4)), (DoubleAllocator*)s);
 			}
 		}
 	}
-	internal unsafe static fq* DoublePairInit(fq* s, _Zero_then_variadic_args_t tag)
+	internal unsafe static DoublePair* DoublePairInit(DoublePair* s, _Zero_then_variadic_args_t tag)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static es* MoveFloatVector(es* _Val)
+	internal unsafe static FloatVector* MoveFloatVector(FloatVector* _Val)
 	{
 		return _Val;
 	}
-	internal unsafe static void FloatAllocatorCopy(fe* left, fe* right)
+	internal unsafe static void FloatAllocatorCopy(FloatAllocator* left, FloatAllocator* right)
 	{
 	}
 	/// <summary>
 	/// Four-byte version of the assign plan. Counts are byte differences shifted right by 2.
 	/// </summary>
-	internal unsafe static void FloatVectorAssignRange(es* s, float* _First, uint _Newsize)
+	internal unsafe static void FloatVectorAssignRange(FloatVector* s, float* _First, uint _Newsize)
 	{
 		int begin = *(int*)s;
 		if (_Newsize > (uint)(*(int*)((byte*)s + 8) - begin >> 2))
 		{
-			ali(s, _Newsize);
-			*(int*)((byte*)s + 4) = (int)aqb(_First, _Newsize, (float*)(*(int*)s), (fe*)s);
+			FloatVectorClearAndReserve(s, _Newsize);
+			*(int*)((byte*)s + 4) = (int)FloatUninitializedCopyCount(_First, _Newsize, (float*)(*(int*)s), (FloatAllocator*)s);
 		}
 		else
 		{
@@ -1173,41 +1173,41 @@ internal partial class Module1
 			if (_Newsize <= oldSize)
 			{
 				int newLast = (int)(_Newsize * 4u) + begin;
-				aqd(_First, _Newsize, (float*)begin);
+				FloatCopyCount(_First, _Newsize, (float*)begin);
 				*(int*)((byte*)s + 4) = newLast;
 			}
 			else
 			{
-				aqd(_First, oldSize, (float*)begin);
+				FloatCopyCount(_First, oldSize, (float*)begin);
 				_First += oldSize;
-				*(int*)((byte*)s + 4) = (int)aqb(_First, _Newsize - oldSize, (float*)(*(int*)((byte*)s + 4)), (fe*)s);
+				*(int*)((byte*)s + 4) = (int)FloatUninitializedCopyCount(_First, _Newsize - oldSize, (float*)(*(int*)((byte*)s + 4)), (FloatAllocator*)s);
 			}
 		}
 	}
-	internal unsafe static fr* FloatPairInit(fr* s, _Zero_then_variadic_args_t tag)
+	internal unsafe static FloatPair* FloatPairInit(FloatPair* s, _Zero_then_variadic_args_t tag)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static eo* MoveIntVector(eo* _Val)
+	internal unsafe static IntVector* MoveIntVector(IntVector* _Val)
 	{
 		return _Val;
 	}
-	internal unsafe static void IntAllocatorCopy(ff* left, ff* right)
+	internal unsafe static void IntAllocatorCopy(IntAllocator* left, IntAllocator* right)
 	{
 	}
 	/// <summary>
 	/// Four-byte int version of the assign plan, with the same shift by 2.
 	/// </summary>
-	internal unsafe static void IntVectorAssignRange(eo* s, int* _First, uint _Newsize)
+	internal unsafe static void IntVectorAssignRange(IntVector* s, int* _First, uint _Newsize)
 	{
 		int begin = *(int*)s;
 		if (_Newsize > (uint)(*(int*)((byte*)s + 8) - begin >> 2))
 		{
-			all(s, _Newsize);
-			*(int*)((byte*)s + 4) = (int)arf(_First, _Newsize, (int*)(*(int*)s), (fk*)s);
+			IntVectorClearAndReserve(s, _Newsize);
+			*(int*)((byte*)s + 4) = (int)IntUninitializedCopyCount(_First, _Newsize, (int*)(*(int*)s), (ValueAllocator*)s);
 		}
 		else
 		{
@@ -1215,41 +1215,41 @@ internal partial class Module1
 			if (_Newsize <= oldSize)
 			{
 				int newLast = (int)(_Newsize * 4u) + begin;
-				arh(_First, _Newsize, (int*)begin);
+				IntCopyMemmoveCount(_First, _Newsize, (int*)begin);
 				*(int*)((byte*)s + 4) = newLast;
 			}
 			else
 			{
-				arh(_First, oldSize, (int*)begin);
+				IntCopyMemmoveCount(_First, oldSize, (int*)begin);
 				_First += oldSize;
-				*(int*)((byte*)s + 4) = (int)arf(_First, _Newsize - oldSize, (int*)(*(int*)((byte*)s + 4)), (fk*)s);
+				*(int*)((byte*)s + 4) = (int)IntUninitializedCopyCount(_First, _Newsize - oldSize, (int*)(*(int*)((byte*)s + 4)), (ValueAllocator*)s);
 			}
 		}
 	}
-	internal unsafe static fs* IntPairInit(fs* s, _Zero_then_variadic_args_t tag)
+	internal unsafe static IntPair* IntPairInit(IntPair* s, _Zero_then_variadic_args_t tag)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static en* MoveLongVector(en* _Val)
+	internal unsafe static LongVector* MoveLongVector(LongVector* _Val)
 	{
 		return _Val;
 	}
-	internal unsafe static void LongAllocatorCopy(fg* left, fg* right)
+	internal unsafe static void LongAllocatorCopy(LongAllocator* left, LongAllocator* right)
 	{
 	}
 	/// <summary>
 	/// Eight-byte long version of the assign plan, with the same shift by 3.
 	/// </summary>
-	internal unsafe static void LongVectorAssignRange(en* s, long* _First, uint _Newsize)
+	internal unsafe static void LongVectorAssignRange(LongVector* s, long* _First, uint _Newsize)
 	{
 		int begin = *(int*)s;
 		if (_Newsize > (uint)(*(int*)((byte*)s + 8) - begin >> 3))
 		{
-			alo(s, _Newsize);
-			*(int*)((byte*)s + 4) = (int)aql(_First, _Newsize, (long*)(*(int*)s), (fg*)s);
+			LongVectorClearAndReserve(s, _Newsize);
+			*(int*)((byte*)s + 4) = (int)LongUninitializedCopyCount(_First, _Newsize, (long*)(*(int*)s), (LongAllocator*)s);
 		}
 		else
 		{
@@ -1257,29 +1257,29 @@ internal partial class Module1
 			if (_Newsize <= oldSize)
 			{
 				int newLast = (int)(_Newsize * 8u) + begin;
-				aqn(_First, _Newsize, (long*)begin);
+				LongCopyCount(_First, _Newsize, (long*)begin);
 				*(int*)((byte*)s + 4) = newLast;
 			}
 			else
 			{
-				aqn(_First, oldSize, (long*)begin);
+				LongCopyCount(_First, oldSize, (long*)begin);
 				_First += oldSize;
-				*(int*)((byte*)s + 4) = (int)aql(_First, _Newsize - oldSize, (long*)(*(int*)((byte*)s + 4)), (fg*)s);
+				*(int*)((byte*)s + 4) = (int)LongUninitializedCopyCount(_First, _Newsize - oldSize, (long*)(*(int*)((byte*)s + 4)), (LongAllocator*)s);
 			}
 		}
 	}
-	internal unsafe static ft* LongPairInit(ft* s, _Zero_then_variadic_args_t tag)
+	internal unsafe static LongPair* LongPairInit(LongPair* s, _Zero_then_variadic_args_t tag)
 	{
 		*(int*)s = 0;
 		*(int*)((byte*)s + 4) = 0;
 		*(int*)((byte*)s + 8) = 0;
 		return s;
 	}
-	internal unsafe static em* MoveUIntVector(em* _Val)
+	internal unsafe static UIntVector* MoveUIntVector(UIntVector* _Val)
 	{
 		return _Val;
 	}
-	internal unsafe static void UIntAllocatorCopy(fh* left, fh* right)
+	internal unsafe static void UIntAllocatorCopy(UIntAllocator* left, UIntAllocator* right)
 	{
 	}
 }

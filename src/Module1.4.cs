@@ -4,15 +4,15 @@ using System.Runtime.CompilerServices;
 internal partial class Module1
 {
     /// <summary>
-    /// Forwards to arc with the same source, count and destination; any copy rules are those of
-    /// arc.
+    /// Forwards to ShortCopyMemmoveCount with the same source, count and destination; any copy rules are those of
+    /// ShortCopyMemmoveCount.
     /// </summary>
-    internal static unsafe short* ard(short* _First, uint _Count, short* _Dest)
+    internal static unsafe short* ShortCopyCountUnchecked(short* _First, uint _Count, short* _Dest)
     {
-        return arc(_First, _Count, _Dest);
+        return ShortCopyMemmoveCount(_First, _Count, _Dest);
     }
 
-    internal static unsafe int** are(int** _Arg)
+    internal static unsafe int** IntPointerForward(int** _Arg)
     {
         int** result = _Arg;
         return result;
@@ -22,15 +22,15 @@ internal partial class Module1
     /// Copies _Count ints from _First to _Dest and returns the address just past the last int
     /// written. _Al is not used. Example: _Count 5 at _Dest 0x1000 returns 0x1014.
     /// </summary>
-    internal static unsafe int* arf(int* _First, uint _Count, int* _Dest, std.fk* _Al)
+    internal static unsafe int* IntUninitializedCopyCount(int* _First, uint _Count, int* _Dest, std.ValueAllocator* _Al)
     {
-        arh(_First, _Count, _Dest);
+        IntCopyMemmoveCount(_First, _Count, _Dest);
         // The end pointer is computed again as _Dest plus _Count * 4 bytes rather than taken from
-        // the result of arh. Both give the same address.
+        // the result of IntCopyMemmoveCount. Both give the same address.
         return (int*)((int)(_Count * 4U) + (int)_Dest);
     }
 
-    internal static unsafe int* arg(int** _It)
+    internal static unsafe int* IntGetUnwrapped(int** _It)
     {
         return *_It;
     }
@@ -39,7 +39,7 @@ internal partial class Module1
     /// Byte-wise move of _Count ints, so source and destination may overlap. The return value
     /// points one past the last int written.
     /// </summary>
-    internal static unsafe int* arh(int* _First, uint _Count, int* _Dest)
+    internal static unsafe int* IntCopyMemmoveCount(int* _First, uint _Count, int* _Dest)
     {
         // Shifting by 2 turns an int count into a byte count, for example 10 ints into 40 bytes.
         // The shift drops high bits when _Count is 0x40000000 or more.
@@ -48,14 +48,14 @@ internal partial class Module1
         return (int*)((int)num + (int)_Dest);
     }
 
-    internal static unsafe int* ari(int* _First, uint _Count, int* _Dest)
+    internal static unsafe int* IntCopyCountUnchecked(int* _First, uint _Count, int* _Dest)
     {
-        return arh(_First, _Count, _Dest);
+        return IntCopyMemmoveCount(_First, _Count, _Dest);
     }
 
-    internal static unsafe std.cf* arj(std.cf* _Arg)
+    internal static unsafe std.CharAllocator* CharAllocatorForward(std.CharAllocator* _Arg)
     {
-        std.cf* result = _Arg;
+        std.CharAllocator* result = _Arg;
         return result;
     }
 
@@ -63,71 +63,71 @@ internal partial class Module1
     /// The element count is raised by one only for the allocation, then lowered again. Example:
     /// capacity 15 allocates 16 chars (32 bytes), and *_Capacity reads 15 again on return.
     /// </summary>
-    internal static unsafe char* ark(std.cf* _Al, uint* _Capacity)
+    internal static unsafe char* StringAllocateForCapacity(std.CharAllocator* _Al, uint* _Capacity)
     {
         *_Capacity += 1;
         uint num = *_Capacity;
-        char* result = auc(_Al, num);
+        char* result = CharAllocatorAllocate(_Al, num);
         *_Capacity += unchecked((uint)(-1));
         return result;
     }
 
-    internal static unsafe void arl(char** _Obj, char** s)
+    internal static unsafe void CharPointerConstruct(char** _Obj, char** s)
     {
         *_Obj = *s;
     }
 
-    internal static unsafe std.ep* arm(std.ep* _Ptr)
+    internal static unsafe std.ByteVector* ByteVectorUnfancy(std.ByteVector* _Ptr)
     {
-        std.ep* result = _Ptr;
+        std.ByteVector* result = _Ptr;
         return result;
     }
 
-    internal static unsafe void arn(std.fa* __unnamed000, std.ep* _Ptr)
+    internal static unsafe void BlobAllocatorDestroy(std.BlobAllocator* __unnamed000, std.ByteVector* _Ptr)
     {
-        afp(_Ptr);
+        ByteVectorFreeStorage(_Ptr);
     }
 
-    internal static unsafe std.br* aro(std.br* _Ptr)
+    internal static unsafe std.WideString* StringUnfancy(std.WideString* _Ptr)
     {
-        std.br* result = _Ptr;
+        std.WideString* result = _Ptr;
         return result;
     }
 
-    internal static unsafe char** arq(char** _Val)
+    internal static unsafe char** CharPointerAddressOf(char** _Val)
     {
         char** result = _Val;
         return result;
     }
 
-    internal static unsafe std.br* arr(std.br* _Val)
+    internal static unsafe std.WideString* StringAddressOfConst(std.WideString* _Val)
     {
-        std.br* result = _Val;
+        std.WideString* result = _Val;
         return result;
     }
 
-    internal static unsafe std.ep* ars(std.fa* _Al, uint* _Count)
+    internal static unsafe std.ByteVector* BlobAllocatorAllocateAtLeast(std.BlobAllocator* _Al, uint* _Count)
     {
-        return atr(_Al, *_Count);
+        return BlobAllocatorAllocate(_Al, *_Count);
     }
 
-    internal static unsafe char* art(std.cf* _Al, uint* _Count)
+    internal static unsafe char* CharAllocatorAllocateAtLeast(std.CharAllocator* _Al, uint* _Count)
     {
-        return auc(_Al, *_Count);
+        return CharAllocatorAllocate(_Al, *_Count);
     }
 
     /// <summary>
-    /// Byte allocation. A count of 4096 or more goes through xt. A smaller nonzero count goes
+    /// Byte allocation. A count of 4096 or more goes through AllocateAligned. A smaller nonzero count goes
     /// through new. A zero count returns null without allocating.
     /// </summary>
-    internal static unsafe byte* aru(std.fb* _Al, uint* _Count)
+    internal static unsafe byte* ByteAllocatorAllocateAtLeast(std.ByteAllocator* _Al, uint* _Count)
     {
         uint num = *_Count;
         byte* result = null;
         byte* result2;
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -140,58 +140,58 @@ internal partial class Module1
         return result2;
     }
 
-    internal static unsafe std.br* arv(std.fc* _Al, uint* _Count)
+    internal static unsafe std.WideString* StringAllocatorAllocateAtLeast(std.StringAllocator* _Al, uint* _Count)
     {
-        return att(_Al, *_Count);
+        return StringAllocatorAllocate(_Al, *_Count);
     }
 
-    internal static unsafe double* arw(std.fd* _Al, uint* _Count)
+    internal static unsafe double* DoubleAllocatorAllocateAtLeast(std.DoubleAllocator* _Al, uint* _Count)
     {
-        return atu(_Al, *_Count);
+        return DoubleAllocatorAllocate(_Al, *_Count);
     }
 
-    internal static unsafe float* arx(std.fe* _Al, uint* _Count)
+    internal static unsafe float* FloatAllocatorAllocateAtLeast(std.FloatAllocator* _Al, uint* _Count)
     {
-        return atv(_Al, *_Count);
+        return FloatAllocatorAllocate(_Al, *_Count);
     }
 
-    internal static unsafe int* ary(std.ff* _Al, uint* _Count)
+    internal static unsafe int* IntAllocatorAllocateAtLeast(std.IntAllocator* _Al, uint* _Count)
     {
-        return atw(_Al, *_Count);
+        return IntAllocatorAllocate(_Al, *_Count);
     }
 
-    internal static unsafe long* arz(std.fg* _Al, uint* _Count)
+    internal static unsafe long* LongAllocatorAllocateAtLeast(std.LongAllocator* _Al, uint* _Count)
     {
-        return atx(_Al, *_Count);
+        return LongAllocatorAllocate(_Al, *_Count);
     }
 
-    internal static unsafe uint* asa(std.fh* _Al, uint* _Count)
+    internal static unsafe uint* UIntAllocatorAllocateAtLeast(std.UIntAllocator* _Al, uint* _Count)
     {
-        return aty(_Al, *_Count);
+        return UIntAllocatorAllocate(_Al, *_Count);
     }
 
-    internal static unsafe ushort* asb(std.fi* _Al, uint* _Count)
+    internal static unsafe ushort* UShortAllocatorAllocateAtLeast(std.UShortAllocator* _Al, uint* _Count)
     {
-        return atz(_Al, *_Count);
+        return UShortAllocatorAllocate(_Al, *_Count);
     }
 
-    internal static unsafe short* asc(std.fj* _Al, uint* _Count)
+    internal static unsafe short* ShortAllocatorAllocateAtLeast(std.ShortAllocator* _Al, uint* _Count)
     {
-        return aua(_Al, *_Count);
+        return ShortAllocatorAllocate(_Al, *_Count);
     }
 
-    internal static unsafe int* asd(std.fk* _Al, uint* _Count)
+    internal static unsafe int* ValueAllocatorAllocateAtLeast(std.ValueAllocator* _Al, uint* _Count)
     {
-        return aub(_Al, *_Count);
+        return ValueAllocatorAllocate(_Al, *_Count);
     }
 
     /// <summary>
-    /// Runs afp on s first. The storage is freed with size 12 only when bit 0 of A_0 is set. s is
+    /// Runs ByteVectorFreeStorage on s first. The storage is freed with size 12 only when bit 0 of A_0 is set. s is
     /// returned either way, so the caller must not use it as a live object after a delete.
     /// </summary>
-    internal static unsafe void* ase(std.ep* s, uint A_0)
+    internal static unsafe void* ByteVectorDeletingDestructor(std.ByteVector* s, uint A_0)
     {
-        afp(s);
+        ByteVectorFreeStorage(s);
         if ((A_0 & 1U) != 0U)
         {
             delete(s, 12U);
@@ -202,24 +202,24 @@ internal partial class Module1
     /// <summary>
     /// The object holds three ints: offset 0 is the start, offset 4 is the current end, and offset
     /// 8 is the allocator. This writes the current end into the start slot and returns it. The same
-    /// layout applies to asj, asm, asp, ass, asv, asy, atb, ate, ath, atk and atn.
+    /// layout applies to ShortBackoutRelease, UShortBackoutRelease, UIntBackoutRelease, LongBackoutRelease, IntBackoutRelease, FloatBackoutRelease, DoubleBackoutRelease, StringBackoutRelease, ByteBackoutRelease, CharBackoutRelease and BlobBackoutRelease.
     /// </summary>
-    internal static unsafe int* asg(std.gx* s)
+    internal static unsafe int* ValueBackoutRelease(std.ValueBackout* s)
     {
         int* result = *(int**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
-    internal static unsafe void ash(std.gx* s)
+    internal static unsafe void ValueBackoutDestroy(std.ValueBackout* s)
     {
     }
 
     /// <summary>
     /// Starts and end both point at _Dest, so the filled range begins empty. _Al_ is kept at offset
-    /// 8. The same pattern is repeated in asl, aso, asr, asu, asx, ata, atd, atg, atj, atm and atp.
+    /// 8. The same pattern is repeated in ShortBackoutInit, UShortBackoutInit, UIntBackoutInit, LongBackoutInit, IntBackoutInit, FloatBackoutInit, DoubleBackoutInit, StringBackoutInit, ByteBackoutInit, CharBackoutInit and BlobBackoutInit.
     /// </summary>
-    internal static unsafe std.gx* asi(std.gx* s, int* _Dest, std.fk* _Al_)
+    internal static unsafe std.ValueBackout* ValueBackoutInit(std.ValueBackout* s, int* _Dest, std.ValueAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -227,18 +227,18 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe short* asj(std.gy* s)
+    internal static unsafe short* ShortBackoutRelease(std.ShortBackout* s)
     {
         short* result = *(short**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
-    internal static unsafe void ask(std.gy* s)
+    internal static unsafe void ShortBackoutDestroy(std.ShortBackout* s)
     {
     }
 
-    internal static unsafe std.gy* asl(std.gy* s, short* _Dest, std.fj* _Al_)
+    internal static unsafe std.ShortBackout* ShortBackoutInit(std.ShortBackout* s, short* _Dest, std.ShortAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -246,18 +246,18 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe ushort* asm(std.gz* s)
+    internal static unsafe ushort* UShortBackoutRelease(std.UShortBackout* s)
     {
         ushort* result = *(ushort**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
-    internal static unsafe void asn(std.gz* s)
+    internal static unsafe void UShortBackoutDestroy(std.UShortBackout* s)
     {
     }
 
-    internal static unsafe std.gz* aso(std.gz* s, ushort* _Dest, std.fi* _Al_)
+    internal static unsafe std.UShortBackout* UShortBackoutInit(std.UShortBackout* s, ushort* _Dest, std.UShortAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -265,18 +265,18 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe uint* asp(std.ha* s)
+    internal static unsafe uint* UIntBackoutRelease(std.UIntBackout* s)
     {
         uint* result = *(uint**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
-    internal static unsafe void asq(std.ha* s)
+    internal static unsafe void UIntBackoutDestroy(std.UIntBackout* s)
     {
     }
 
-    internal static unsafe std.ha* asr(std.ha* s, uint* _Dest, std.fh* _Al_)
+    internal static unsafe std.UIntBackout* UIntBackoutInit(std.UIntBackout* s, uint* _Dest, std.UIntAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -284,18 +284,18 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe long* ass(std.hb* s)
+    internal static unsafe long* LongBackoutRelease(std.LongBackout* s)
     {
         long* result = *(long**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
-    internal static unsafe void ast(std.hb* s)
+    internal static unsafe void LongBackoutDestroy(std.LongBackout* s)
     {
     }
 
-    internal static unsafe std.hb* asu(std.hb* s, long* _Dest, std.fg* _Al_)
+    internal static unsafe std.LongBackout* LongBackoutInit(std.LongBackout* s, long* _Dest, std.LongAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -303,18 +303,18 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe int* asv(std.hc* s)
+    internal static unsafe int* IntBackoutRelease(std.IntBackout* s)
     {
         int* result = *(int**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
-    internal static unsafe void asw(std.hc* s)
+    internal static unsafe void IntBackoutDestroy(std.IntBackout* s)
     {
     }
 
-    internal static unsafe std.hc* asx(std.hc* s, int* _Dest, std.ff* _Al_)
+    internal static unsafe std.IntBackout* IntBackoutInit(std.IntBackout* s, int* _Dest, std.IntAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -322,18 +322,18 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe float* asy(std.hd* s)
+    internal static unsafe float* FloatBackoutRelease(std.FloatBackout* s)
     {
         float* result = *(float**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
-    internal static unsafe void asz(std.hd* s)
+    internal static unsafe void FloatBackoutDestroy(std.FloatBackout* s)
     {
     }
 
-    internal static unsafe std.hd* ata(std.hd* s, float* _Dest, std.fe* _Al_)
+    internal static unsafe std.FloatBackout* FloatBackoutInit(std.FloatBackout* s, float* _Dest, std.FloatAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -341,18 +341,18 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe double* atb(std.he* s)
+    internal static unsafe double* DoubleBackoutRelease(std.DoubleBackout* s)
     {
         double* result = *(double**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
-    internal static unsafe void atc(std.he* s)
+    internal static unsafe void DoubleBackoutDestroy(std.DoubleBackout* s)
     {
     }
 
-    internal static unsafe std.he* atd(std.he* s, double* _Dest, std.fd* _Al_)
+    internal static unsafe std.DoubleBackout* DoubleBackoutInit(std.DoubleBackout* s, double* _Dest, std.DoubleAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -360,14 +360,14 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe std.br* ate(std.hf* s)
+    internal static unsafe std.WideString* StringBackoutRelease(std.StringBackout* s)
     {
-        std.br* result = *(std.br**)((void*)((int)s + 4));
+        std.WideString* result = *(std.WideString**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
-    internal static unsafe std.hf* atg(std.hf* s, std.br* _Dest, std.fc* _Al_)
+    internal static unsafe std.StringBackout* StringBackoutInit(std.StringBackout* s, std.WideString* _Dest, std.StringAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -375,18 +375,18 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe byte* ath(std.hg* s)
+    internal static unsafe byte* ByteBackoutRelease(std.ByteBackout* s)
     {
         byte* result = *(byte**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
-    internal static unsafe void ati(std.hg* s)
+    internal static unsafe void ByteBackoutDestroy(std.ByteBackout* s)
     {
     }
 
-    internal static unsafe std.hg* atj(std.hg* s, byte* _Dest, std.fb* _Al_)
+    internal static unsafe std.ByteBackout* ByteBackoutInit(std.ByteBackout* s, byte* _Dest, std.ByteAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -394,18 +394,18 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe char* atk(std.hh* s)
+    internal static unsafe char* CharBackoutRelease(std.CharBackout* s)
     {
         char* result = *(char**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
-    internal static unsafe void atl(std.hh* s)
+    internal static unsafe void CharBackoutDestroy(std.CharBackout* s)
     {
     }
 
-    internal static unsafe std.hh* atm(std.hh* s, char* _Dest, std.cf* _Al_)
+    internal static unsafe std.CharBackout* CharBackoutInit(std.CharBackout* s, char* _Dest, std.CharAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -413,38 +413,38 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe std.ep* atn(std.hi* s)
+    internal static unsafe std.ByteVector* BlobBackoutRelease(std.BlobBackout* s)
     {
-        std.ep* result = *(std.ep**)((void*)((int)s + 4));
+        std.ByteVector* result = *(std.ByteVector**)((void*)((int)s + 4));
         *(int*)s = (int)result;
         return result;
     }
 
     /// <summary>
-    /// Runs afp on each 12-byte element from the start pointer up to, but not including, the
+    /// Runs ByteVectorFreeStorage on each 12-byte element from the start pointer up to, but not including, the
     /// current end pointer. An empty range, where start equals end, returns at once. The loop exits
     /// only when the step lands exactly on the end, so the range must be a whole multiple of 12
     /// bytes.
     /// </summary>
-    internal static unsafe void ato(std.hi* s)
+    internal static unsafe void BlobBackoutDestroy(std.BlobBackout* s)
     {
-        std.ep* ptr = *(std.ep**)((void*)((int)s + 4));
-        std.ep* ptr2 = *(std.ep**)s;
+        std.ByteVector* ptr = *(std.ByteVector**)((void*)((int)s + 4));
+        std.ByteVector* ptr2 = *(std.ByteVector**)s;
         if (ptr2 == ptr)
         {
             return;
         }
         do
         {
-            afp(ptr2);
-            // The step of 12 bytes is the size of one std.ep element, the same size used by atr
-            // and avw.
-            ptr2 = (std.ep*)((int)ptr2 + 12);
+            ByteVectorFreeStorage(ptr2);
+            // The step of 12 bytes is the size of one std.ByteVector element, the same size used by BlobAllocatorAllocate
+            // and BlobGetSizeOfN.
+            ptr2 = (std.ByteVector*)((int)ptr2 + 12);
         }
         while (ptr2 != ptr);
     }
 
-    internal static unsafe std.hi* atp(std.hi* s, std.ep* _Dest, std.fa* _Al_)
+    internal static unsafe std.BlobBackout* BlobBackoutInit(std.BlobBackout* s, std.ByteVector* _Dest, std.BlobAllocator* _Al_)
     {
         *(int*)s = (int)_Dest;
         *(int*)((void*)((int)s + 4)) = (int)_Dest;
@@ -454,24 +454,24 @@ internal partial class Module1
 
     /// <summary>
     /// Allocates room for _Count 12-byte elements. 357913941 is the largest count whose 12-byte
-    /// product fits in a uint, because 357913941 * 12 = 4294967292. Any larger count reaches va
+    /// product fits in a uint, because 357913941 * 12 = 4294967292. Any larger count reaches VectorXlength
     /// before the multiply.
     /// </summary>
-    internal static unsafe std.ep* atr(std.fa* s, uint _Count)
+    internal static unsafe std.ByteVector* BlobAllocatorAllocate(std.BlobAllocator* s, uint _Count)
     {
         if (_Count > 357913941U)
         {
-            va();
+            VectorXlength();
         }
         uint num = _Count * 12U;
         byte* result = null;
         byte* result2;
-        // Requests of 4096 bytes or more go through xt, smaller ones through new. A request of
-        // zero bytes yields null. Example: 400 elements make 4800 bytes and go to xt, while 10
+        // Requests of 4096 bytes or more go through AllocateAligned, smaller ones through new. A request of
+        // zero bytes yields null. Example: 400 elements make 4800 bytes and go to AllocateAligned, while 10
         // elements make 120 bytes and go to new.
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -481,19 +481,19 @@ internal partial class Module1
             }
             result2 = result;
         }
-        return (std.ep*)result2;
+        return (std.ByteVector*)result2;
     }
 
     /// <summary>
     /// Byte elements need no overflow check, because the count already equals the byte size.
     /// </summary>
-    internal static unsafe byte* ats(std.fb* s, uint _Count)
+    internal static unsafe byte* ByteAllocatorAllocate(std.ByteAllocator* s, uint _Count)
     {
         byte* result = null;
         byte* result2;
         if (_Count >= 4096U)
         {
-            result2 = (byte*)xt(_Count);
+            result2 = (byte*)AllocateAligned(_Count);
         }
         else
         {
@@ -510,18 +510,18 @@ internal partial class Module1
     /// Allocates room for 24-byte elements. 178956970 * 24 = 4294967280 is the last product that
     /// fits in a uint.
     /// </summary>
-    internal static unsafe std.br* att(std.fc* s, uint _Count)
+    internal static unsafe std.WideString* StringAllocatorAllocate(std.StringAllocator* s, uint _Count)
     {
         if (_Count > 178956970U)
         {
-            va();
+            VectorXlength();
         }
         uint num = _Count * 24U;
         byte* result = null;
         byte* result2;
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -531,25 +531,25 @@ internal partial class Module1
             }
             result2 = result;
         }
-        return (std.br*)result2;
+        return (std.WideString*)result2;
     }
 
     /// <summary>
     /// Allocates room for 8-byte doubles. The limit 536870911 equals 0xFFFFFFFF / 8, so the product
     /// cannot wrap.
     /// </summary>
-    internal static unsafe double* atu(std.fd* s, uint _Count)
+    internal static unsafe double* DoubleAllocatorAllocate(std.DoubleAllocator* s, uint _Count)
     {
         if (_Count > 536870911U)
         {
-            va();
+            VectorXlength();
         }
         uint num = _Count * 8U;
         byte* result = null;
         byte* result2;
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -563,21 +563,21 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Allocates room for 4-byte elements. The limit 1073741823 equals 0xFFFFFFFF / 4. atw, aty and
-    /// aub use the same rule.
+    /// Allocates room for 4-byte elements. The limit 1073741823 equals 0xFFFFFFFF / 4. IntAllocatorAllocate, UIntAllocatorAllocate and
+    /// ValueAllocatorAllocate use the same rule.
     /// </summary>
-    internal static unsafe float* atv(std.fe* s, uint _Count)
+    internal static unsafe float* FloatAllocatorAllocate(std.FloatAllocator* s, uint _Count)
     {
         if (_Count > 1073741823U)
         {
-            va();
+            VectorXlength();
         }
         uint num = _Count * 4U;
         byte* result = null;
         byte* result2;
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -590,18 +590,18 @@ internal partial class Module1
         return (float*)result2;
     }
 
-    internal static unsafe int* atw(std.ff* s, uint _Count)
+    internal static unsafe int* IntAllocatorAllocate(std.IntAllocator* s, uint _Count)
     {
         if (_Count > 1073741823U)
         {
-            va();
+            VectorXlength();
         }
         uint num = _Count * 4U;
         byte* result = null;
         byte* result2;
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -615,20 +615,20 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Allocates room for 8-byte longs, with the same 536870911 limit as atu.
+    /// Allocates room for 8-byte longs, with the same 536870911 limit as DoubleAllocatorAllocate.
     /// </summary>
-    internal static unsafe long* atx(std.fg* s, uint _Count)
+    internal static unsafe long* LongAllocatorAllocate(std.LongAllocator* s, uint _Count)
     {
         if (_Count > 536870911U)
         {
-            va();
+            VectorXlength();
         }
         uint num = _Count * 8U;
         byte* result = null;
         byte* result2;
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -641,18 +641,18 @@ internal partial class Module1
         return (long*)result2;
     }
 
-    internal static unsafe uint* aty(std.fh* s, uint _Count)
+    internal static unsafe uint* UIntAllocatorAllocate(std.UIntAllocator* s, uint _Count)
     {
         if (_Count > 1073741823U)
         {
-            va();
+            VectorXlength();
         }
         uint num = _Count * 4U;
         byte* result = null;
         byte* result2;
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -666,21 +666,21 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Allocates room for 2-byte elements. The limit 2147483647 equals 0xFFFFFFFF / 2. aua and auc
+    /// Allocates room for 2-byte elements. The limit 2147483647 equals 0xFFFFFFFF / 2. ShortAllocatorAllocate and CharAllocatorAllocate
     /// use the same rule.
     /// </summary>
-    internal static unsafe ushort* atz(std.fi* s, uint _Count)
+    internal static unsafe ushort* UShortAllocatorAllocate(std.UShortAllocator* s, uint _Count)
     {
         if (_Count > 2147483647U)
         {
-            va();
+            VectorXlength();
         }
         uint num = _Count * 2U;
         byte* result = null;
         byte* result2;
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -693,18 +693,18 @@ internal partial class Module1
         return (ushort*)result2;
     }
 
-    internal static unsafe short* aua(std.fj* s, uint _Count)
+    internal static unsafe short* ShortAllocatorAllocate(std.ShortAllocator* s, uint _Count)
     {
         if (_Count > 2147483647U)
         {
-            va();
+            VectorXlength();
         }
         uint num = _Count * 2U;
         byte* result = null;
         byte* result2;
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -717,18 +717,18 @@ internal partial class Module1
         return (short*)result2;
     }
 
-    internal static unsafe int* aub(std.fk* s, uint _Count)
+    internal static unsafe int* ValueAllocatorAllocate(std.ValueAllocator* s, uint _Count)
     {
         if (_Count > 1073741823U)
         {
-            va();
+            VectorXlength();
         }
         uint num = _Count * 4U;
         byte* result = null;
         byte* result2;
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -741,18 +741,18 @@ internal partial class Module1
         return (int*)result2;
     }
 
-    internal static unsafe char* auc(std.cf* s, uint _Count)
+    internal static unsafe char* CharAllocatorAllocate(std.CharAllocator* s, uint _Count)
     {
         if (_Count > 2147483647U)
         {
-            va();
+            VectorXlength();
         }
         uint num = _Count * 2U;
         byte* result = null;
         byte* result2;
         if (num >= 4096U)
         {
-            result2 = (byte*)xt(num);
+            result2 = (byte*)AllocateAligned(num);
         }
         else
         {
@@ -765,7 +765,7 @@ internal partial class Module1
         return (char*)result2;
     }
 
-    internal static unsafe std.ep* aue(std.ep** _It)
+    internal static unsafe std.ByteVector* ByteVectorGetUnwrapped(std.ByteVector** _It)
     {
         return *_It;
     }
@@ -775,9 +775,9 @@ internal partial class Module1
     /// 12-byte element. The caller must have reserved that slot in advance, because the end is
     /// advanced without any capacity check.
     /// </summary>
-    internal static unsafe void auf(std.hi* s)
+    internal static unsafe void BlobBackoutEmplaceBackEmpty(std.BlobBackout* s)
     {
-        std.ep* ptr = (std.ep*)(*(int*)((void*)((int)s + 4)));
+        std.ByteVector* ptr = (std.ByteVector*)(*(int*)((void*)((int)s + 4)));
         *(int*)ptr = 0;
         *(int*)((void*)((int)ptr + 4)) = 0;
         *(int*)((void*)((int)ptr + 8)) = 0;
@@ -785,12 +785,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Builds a copy of t in the slot at the end through ads, then advances the end by 12 bytes. No
+    /// Builds a copy of t in the slot at the end through ByteVectorCopyConstruct, then advances the end by 12 bytes. No
     /// capacity check is made here.
     /// </summary>
-    internal static unsafe void aug(std.hi* s, std.ep* t)
+    internal static unsafe void BlobBackoutEmplaceBackCopy(std.BlobBackout* s, std.ByteVector* t)
     {
-        ads(*(std.ep**)((void*)((int)s + 4)), t);
+        ByteVectorCopyConstruct(*(std.ByteVector**)((void*)((int)s + 4)), t);
         *(int*)((void*)((int)s + 4)) += 12;
     }
 
@@ -799,19 +799,19 @@ internal partial class Module1
     /// the end of the written range. Example: 6 chars is 12 bytes, so the result is _Dest + 12
     /// bytes.
     /// </summary>
-    internal static unsafe char* aui(char* _First, char* _Last, char* _Dest)
+    internal static unsafe char* CharCopyMemmove(char* _First, char* _Last, char* _Dest)
     {
         uint num = (uint)((int)_Last - (int)_First);
         memmove(_Dest, _First, num);
         return (char*)((int)num + (int)_Dest);
     }
 
-    internal static unsafe char* auj(char** _Val)
+    internal static unsafe char* CharToAddress(char** _Val)
     {
         return *_Val;
     }
 
-    internal static unsafe byte* auk(byte* _Ptr)
+    internal static unsafe byte* ByteUnfancy(byte* _Ptr)
     {
         byte* result = _Ptr;
         return result;
@@ -821,28 +821,28 @@ internal partial class Module1
     /// Same byte range move for bytes. The pointer difference is in elements, and for bytes that is
     /// equal to the byte count.
     /// </summary>
-    internal static unsafe byte* aum(byte* _First, byte* _Last, byte* _Dest)
+    internal static unsafe byte* ByteCopyMemmove(byte* _First, byte* _Last, byte* _Dest)
     {
         uint num = (uint)(_Last - _First);
         memmove(_Dest, _First, (uint)_Last - (uint)_First);
         return (int)num + _Dest;
     }
 
-    internal static unsafe byte* aun(byte** _Val)
+    internal static unsafe byte* ByteToAddress(byte** _Val)
     {
         return *_Val;
     }
 
     /// <summary>
-    /// Copies t into the slot at the end with afg, then advances the end by one 24-byte element.
+    /// Copies t into the slot at the end with StringCopyConstruct, then advances the end by one 24-byte element.
     /// </summary>
-    internal static unsafe void auo(std.hf* s, std.br* t)
+    internal static unsafe void StringBackoutEmplaceBackCopy(std.StringBackout* s, std.WideString* t)
     {
-        afg(*(std.br**)((void*)((int)s + 4)), t);
+        StringCopyConstruct(*(std.WideString**)((void*)((int)s + 4)), t);
         *(int*)((void*)((int)s + 4)) += 24;
     }
 
-    internal static unsafe double* aup(double* _Ptr)
+    internal static unsafe double* DoubleUnfancy(double* _Ptr)
     {
         double* result = _Ptr;
         return result;
@@ -850,180 +850,180 @@ internal partial class Module1
 
     /// <summary>
     /// The size passed to memmove is the raw address difference in bytes, not an element count. The
-    /// result is therefore _Dest plus that many bytes. The same holds for auv, auz, avd, avh, avl,
-    /// avp and avt.
+    /// result is therefore _Dest plus that many bytes. The same holds for FloatCopyMemmove, IntCopyMemmove, LongCopyMemmove, UIntCopyMemmove, UShortCopyMemmove,
+    /// ShortCopyMemmove and ValueCopyMemmove.
     /// </summary>
-    internal static unsafe double* aur(double* _First, double* _Last, double* _Dest)
+    internal static unsafe double* DoubleCopyMemmove(double* _First, double* _Last, double* _Dest)
     {
         uint num = (uint)((int)_Last - (int)_First);
         memmove(_Dest, _First, num);
         return (double*)((int)num + (int)_Dest);
     }
 
-    internal static unsafe double* aus(double** _Val)
+    internal static unsafe double* DoubleToAddress(double** _Val)
     {
         return *_Val;
     }
 
-    internal static unsafe float* aut(float* _Ptr)
+    internal static unsafe float* FloatUnfancy(float* _Ptr)
     {
         float* result = _Ptr;
         return result;
     }
 
-    internal static unsafe float* auv(float* _First, float* _Last, float* _Dest)
+    internal static unsafe float* FloatCopyMemmove(float* _First, float* _Last, float* _Dest)
     {
         uint num = (uint)((int)_Last - (int)_First);
         memmove(_Dest, _First, num);
         return (float*)((int)num + (int)_Dest);
     }
 
-    internal static unsafe float* auw(float** _Val)
+    internal static unsafe float* FloatToAddress(float** _Val)
     {
         return *_Val;
     }
 
-    internal static unsafe int* aux(int* _Ptr)
+    internal static unsafe int* IntUnfancy(int* _Ptr)
     {
         int* result = _Ptr;
         return result;
     }
 
-    internal static unsafe int* auz(int* _First, int* _Last, int* _Dest)
+    internal static unsafe int* IntCopyMemmove(int* _First, int* _Last, int* _Dest)
     {
         uint num = (uint)((int)_Last - (int)_First);
         memmove(_Dest, _First, num);
         return (int*)((int)num + (int)_Dest);
     }
 
-    internal static unsafe int* ava(int** _Val)
+    internal static unsafe int* IntToAddress(int** _Val)
     {
         return *_Val;
     }
 
-    internal static unsafe long* avb(long* _Ptr)
+    internal static unsafe long* LongUnfancy(long* _Ptr)
     {
         long* result = _Ptr;
         return result;
     }
 
-    internal static unsafe long* avd(long* _First, long* _Last, long* _Dest)
+    internal static unsafe long* LongCopyMemmove(long* _First, long* _Last, long* _Dest)
     {
         uint num = (uint)((int)_Last - (int)_First);
         memmove(_Dest, _First, num);
         return (long*)((int)num + (int)_Dest);
     }
 
-    internal static unsafe long* ave(long** _Val)
+    internal static unsafe long* LongToAddress(long** _Val)
     {
         return *_Val;
     }
 
-    internal static unsafe uint* avf(uint* _Ptr)
+    internal static unsafe uint* UIntUnfancy(uint* _Ptr)
     {
         uint* result = _Ptr;
         return result;
     }
 
-    internal static unsafe uint* avh(uint* _First, uint* _Last, uint* _Dest)
+    internal static unsafe uint* UIntCopyMemmove(uint* _First, uint* _Last, uint* _Dest)
     {
         uint num = (uint)((int)_Last - (int)_First);
         memmove(_Dest, _First, num);
         return (uint*)((int)num + (int)_Dest);
     }
 
-    internal static unsafe uint* avi(uint** _Val)
+    internal static unsafe uint* UIntToAddress(uint** _Val)
     {
         return *_Val;
     }
 
-    internal static unsafe ushort* avj(ushort* _Ptr)
+    internal static unsafe ushort* UShortUnfancy(ushort* _Ptr)
     {
         ushort* result = _Ptr;
         return result;
     }
 
-    internal static unsafe ushort* avl(ushort* _First, ushort* _Last, ushort* _Dest)
+    internal static unsafe ushort* UShortCopyMemmove(ushort* _First, ushort* _Last, ushort* _Dest)
     {
         uint num = (uint)((int)_Last - (int)_First);
         memmove(_Dest, _First, num);
         return (ushort*)((int)num + (int)_Dest);
     }
 
-    internal static unsafe ushort* avm(ushort** _Val)
+    internal static unsafe ushort* UShortToAddress(ushort** _Val)
     {
         return *_Val;
     }
 
-    internal static unsafe short* avn(short* _Ptr)
+    internal static unsafe short* ShortUnfancy(short* _Ptr)
     {
         short* result = _Ptr;
         return result;
     }
 
-    internal static unsafe short* avp(short* _First, short* _Last, short* _Dest)
+    internal static unsafe short* ShortCopyMemmove(short* _First, short* _Last, short* _Dest)
     {
         uint num = (uint)((int)_Last - (int)_First);
         memmove(_Dest, _First, num);
         return (short*)((int)num + (int)_Dest);
     }
 
-    internal static unsafe short* avq(short** _Val)
+    internal static unsafe short* ShortToAddress(short** _Val)
     {
         return *_Val;
     }
 
-    internal static unsafe int* avr(int* _Ptr)
+    internal static unsafe int* ValueUnfancy(int* _Ptr)
     {
         int* result = _Ptr;
         return result;
     }
 
-    internal static unsafe int* avt(int* _First, int* _Last, int* _Dest)
+    internal static unsafe int* ValueCopyMemmove(int* _First, int* _Last, int* _Dest)
     {
         uint num = (uint)((int)_Last - (int)_First);
         memmove(_Dest, _First, num);
         return (int*)((int)num + (int)_Dest);
     }
 
-    internal static unsafe int* avu(int** _Val)
+    internal static unsafe int* ValueToAddress(int** _Val)
     {
         return *_Val;
     }
 
-    internal static unsafe char** avv(char** _Arg)
+    internal static unsafe char** CharPointerForward(char** _Arg)
     {
         char** result = _Arg;
         return result;
     }
 
     /// <summary>
-    /// Returns the byte size of _Count 12-byte elements. Any count above 357913941 reaches va
+    /// Returns the byte size of _Count 12-byte elements. Any count above 357913941 reaches VectorXlength
     /// first, because the product would not fit in a uint.
     /// </summary>
-    internal static uint avw(uint _Count)
+    internal static uint BlobGetSizeOfN(uint _Count)
     {
         if (_Count > 357913941U)
         {
-            va();
+            VectorXlength();
         }
         return _Count * 12U;
     }
 
-    internal static uint avx(uint _Count)
+    internal static uint ByteGetSizeOfN(uint _Count)
     {
         uint result = _Count;
         return result;
     }
 
     /// <summary>
-    /// Returns the byte size for 24-byte elements, with the same wrap guard as att.
+    /// Returns the byte size for 24-byte elements, with the same wrap guard as StringAllocatorAllocate.
     /// </summary>
-    internal static uint avy(uint _Count)
+    internal static uint StringGetSizeOfN(uint _Count)
     {
         if (_Count > 178956970U)
         {
-            va();
+            VectorXlength();
         }
         return _Count * 24U;
     }
@@ -1031,11 +1031,11 @@ internal partial class Module1
     /// <summary>
     /// A shift of 3 multiplies by 8, and the guard keeps the result below 2^32.
     /// </summary>
-    internal static uint avz(uint _Count)
+    internal static uint EightByteGetSizeOfN(uint _Count)
     {
         if (_Count > 536870911U)
         {
-            va();
+            VectorXlength();
         }
         return _Count << 3;
     }
@@ -1043,222 +1043,222 @@ internal partial class Module1
     /// <summary>
     /// A shift of 1 multiplies by 2, for 2-byte elements.
     /// </summary>
-    internal static uint awa(uint _Count)
+    internal static uint TwoByteGetSizeOfN(uint _Count)
     {
         if (_Count > 2147483647U)
         {
-            va();
+            VectorXlength();
         }
         return _Count << 1;
     }
 
-    internal static unsafe std.ep* awb(std.ep* _Arg)
+    internal static unsafe std.ByteVector* ByteVectorMove(std.ByteVector* _Arg)
     {
-        std.ep* result = _Arg;
+        std.ByteVector* result = _Arg;
         return result;
     }
 
     /// <summary>
-    /// Moves t into the slot at the end through brk, which leaves t empty, then advances the end by
+    /// Moves t into the slot at the end through ByteVectorMoveConstruct, which leaves t empty, then advances the end by
     /// 12 bytes.
     /// </summary>
-    internal static unsafe void awc(std.hi* s, std.ep* t)
+    internal static unsafe void BlobBackoutEmplaceBackMove(std.BlobBackout* s, std.ByteVector* t)
     {
-        brk(*(std.ep**)((void*)((int)s + 4)), t);
+        ByteVectorMoveConstruct(*(std.ByteVector**)((void*)((int)s + 4)), t);
         *(int*)((void*)((int)s + 4)) += 12;
     }
 
     /// <summary>
     /// Puts the element into its empty state of three null words.
     /// </summary>
-    internal static unsafe void awd(std.fa* __unnamed000, std.ep* _Ptr)
+    internal static unsafe void BlobAllocatorConstructEmpty(std.BlobAllocator* __unnamed000, std.ByteVector* _Ptr)
     {
         *(int*)_Ptr = 0;
         *(int*)((void*)((int)_Ptr + 4)) = 0;
         *(int*)((void*)((int)_Ptr + 8)) = 0;
     }
 
-    internal static unsafe std.ep* awe(std.ep* _Arg)
+    internal static unsafe std.ByteVector* ByteVectorForward(std.ByteVector* _Arg)
     {
-        std.ep* result = _Arg;
+        std.ByteVector* result = _Arg;
         return result;
     }
 
-    internal static unsafe void awf(std.fa* __unnamed000, std.ep* _Ptr, std.ep* s)
+    internal static unsafe void BlobAllocatorConstructCopy(std.BlobAllocator* __unnamed000, std.ByteVector* _Ptr, std.ByteVector* s)
     {
-        ads(_Ptr, s);
+        ByteVectorCopyConstruct(_Ptr, s);
     }
 
-    internal static unsafe char* awg(char* _Arg)
+    internal static unsafe char* CharForward(char* _Arg)
     {
         char* result = _Arg;
         return result;
     }
 
-    internal static unsafe void awh(std.cf* __unnamed000, char* _Ptr, char* s)
+    internal static unsafe void CharAllocatorConstructCopy(std.CharAllocator* __unnamed000, char* _Ptr, char* s)
     {
         *(short*)_Ptr = *(short*)s;
     }
 
-    internal static unsafe byte* awi(byte* _Arg)
+    internal static unsafe byte* ByteForward(byte* _Arg)
     {
         byte* result = _Arg;
         return result;
     }
 
-    internal static unsafe void awj(std.fb* __unnamed000, byte* _Ptr, byte* s)
+    internal static unsafe void ByteAllocatorConstructCopy(std.ByteAllocator* __unnamed000, byte* _Ptr, byte* s)
     {
         *_Ptr = *s;
     }
 
-    internal static unsafe std.br* awk(std.br* _Arg)
+    internal static unsafe std.WideString* StringForward(std.WideString* _Arg)
     {
-        std.br* result = _Arg;
+        std.WideString* result = _Arg;
         return result;
     }
 
-    internal static unsafe void awl(std.fc* __unnamed000, std.br* _Ptr, std.br* s)
+    internal static unsafe void StringAllocatorConstructCopy(std.StringAllocator* __unnamed000, std.WideString* _Ptr, std.WideString* s)
     {
-        afg(_Ptr, s);
+        StringCopyConstruct(_Ptr, s);
     }
 
-    internal static unsafe double* awm(double* _Arg)
+    internal static unsafe double* DoubleForward(double* _Arg)
     {
         double* result = _Arg;
         return result;
     }
 
-    internal static unsafe void awn(std.fd* __unnamed000, double* _Ptr, double* s)
+    internal static unsafe void DoubleAllocatorConstructCopy(std.DoubleAllocator* __unnamed000, double* _Ptr, double* s)
     {
         *_Ptr = *s;
     }
 
-    internal static unsafe float* awo(float* _Arg)
+    internal static unsafe float* FloatForward(float* _Arg)
     {
         float* result = _Arg;
         return result;
     }
 
-    internal static unsafe void awp(std.fe* __unnamed000, float* _Ptr, float* s)
+    internal static unsafe void FloatAllocatorConstructCopy(std.FloatAllocator* __unnamed000, float* _Ptr, float* s)
     {
         *_Ptr = *s;
     }
 
-    internal static unsafe int* awq(int* _Arg)
+    internal static unsafe int* IntForward(int* _Arg)
     {
         int* result = _Arg;
         return result;
     }
 
-    internal static unsafe void awr(std.ff* __unnamed000, int* _Ptr, int* s)
+    internal static unsafe void IntAllocatorConstructCopy(std.IntAllocator* __unnamed000, int* _Ptr, int* s)
     {
         *_Ptr = *s;
     }
 
-    internal static unsafe long* aws(long* _Arg)
+    internal static unsafe long* LongForward(long* _Arg)
     {
         long* result = _Arg;
         return result;
     }
 
-    internal static unsafe void awt(std.fg* __unnamed000, long* _Ptr, long* s)
+    internal static unsafe void LongAllocatorConstructCopy(std.LongAllocator* __unnamed000, long* _Ptr, long* s)
     {
         *_Ptr = *s;
     }
 
-    internal static unsafe uint* awu(uint* _Arg)
+    internal static unsafe uint* UIntForward(uint* _Arg)
     {
         uint* result = _Arg;
         return result;
     }
 
-    internal static unsafe void awv(std.fh* __unnamed000, uint* _Ptr, uint* s)
+    internal static unsafe void UIntAllocatorConstructCopy(std.UIntAllocator* __unnamed000, uint* _Ptr, uint* s)
     {
         *(int*)_Ptr = *(int*)s;
     }
 
-    internal static unsafe ushort* aww(ushort* _Arg)
+    internal static unsafe ushort* UShortForward(ushort* _Arg)
     {
         ushort* result = _Arg;
         return result;
     }
 
-    internal static unsafe void awx(std.fi* __unnamed000, ushort* _Ptr, ushort* s)
+    internal static unsafe void UShortAllocatorConstructCopy(std.UShortAllocator* __unnamed000, ushort* _Ptr, ushort* s)
     {
         *_Ptr = *s;
     }
 
-    internal static unsafe short* awy(short* _Arg)
+    internal static unsafe short* ShortForward(short* _Arg)
     {
         short* result = _Arg;
         return result;
     }
 
-    internal static unsafe void awz(std.fj* __unnamed000, short* _Ptr, short* s)
+    internal static unsafe void ShortAllocatorConstructCopy(std.ShortAllocator* __unnamed000, short* _Ptr, short* s)
     {
         *_Ptr = *s;
     }
 
-    internal static unsafe int* axa(int* _Arg)
+    internal static unsafe int* ValueForward(int* _Arg)
     {
         int* result = _Arg;
         return result;
     }
 
-    internal static unsafe void axb(std.fk* __unnamed000, int* _Ptr, int* s)
+    internal static unsafe void ValueAllocatorConstructCopy(std.ValueAllocator* __unnamed000, int* _Ptr, int* s)
     {
         *_Ptr = *s;
     }
 
     /// <summary>
-    /// Copy constructor for the 12-byte element. The element is set to empty first so that axh
+    /// Copy constructor for the 12-byte element. The element is set to empty first so that ByteVectorConstructCount
     /// starts from a known state. It is then filled with the bytes from _Right's start up to
     /// _Right's end.
     /// </summary>
     [SpecialName]
-    internal static unsafe std.ep* ads(std.ep* s, std.ep* _Right)
+    internal static unsafe std.ByteVector* ByteVectorCopyConstruct(std.ByteVector* s, std.ByteVector* _Right)
     {
         *(int*)s = 0;
         *(int*)((void*)((int)s + 4)) = 0;
         *(int*)((void*)((int)s + 8)) = 0;
-        std.ep* ptr = (std.ep*)((int)_Right + 4);
+        std.ByteVector* ptr = (std.ByteVector*)((int)_Right + 4);
         // The byte count is the end pointer minus the start pointer of _Right, taken from offsets
         // 4 and 0.
-        axh(s, *(uint*)ptr - *(uint*)_Right, (byte**)_Right, (byte**)ptr);
+        ByteVectorConstructCount(s, *(uint*)ptr - *(uint*)_Right, (byte**)_Right, (byte**)ptr);
         return s;
     }
 
-    internal static unsafe std.fb* axc(std.fb* s, std.fb* _Al)
+    internal static unsafe std.ByteAllocator* ByteAllocatorSelectOnCopy(std.ByteAllocator* s, std.ByteAllocator* _Al)
     {
-        std.fb* result = s;
+        std.ByteAllocator* result = s;
         return result;
     }
 
-    internal static unsafe std.cf* axd(std.cf* s, std.cf* _Al)
+    internal static unsafe std.CharAllocator* CharAllocatorSelectOnCopy(std.CharAllocator* s, std.CharAllocator* _Al)
     {
-        std.cf* result = s;
+        std.CharAllocator* result = s;
         return result;
     }
 
     [SpecialName]
-    internal static unsafe std.fb* ala(std.fb* s, std.fb* A_0)
+    internal static unsafe std.ByteAllocator* ByteAllocatorInitCopy(std.ByteAllocator* s, std.ByteAllocator* A_0)
     {
-        std.fb* result = s;
+        std.ByteAllocator* result = s;
         return result;
     }
 
-    internal static unsafe std.ep* axe(std.ep* _Arg)
+    internal static unsafe std.ByteVector* ByteVectorForwardMove(std.ByteVector* _Arg)
     {
-        std.ep* result = _Arg;
+        std.ByteVector* result = _Arg;
         return result;
     }
 
-    internal static unsafe void axf(std.fa* __unnamed000, std.ep* _Ptr, std.ep* s)
+    internal static unsafe void BlobAllocatorConstructMove(std.BlobAllocator* __unnamed000, std.ByteVector* _Ptr, std.ByteVector* s)
     {
-        brk(_Ptr, s);
+        ByteVectorMoveConstruct(_Ptr, s);
     }
 
-    internal static unsafe std.fo* axg(std.fo* s, std._One_then_variadic_args_t __unnamed000, std.fb* _Val1)
+    internal static unsafe std.BytePair* BytePairInitWithAllocator(std.BytePair* s, std._One_then_variadic_args_t __unnamed000, std.ByteAllocator* _Val1)
     {
         *(int*)s = 0;
         *(int*)((void*)((int)s + 4)) = 0;
@@ -1266,32 +1266,32 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe void axj(std.hj* s)
+    internal static unsafe void ByteVectorTidyGuardDestroy(std.ByteVectorTidyGuard* s)
     {
         uint num = *(uint*)s;
         if (num != 0U)
         {
-            afp((std.ep*)num);
+            ByteVectorFreeStorage((std.ByteVector*)num);
         }
     }
 
     /// <summary>
-    /// A capacity above 2147483647 goes to amn before amo is reached.
+    /// A capacity above 2147483647 goes to StringXlength before StringReallocate is reached.
     /// </summary>
-    internal static unsafe void axk(std.ep* s, uint _Newcapacity)
+    internal static unsafe void StringGrow(std.ByteVector* s, uint _Newcapacity)
     {
         if (_Newcapacity > 2147483647U)
         {
-            amn();
+            StringXlength();
         }
-        amo((std.br*)s, _Newcapacity);
+        StringReallocate((std.WideString*)s, _Newcapacity);
     }
 
     /// <summary>
     /// Transfers ownership of the three words from _Right to s. _Right ends as three nulls, so only
     /// s releases the buffer afterward. Each word is read before it is cleared.
     /// </summary>
-    internal static unsafe std.ep* brk(std.ep* s, std.ep* _Right)
+    internal static unsafe std.ByteVector* ByteVectorMoveConstruct(std.ByteVector* s, std.ByteVector* _Right)
     {
         byte* ptr = *(byte**)((void*)((int)_Right + 8));
         *(int*)((void*)((int)_Right + 8)) = 0;
@@ -1305,13 +1305,13 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe std.fb* axl(std.fb* _Arg)
+    internal static unsafe std.ByteAllocator* ByteAllocatorMove(std.ByteAllocator* _Arg)
     {
-        std.fb* result = _Arg;
+        std.ByteAllocator* result = _Arg;
         return result;
     }
 
-    internal static unsafe byte** axm(byte** _Arg)
+    internal static unsafe byte** BytePointerForwardConst(byte** _Arg)
     {
         byte** result = _Arg;
         return result;
@@ -1321,16 +1321,16 @@ internal partial class Module1
     /// _Al is not used. The copy is a plain overlapping-safe byte move, and the return value is
     /// _Dest plus the byte count.
     /// </summary>
-    internal static unsafe byte* axn(byte* _First, byte* _Last, byte* _Dest, std.fb* _Al)
+    internal static unsafe byte* ByteUninitializedCopy(byte* _First, byte* _Last, byte* _Dest, std.ByteAllocator* _Al)
     {
         int num = (int)(_Last - _First);
         memmove(_Dest, _First, (uint)num);
         return num + _Dest;
     }
 
-    internal static unsafe std.fb* axo(std.fb* _Arg)
+    internal static unsafe std.ByteAllocator* ByteAllocatorForward(std.ByteAllocator* _Arg)
     {
-        std.fb* result = _Arg;
+        std.ByteAllocator* result = _Arg;
         return result;
     }
 
@@ -1338,14 +1338,14 @@ internal partial class Module1
     /// Swaps in a new pointer value and returns the one it replaced. The caller then owns the
     /// returned pointer.
     /// </summary>
-    internal static unsafe byte* axp(byte** _Val, void** _New_val)
+    internal static unsafe byte* BytePointerExchange(byte** _Val, void** _New_val)
     {
         byte* result = *(byte**)_Val;
         *(int*)_Val = (int)(*_New_val);
         return result;
     }
 
-    internal static unsafe std.fo* axq(std.fo* s, std._One_then_variadic_args_t __unnamed000, std.fb* _Val1, byte** t, byte** @as, byte** by)
+    internal static unsafe std.BytePair* BytePairInitWithPointers(std.BytePair* s, std._One_then_variadic_args_t __unnamed000, std.ByteAllocator* _Val1, byte** t, byte** @as, byte** by)
     {
         *(int*)s = (int)(*t);
         *(int*)((void*)((int)s + 4)) = (int)(*@as);
@@ -1356,7 +1356,7 @@ internal partial class Module1
     /// <summary>
     /// Stores the three pointers: first at offset 0, last at offset 4, end at offset 8.
     /// </summary>
-    internal static unsafe std.gc* aky(std.gc* s, byte* _First, byte* _Last, byte* _End)
+    internal static unsafe std.ByteVectorVal* ByteVectorValInit(std.ByteVectorVal* s, byte* _First, byte* _Last, byte* _End)
     {
         *(int*)s = (int)_First;
         *(int*)((void*)((int)s + 4)) = (int)_Last;
@@ -1364,7 +1364,7 @@ internal partial class Module1
         return s;
     }
 
-    internal static unsafe byte** axr(byte** _Arg)
+    internal static unsafe byte** BytePointerForward(byte** _Arg)
     {
         byte** result = _Arg;
         return result;
@@ -1381,36 +1381,36 @@ internal partial class Module1
 
     internal static unsafe DotNetInvokerNS.IDotNetInvoker* CreateDotNetInvoker()
     {
-        return bmo();
+        return GetSharedInvoker();
     }
 
     /// <summary>
-    /// Hands back the held pointer and clears the slot, so ayd later passes null to bpr rather than
+    /// Hands back the held pointer and clears the slot, so AnsiBufferDestroy later passes null to DeleteArray rather than
     /// the pointer that was returned.
     /// </summary>
-    internal static unsafe sbyte* ayb(msclr.interop.details.ia* s)
+    internal static unsafe sbyte* AnsiBufferRelease(msclr.interop.details.AnsiBuffer* s)
     {
         sbyte* result = *(sbyte**)s;
         *(int*)s = 0;
         return result;
     }
 
-    internal static unsafe sbyte* ayc(msclr.interop.details.ia* s)
+    internal static unsafe sbyte* AnsiBufferGet(msclr.interop.details.AnsiBuffer* s)
     {
         return *(sbyte**)s;
     }
 
-    internal static unsafe void ayd(msclr.interop.details.ia* s)
+    internal static unsafe void AnsiBufferDestroy(msclr.interop.details.AnsiBuffer* s)
     {
-        bpr(*(void**)s);
+        DeleteArray(*(void**)s);
     }
 
     /// <summary>
-    /// Stores the result of bps(_size) in the first word of s.
+    /// Stores the result of NewArray(_size) in the first word of s.
     /// </summary>
-    internal static unsafe msclr.interop.details.ia* aye(msclr.interop.details.ia* s, uint _size)
+    internal static unsafe msclr.interop.details.AnsiBuffer* AnsiBufferInit(msclr.interop.details.AnsiBuffer* s, uint _size)
     {
-        *(int*)s = (int)bps(_size);
+        *(int*)s = (int)NewArray(_size);
         return s;
     }
 
@@ -1431,9 +1431,9 @@ internal partial class Module1
 
     /// <summary>
     /// A null pPBValue yields null rather than an empty CCSValue. Otherwise the value converted by
-    /// bci is placed in a new CCSValue.
+    /// GetObjectValue is placed in a new CCSValue.
     /// </summary>
-    internal static unsafe DotNetInvokerNS.ICSValue ayi(DotNetNS.IPBValue* pPBValue)
+    internal static unsafe DotNetInvokerNS.ICSValue CSValueOf(DotNetNS.IPBValue* pPBValue)
     {
         DotNetInvokerNS.ICSValue icsvalue = null;
         if (pPBValue == null)
@@ -1441,7 +1441,7 @@ internal partial class Module1
             return icsvalue;
         }
         icsvalue = new DotNetInvokerNS.CCSValue();
-        object csValue = bci(pPBValue);
+        object csValue = GetObjectValue(pPBValue);
         icsvalue.SetValue(csValue);
         return icsvalue;
     }
@@ -1450,18 +1450,18 @@ internal partial class Module1
     /// objValue must be an Array, because the cast throws otherwise. Only rank 1 and rank 2 are
     /// converted. Any other rank returns without writing to pPBValue.
     /// </summary>
-    internal static unsafe void ayl(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static unsafe void SetObjectArrayOrMatrix(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         Array array = (Array)objValue;
         int rank = array.Rank;
         if (1 == rank)
         {
-            aym(objValue, pPBValue);
+            SetObjectArray(objValue, pPBValue);
             return;
         }
         if (2 == rank)
         {
-            ayn(objValue, pPBValue);
+            SetMatrixObjectValue(objValue, pPBValue);
         }
     }
 
@@ -1469,149 +1469,149 @@ internal partial class Module1
     /// Matching is on the exact runtime type, so an array of a derived element type finds no
     /// branch. A type that matches no branch leaves pPBValue untouched.
     /// </summary>
-    internal static unsafe void aym(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static unsafe void SetObjectArray(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         Type type = objValue.GetType();
         if (type == typeof(DateTime?[]))
         {
-            bbc(objValue, pPBValue);
+            SetNullableDateTimeArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(byte?[]))
         {
-            azz(objValue, pPBValue);
+            SetNullableByteArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(byte[]))
         {
-            bcn(objValue, pPBValue);
+            SetByteArrayFromObject(objValue, pPBValue);
             return;
         }
         // A byte[][] array is a one-dimensional array whose elements are byte arrays, so it is
         // handled here and not by the rank-2 path.
         if (type == typeof(byte[][]))
         {
-            bbv(objValue, pPBValue);
+            SetBlobArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(char?[]))
         {
-            bbh(objValue, pPBValue);
+            SetNullableCharArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(short?[]))
         {
-            bab(objValue, pPBValue);
+            SetNullableInt16ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(ushort?[]))
         {
-            bad(objValue, pPBValue);
+            SetNullableUInt16ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(int?[]))
         {
-            baf(objValue, pPBValue);
+            SetNullableInt32ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(uint?[]))
         {
-            bah(objValue, pPBValue);
+            SetNullableUInt32ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(long?[]))
         {
-            baj(objValue, pPBValue);
+            SetNullableInt64ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(ulong?[]))
         {
-            bak(objValue, pPBValue);
+            SetNullableUInt64ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(float?[]))
         {
-            ban(objValue, pPBValue);
+            SetNullableSingleArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(double?[]))
         {
-            bap(objValue, pPBValue);
+            SetNullableDoubleArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(decimal?[]))
         {
-            bat(objValue, pPBValue);
+            SetNullableDecimalArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(string[]))
         {
-            bar(objValue, pPBValue);
+            SetStringArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(bool?[]))
         {
-            azx(objValue, pPBValue);
+            SetNullableBooleanArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(DateTime[]))
         {
-            bcy(objValue, pPBValue);
+            SetDateTimeArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(char[]))
         {
-            bcz(objValue, pPBValue);
+            SetCharArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(short[]))
         {
-            bco(objValue, pPBValue);
+            SetInt16ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(ushort[]))
         {
-            bcp(objValue, pPBValue);
+            SetUInt16ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(int[]))
         {
-            bcq(objValue, pPBValue);
+            SetInt32ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(uint[]))
         {
-            bcr(objValue, pPBValue);
+            SetUInt32ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(long[]))
         {
-            bcs(objValue, pPBValue);
+            SetInt64ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(ulong[]))
         {
-            bct(objValue, pPBValue);
+            SetUInt64ArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(float[]))
         {
-            bcu(objValue, pPBValue);
+            SetSingleArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(double[]))
         {
-            bcv(objValue, pPBValue);
+            SetDoubleArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(decimal[]))
         {
-            bcx(objValue, pPBValue);
+            SetDecimalArrayFromObject(objValue, pPBValue);
             return;
         }
         if (type == typeof(bool[]))
         {
-            bcm(objValue, pPBValue);
+            SetBooleanArrayFromObject(objValue, pPBValue);
         }
     }
 }

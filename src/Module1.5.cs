@@ -23,69 +23,69 @@ internal unsafe partial class Module1
 	/// exact runtime type. A type not listed here is silently ignored. A null objValue throws at
 	/// GetType.
 	/// </summary>
-	internal static void ayn(Object objValue, IPBValue* pPBValue)
+	internal static void SetMatrixObjectValue(Object objValue, IPBValue* pPBValue)
     {
         Type fResult;
 
         fResult = objValue.GetType();
 
         if (fResult == typeof(Nullable<DateTime>[,]))
-            bbd(objValue, pPBValue);
+            SetNullableDateTimeMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Nullable<Byte>[,]))
-            bbx(objValue, pPBValue);
+            SetNullableByteMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Byte[,][]))
-            bbf(objValue, pPBValue);
+            SetBlobMatrixFromObject(objValue, pPBValue);
 		else if (fResult == typeof(Nullable<Char>[,]))
-            bbe(objValue, pPBValue);
+            SetNullableCharMatrixFromObject(objValue, pPBValue);
 		else if (fResult == typeof(Nullable<Int16>[,]))
-            bby(objValue, pPBValue);
+            SetNullableInt16MatrixFromObject(objValue, pPBValue);
 		else if (fResult == typeof(Nullable<UInt16>[,]))
-            bbz(objValue, pPBValue);
+            SetNullableUInt16MatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Nullable<Int32>[,]))
-            bca(objValue, pPBValue);
+            SetNullableInt32MatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Nullable<UInt32>[,]))
-            bcb(objValue, pPBValue);
+            SetNullableUInt32MatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Nullable<Int64>[,]))
-            bcc(objValue, pPBValue);
+            SetNullableInt64MatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Nullable<UInt64>[,]))
-            bcd(objValue, pPBValue);
+            SetNullableUInt64MatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Nullable<Single>[,]))
-            bce(objValue, pPBValue);
+            SetNullableSingleMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Nullable<Double>[,]))
-            bcf(objValue, pPBValue);
+            SetNullableDoubleMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Nullable<Decimal>[,]))
-            bch(objValue, pPBValue);
+            SetNullableDecimalMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(String[,]))
-            bcg(objValue, pPBValue);
+            SetStringMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Nullable<Boolean>[,]))
-            bbw(objValue, pPBValue);
+            SetNullableBooleanMatrixFromObject(objValue, pPBValue);
 
         else if (fResult == typeof(DateTime[,]))
-            bdm(objValue, pPBValue);
+            SetDateTimeMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Byte[,]))
-            bdb(objValue, pPBValue);
+            SetByteMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Char[,]))
-            bdn(objValue, pPBValue);
+            SetCharMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Int16[,]))
-            bdc(objValue, pPBValue);
+            SetInt16MatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(UInt16[,]))
-            bdd(objValue, pPBValue);
+            SetUInt16MatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Int32[,]))
-            bde(objValue, pPBValue);
+            SetInt32MatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(UInt32[,]))
-            bdf(objValue, pPBValue);
+            SetUInt32MatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Int64[,]))
-            bdg(objValue, pPBValue);
+            SetInt64MatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(UInt64[,]))
-            bdh(objValue, pPBValue);
+            SetUInt64MatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Single[,]))
-            bdi(objValue, pPBValue);
+            SetSingleMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Double[,]))
-            bdj(objValue, pPBValue);
+            SetDoubleMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Decimal[,]))
-            bdl(objValue, pPBValue);
+            SetDecimalMatrixFromObject(objValue, pPBValue);
         else if (fResult == typeof(Boolean[,]))
-            bda(objValue, pPBValue);
+            SetBooleanMatrixFromObject(objValue, pPBValue);
     }
 
 
@@ -93,7 +93,7 @@ internal unsafe partial class Module1
     /// Wraps objValue in a new real object and registers it, returning its handle. It returns 0
     /// when objValue or type is null, so 0 means no object.
     /// </summary>
-    internal static UInt64 bdo(Object objValue, Type type)
+    internal static UInt64 RegisterRealObject(Object objValue, Type type)
     {
         CDotNetObjectReal objReal;
         CDotNetObjectReal objDomain;
@@ -128,53 +128,53 @@ internal unsafe partial class Module1
     /// The first 32-bit field of the vector is the element base address, and elements are 12 bytes
     /// apart. For example, _Pos 3 gives base + 36. There is no bounds check.
     /// </summary>
-    internal static std.ep* bdp(std.eu* s, UInt32 _Pos)
+    internal static std.ByteVector* BlobVectorItemAt(std.BlobVector* s, UInt32 _Pos)
 	{
-        return (std.ep*)(*(Int32*)s + _Pos * 12);
+        return (std.ByteVector*)(*(Int32*)s + _Pos * 12);
 	}
 
-    internal static void bdq(std.eu* s, std.ep* _Val)
+    internal static void BlobVectorPushBack(std.BlobVector* s, std.ByteVector* _Val)
 	{
-		bep(s, _Val);
+		BlobVectorEmplaceBack(s, _Val);
 		return;
 	}
 
 	/// <summary>
 	/// Elements are 2-byte chars, so _Pos 5 gives base + 10.
 	/// </summary>
-	internal static char* bdr(std.eq* s, uint _Pos)
+	internal static char* CharVectorItemAt(std.CharVector* s, uint _Pos)
 	{
         return (char*)(*(Int32*)s + _Pos * 2);
 	}
 
-	internal static void bds(std.eq* s, char* _Val)
+	internal static void CharVectorPushBack(std.CharVector* s, char* _Val)
 	{
-		ber(s, _Val);
+		CharVectorEmplaceOneAtBack(s, _Val);
 		return;
 	}
 
-	internal static void brm(std.eq* s, char* _Val)
+	internal static void CharVectorPushBackMove(std.CharVector* s, char* _Val)
 	{
-		bes(s, _Val);
+		CharVectorEmplaceOneAtBackMove(s, _Val);
 		return;
 	}
 
-	internal static byte* bdt(std.ep* s, uint _Pos)
+	internal static byte* ByteVectorItemAt(std.ByteVector* s, uint _Pos)
 	{
         Byte* p = (Byte*)*(Int32*)s;
         p += _Pos;
         return p;
 	}
 
-	internal static void bdu(std.ep* s, byte* _Val)
+	internal static void ByteVectorPushBack(std.ByteVector* s, byte* _Val)
 	{
-		beu(s, _Val);
+		ByteVectorEmplaceOneAtBack(s, _Val);
 		return;
 	}
 
-	internal static void brn(std.ep* s, byte* _Val)
+	internal static void ByteVectorPushBackMove(std.ByteVector* s, byte* _Val)
 	{
-		bev(s, _Val);
+		ByteVectorEmplaceOneAtBackMove(s, _Val);
 		return;
 	}
 
@@ -182,158 +182,158 @@ internal unsafe partial class Module1
 	/// Elements are 24 bytes apart, so _Pos 2 gives base + 48. Addresses are handled as 32-bit
 	/// values throughout.
 	/// </summary>
-	internal static std.br* bdv(std.er* s, uint _Pos)
+	internal static std.WideString* StringVectorItemAt(std.StringVector* s, uint _Pos)
 	{
-        return (std.br*)(*(Int32*)s + _Pos * 24);
+        return (std.WideString*)(*(Int32*)s + _Pos * 24);
 	}
 
 	/// <summary>
-	/// Offsets 4 and 8 are compared as the end and capacity-end addresses. When room remains, bgp
-	/// adds at the end; when the vector is full, bgq is given the current end so it can grow.
+	/// Offsets 4 and 8 are compared as the end and capacity-end addresses. When room remains, StringVectorEmplaceBackWithCapacity
+	/// adds at the end; when the vector is full, StringVectorEmplaceReallocate is given the current end so it can grow.
 	/// </summary>
-	internal static void bdw(std.er* s, std.br* _Val)
+	internal static void StringVectorPushBack(std.StringVector* s, std.WideString* _Val)
 	{
 		uint num = (uint)(*(Int32*)((Int32)s + 4));
 		if ((int)num != *(Int32*)((Int32)s + 8))
 		{
-			bgp(s, _Val);
+			StringVectorEmplaceBackWithCapacity(s, _Val);
 			return;
 		}
-		bgq(s, num, _Val);
+		StringVectorEmplaceReallocate(s, num, _Val);
 		return;
 	}
 
-	internal static void bro(std.er* s, std.br* _Val)
+	internal static void StringVectorPushBackMove(std.StringVector* s, std.WideString* _Val)
 	{
-		bey(s, _Val);
+		StringVectorEmplaceBackMove(s, _Val);
 		return;
 	}
 
-	internal static double* bdx(std.et* s, uint _Pos)
+	internal static double* DoubleVectorItemAt(std.DoubleVector* s, uint _Pos)
 	{
         return (double*)(*(Int32*)s + _Pos * 8);
 	}
 
-	internal static void bdy(std.et* s, double* _Val)
+	internal static void DoubleVectorPushBack(std.DoubleVector* s, double* _Val)
 	{
-		bfa(s, _Val);
+		DoubleVectorEmplaceOneAtBack(s, _Val);
 		return;
 	}
 
-	internal static void brp(std.et* s, double* _Val)
+	internal static void DoubleVectorPushBackMove(std.DoubleVector* s, double* _Val)
 	{
-		bfb(s, _Val);
+		DoubleVectorEmplaceOneAtBackMove(s, _Val);
 		return;
 	}
 
-	internal static float* bdz(std.es* s, uint _Pos)
+	internal static float* FloatVectorItemAt(std.FloatVector* s, uint _Pos)
 	{
         return (float*)(*(Int32*)s + _Pos * 4);
 	}
 
-	internal static void bea(std.es* s, float* _Val)
+	internal static void FloatVectorPushBack(std.FloatVector* s, float* _Val)
 	{
-		bfd(s, _Val);
+		FloatVectorEmplaceOneAtBack(s, _Val);
 		return;
 	}
 
-	internal static void brq(std.es* s, float* _Val)
+	internal static void FloatVectorPushBackMove(std.FloatVector* s, float* _Val)
 	{
-		bfe(s, _Val);
+		FloatVectorEmplaceOneAtBackMove(s, _Val);
 		return;
 	}
 
-	internal static Int32* beb(std.eo* s, uint _Pos)
+	internal static Int32* IntVectorItemAt(std.IntVector* s, uint _Pos)
 	{
         return (Int32*)(*(Int32*)s + _Pos * 4);
 	}
 
-	internal static Int64* bec(std.en* s, uint _Pos)
+	internal static Int64* LongVectorItemAt(std.LongVector* s, uint _Pos)
 	{
 		return (Int64*)(*(Int32*)s + _Pos * 8);
 	}
 
-	internal static void bed(std.en* s, long* _Val)
+	internal static void LongVectorPushBack(std.LongVector* s, long* _Val)
 	{
-		bfg(s, _Val);
+		LongVectorEmplaceOneAtBack(s, _Val);
 		return;
 	}
 
-	internal static void brr(std.en* s, long* _Val)
+	internal static void LongVectorPushBackMove(std.LongVector* s, long* _Val)
 	{
-		bfh(s, _Val);
+		LongVectorEmplaceOneAtBackMove(s, _Val);
 		return;
 	}
 
-	internal static uint* bee(std.em* s, uint _Pos)
+	internal static uint* UIntVectorItemAt(std.UIntVector* s, uint _Pos)
 	{
 		return (uint*)(*(Int32*)s + _Pos * 4);
 	}
 
-	internal static void bef(std.em* s, uint* _Val)
+	internal static void UIntVectorPushBack(std.UIntVector* s, uint* _Val)
 	{
-		bfj(s, _Val);
+		UIntVectorEmplaceOneAtBack(s, _Val);
 		return;
 	}
 
-	internal static void brs(std.em* s, uint* _Val)
+	internal static void UIntVectorPushBackMove(std.UIntVector* s, uint* _Val)
 	{
-		bfk(s, _Val);
+		UIntVectorEmplaceOneAtBackMove(s, _Val);
 		return;
 	}
 
-	internal static ushort* beg(std.ek* s, uint _Pos)
+	internal static ushort* UShortVectorItemAt(std.UShortVector* s, uint _Pos)
 	{
 		return (UInt16*)(*(Int32*)s + _Pos * 2);
 	}
 
-	internal static void beh(std.ek* s, ushort* _Val)
+	internal static void UShortVectorPushBack(std.UShortVector* s, ushort* _Val)
 	{
-		bfm(s, _Val);
+		UShortVectorEmplaceOneAtBack(s, _Val);
 		return;
 	}
 
-	internal static void brt(std.ek* s, ushort* _Val)
+	internal static void UShortVectorPushBackMove(std.UShortVector* s, ushort* _Val)
 	{
-		bfn(s, _Val);
+		UShortVectorEmplaceOneAtBackMove(s, _Val);
 		return;
 	}
 
-	internal static short* bei(std.ej* s, uint _Pos)
+	internal static short* ShortVectorItemAt(std.ShortVector* s, uint _Pos)
 	{
         return (Int16*)(*(Int32*)s + _Pos * 2);
 	}
 
-	internal static void bej(std.ej* s, short* _Val)
+	internal static void ShortVectorPushBack(std.ShortVector* s, short* _Val)
 	{
-		bfp(s, _Val);
+		ShortVectorEmplaceOneAtBack(s, _Val);
 		return;
 	}
 
-	internal static void bru(std.ej* s, short* _Val)
+	internal static void ShortVectorPushBackMove(std.ShortVector* s, short* _Val)
 	{
-		bfq(s, _Val);
+		ShortVectorEmplaceOneAtBackMove(s, _Val);
 		return;
 	}
 
-	internal static Int32* bek(std.el* s, uint _Pos)
+	internal static Int32* ValueVectorItemAt(std.ValueVector* s, uint _Pos)
 	{
         return (Int32*)(*(Int32*)s + _Pos * 4);
 	}
 
-	internal static void bel(std.el* s, int* _Val)
+	internal static void ValueVectorPushBack(std.ValueVector* s, int* _Val)
 	{
-		bfs(s, _Val);
+		ValueVectorEmplaceOneAtBack(s, _Val);
 		return;
 	}
 
-	internal static void brv(std.el* s, int* _Val)
+	internal static void ValueVectorPushBackMove(std.ValueVector* s, int* _Val)
 	{
-		bft(s, _Val);
+		ValueVectorEmplaceOneAtBackMove(s, _Val);
 		return;
 	}
 
-	internal static void ben(std.br* s, std.br* _Right)
+	internal static void StringTakeContents(std.WideString* s, std.WideString* _Right)
 	{
 		return;
 	}
@@ -341,110 +341,110 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Appends *t to a vector of 12-byte elements. Offset 4 holds the end address and offset 8 the
 	/// capacity end. When they differ there is spare room, so the element is copied in place and
-	/// the end advances by 12. Otherwise the growing path bgb is taken.
+	/// the end advances by 12. Otherwise the growing path BlobVectorEmplaceReallocate is taken.
 	/// </summary>
-	internal static std.ep* bep(std.eu* s, std.ep* t)
+	internal static std.ByteVector* BlobVectorEmplaceBack(std.BlobVector* s, std.ByteVector* t)
 	{
-        std.ep** ptr;
+        std.ByteVector** ptr;
         int result;
         uint num;
         num = (uint)(*(Int32*)((Int32)s + 4));
 		if ((int)num != *(Int32*)((Int32)s + 8))
 		{
-			ptr = (std.ep**)((Int32)s + 4);
-			ads((std.ep*)(*(Int32*)ptr), t);
+			ptr = (std.ByteVector**)((Int32)s + 4);
+			ByteVectorCopyConstruct((std.ByteVector*)(*(Int32*)ptr), t);
 			result = *(Int32*)ptr;
 			*(Int32*)ptr = result + 12;
-			return (std.ep*)result;
+			return (std.ByteVector*)result;
 		}
-		return bgb(s, num, t);
+		return BlobVectorEmplaceReallocate(s, num, t);
 	}
 
-	internal static char* beq(char* _Arg)
+	internal static char* CharMove(char* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static byte* bet(byte* _Arg)
+	internal static byte* ByteMove(byte* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.br* bew(std.br* _Arg)
+	internal static std.WideString* StringMove(std.WideString* _Arg)
 	{
 		return _Arg;
 	}
 
 	/// <summary>
-	/// Same decision as bdw, but it returns the address of the added element.
+	/// Same decision as StringVectorPushBack, but it returns the address of the added element.
 	/// </summary>
-	internal static std.br* bex(std.er* s, std.br* t)
+	internal static std.WideString* StringVectorEmplaceBack(std.StringVector* s, std.WideString* t)
 	{
 		uint num = (uint)(*(Int32*)((Int32)s + 4));
 		if ((int)num != *(Int32*)((Int32)s + 8))
 		{
-			return bgp(s, t);
+			return StringVectorEmplaceBackWithCapacity(s, t);
 		}
-		return bgq(s, num, t);
+		return StringVectorEmplaceReallocate(s, num, t);
 	}
 
 	/// <summary>
 	/// Same append pattern for 24-byte elements. The element is copied at the end, the end moves by
-	/// 24, and the full case goes to bgt.
+	/// 24, and the full case goes to StringVectorEmplaceReallocateMove.
 	/// </summary>
-	internal static std.br* bey(std.er* s, std.br* t)
+	internal static std.WideString* StringVectorEmplaceBackMove(std.StringVector* s, std.WideString* t)
 	{
-        std.br** ptr;
+        std.WideString** ptr;
         int result;
         uint num;
         num = (uint)(*(Int32*)((Int32)s + 4));
 		if ((int)num != *(Int32*)((Int32)s + 8))
 		{
-			ptr = (std.br**)((Int32)s + 4);
-			afg((std.br*)(*(Int32*)ptr), t);
+			ptr = (std.WideString**)((Int32)s + 4);
+			StringCopyConstruct((std.WideString*)(*(Int32*)ptr), t);
 			result = *(Int32*)ptr;
 			*(Int32*)ptr = result + 24;
-			return (std.br*)result;
+			return (std.WideString*)result;
 		}
-		return bgt(s, num, t);
+		return StringVectorEmplaceReallocateMove(s, num, t);
 	}
 
-	internal static double* bez(double* _Arg)
+	internal static double* DoubleMove(double* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static float* bfc(float* _Arg)
+	internal static float* FloatMove(float* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static long* bff(long* _Arg)
+	internal static long* LongMove(long* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static uint* bfi(uint* _Arg)
+	internal static uint* UIntMove(uint* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static ushort* bfl(ushort* _Arg)
+	internal static ushort* UShortMove(ushort* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static short* bfo(short* _Arg)
+	internal static short* ShortMove(short* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static int* bfr(int* _Arg)
+	internal static int* IntMove(int* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.cf* bfu(std.cf* _Arg)
+	internal static std.CharAllocator* CharAllocatorMove(std.CharAllocator* _Arg)
 	{
 		return _Arg;
 	}
@@ -452,23 +452,23 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Copies the pointer as a 32-bit value.
 	/// </summary>
-	internal static void bfw(char** _Obj, char** s)
+	internal static void CharPointerConstructInPlace(char** _Obj, char** s)
 	{
 		*(Int32*)_Obj = *(Int32*)s;
 		return;
 	}
 
-	internal static std.cc* bfx(std.cc* _Val)
+	internal static std.WideStringVal* StringValAddressOf(std.WideStringVal* _Val)
 	{
 		return _Val;
 	}
 
-	internal static std.cc* bfy(std.cc* _Val)
+	internal static std.WideStringVal* StringValAddressOfConst(std.WideStringVal* _Val)
 	{
 		return _Val;
 	}
 
-	internal static std.ep* bfz(std.ep* _Arg)
+	internal static std.ByteVector* BlobForwardConst(std.ByteVector* _Arg)
 	{
 		return _Arg;
 	}
@@ -477,196 +477,196 @@ internal unsafe partial class Module1
 	/// Appends without checking capacity. The caller must already know that end and capacity end
 	/// differ, or this writes past the buffer.
 	/// </summary>
-	internal static std.ep* bga(std.eu* s, std.ep* t)
+	internal static std.ByteVector* BlobVectorEmplaceBackWithCapacity(std.BlobVector* s, std.ByteVector* t)
 	{
-		ads((std.ep*)*(Int32*)((Int32)s + 4), t);
+		ByteVectorCopyConstruct((std.ByteVector*)*(Int32*)((Int32)s + 4), t);
 		int num = *(Int32*)((Int32)s + 4);
 		int num2 = num;
 		*(Int32*)((Int32)s + 4) = num + 12;
-		return (std.ep*)num2;
+		return (std.ByteVector*)num2;
 	}
 
-	internal static char* bgc(char* _Arg)
+	internal static char* CharForwardConst(char* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static char* bgf(char* _Arg)
+	internal static char* CharForwardMove(char* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static byte* bgi(byte* _Arg)
+	internal static byte* ByteForwardConst(byte* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static byte* bgl(byte* _Arg)
+	internal static byte* ByteForwardMove(byte* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.br* bgo(std.br* _Arg)
+	internal static std.WideString* StringForwardConst(std.WideString* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.br* bgr(std.br* _Arg)
+	internal static std.WideString* StringForwardMove(std.WideString* _Arg)
 	{
 		return _Arg;
 	}
 
 	/// <summary>
-	/// Like bga but for 24-byte elements. It has the same precondition that spare capacity must
+	/// Like BlobVectorEmplaceBackWithCapacity but for 24-byte elements. It has the same precondition that spare capacity must
 	/// exist.
 	/// </summary>
-	internal static std.br* bgs(std.er* s, std.br* t)
+	internal static std.WideString* StringVectorEmplaceBackWithCapacityMove(std.StringVector* s, std.WideString* t)
 	{
-		afg((std.br*)*(Int32*)((Int32)s + 4), t);
+		StringCopyConstruct((std.WideString*)*(Int32*)((Int32)s + 4), t);
 		int num = *(Int32*)((Int32)s + 4);
 		int num2 = num;
 		*(Int32*)((Int32)s + 4) = num + 24;
-		return (std.br*)num2;
+		return (std.WideString*)num2;
 	}
 
-	internal static double* bgu(double* _Arg)
+	internal static double* DoubleForwardConst(double* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static double* bgx(double* _Arg)
+	internal static double* DoubleForwardMove(double* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static float* bha(float* _Arg)
+	internal static float* FloatForwardConst(float* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static float* bhd(float* _Arg)
+	internal static float* FloatForwardMove(float* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static long* bhg(long* _Arg)
+	internal static long* LongForwardConst(long* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static long* bhj(long* _Arg)
+	internal static long* LongForwardMove(long* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static uint* bhm(uint* _Arg)
+	internal static uint* UIntForwardConst(uint* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static uint* bhp(uint* _Arg)
+	internal static uint* UIntForwardMove(uint* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static ushort* bhs(ushort* _Arg)
+	internal static ushort* UShortForwardConst(ushort* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static ushort* bhv(ushort* _Arg)
+	internal static ushort* UShortForwardMove(ushort* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static short* bhy(short* _Arg)
+	internal static short* ShortForwardConst(short* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static short* bib(short* _Arg)
+	internal static short* ShortForwardMove(short* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static int* bie(int* _Arg)
+	internal static int* IntForwardConst(int* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static int* bih(int* _Arg)
+	internal static int* IntForwardMove(int* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static char** bik(char** _Arg)
+	internal static char** CharPointerMove(char** _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static void bil(std.eq* s, char* A_0, char* A_1)
+	internal static void CharVectorOrphanRange(std.CharVector* s, char* A_0, char* A_1)
 	{
 		return;
 	}
 
-	internal static void bin(std.ep* s, byte* A_0, byte* A_1)
+	internal static void ByteVectorOrphanRange(std.ByteVector* s, byte* A_0, byte* A_1)
 	{
 		return;
 	}
 
-	internal static void bip(std.er* s, std.br* A_0, std.br* A_1)
+	internal static void StringVectorOrphanRange(std.StringVector* s, std.WideString* A_0, std.WideString* A_1)
 	{
 		return;
 	}
 
-	internal static void bir(std.et* s, double* A_0, double* A_1)
+	internal static void DoubleVectorOrphanRange(std.DoubleVector* s, double* A_0, double* A_1)
 	{
 		return;
 	}
 
-	internal static void bit(std.es* s, float* A_0, float* A_1)
+	internal static void FloatVectorOrphanRange(std.FloatVector* s, float* A_0, float* A_1)
 	{
 		return;
 	}
 
-	internal static void biv(std.en* s, long* A_0, long* A_1)
+	internal static void LongVectorOrphanRange(std.LongVector* s, long* A_0, long* A_1)
 	{
 		return;
 	}
 
-	internal static void bix(std.em* s, uint* A_0, uint* A_1)
+	internal static void UIntVectorOrphanRange(std.UIntVector* s, uint* A_0, uint* A_1)
 	{
 		return;
 	}
 
-	internal static void biz(std.ek* s, ushort* A_0, ushort* A_1)
+	internal static void UShortVectorOrphanRange(std.UShortVector* s, ushort* A_0, ushort* A_1)
 	{
 		return;
 	}
 
-	internal static void bjb(std.ej* s, short* A_0, short* A_1)
+	internal static void ShortVectorOrphanRange(std.ShortVector* s, short* A_0, short* A_1)
 	{
 		return;
 	}
 
-	internal static void bjd(std.el* s, int* A_0, int* A_1)
+	internal static void ValueVectorOrphanRange(std.ValueVector* s, int* A_0, int* A_1)
 	{
 		return;
 	}
 
-	internal static void bjf(std.fa* __unnamed000, std.ep* _Ptr, std.ep* s)
+	internal static void BlobAllocatorConstruct(std.BlobAllocator* __unnamed000, std.ByteVector* _Ptr, std.ByteVector* s)
 	{
-		ads(_Ptr, s);
+		ByteVectorCopyConstruct(_Ptr, s);
 		return;
 	}
 
-	internal static void bjg(char* _Obj, char* s)
+	internal static void CharConstructInPlace(char* _Obj, char* s)
 	{
 		*(UInt16*)_Obj = *(UInt16*)s;
 		return;
 	}
 
-	internal static void bjh(std.cf* __unnamed000, char* _Ptr, char* s)
+	internal static void CharAllocatorConstruct(std.CharAllocator* __unnamed000, char* _Ptr, char* s)
 	{
 		*(UInt16*)_Ptr = *(UInt16*)s;
 		return;
@@ -677,7 +677,7 @@ internal unsafe partial class Module1
 	/// range. For example, a 10-byte range is 5 chars and returns _Dest + 10. The shift and
 	/// multiply round the byte count down to whole elements.
 	/// </summary>
-	internal static char* bji(char* _First, char* _Last, char* _Dest, std.cf* _Al)
+	internal static char* CharUninitializedMove(char* _First, char* _Last, char* _Dest, std.CharAllocator* _Al)
 	{
         int num;
         num = (int)((byte*)_Last - (byte*)_First);
@@ -688,30 +688,30 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Reads the iterator's stored address as a 32-bit value.
 	/// </summary>
-	internal static char* bjj(char** _It)
+	internal static char* CharGetUnwrapped(char** _It)
 	{
 		return (char*)*(Int32*)_It;
 	}
 
-	internal static void bjk(char* _Obj, char* s)
+	internal static void CharConstructInPlaceMove(char* _Obj, char* s)
 	{
 		*(UInt16*)_Obj = *(UInt16*)s;
 		return;
 	}
 
-	internal static void bjl(std.cf* __unnamed000, char* _Ptr, char* s)
+	internal static void CharAllocatorConstructMove(std.CharAllocator* __unnamed000, char* _Ptr, char* s)
 	{
 		*(UInt16*)_Ptr = *(UInt16*)s;
 		return;
 	}
 
-	internal static void bjm(byte* _Obj, byte* s)
+	internal static void ByteConstructInPlace(byte* _Obj, byte* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void bjn(std.fb* __unnamed000, byte* _Ptr, byte* s)
+	internal static void ByteAllocatorConstruct(std.ByteAllocator* __unnamed000, byte* _Ptr, byte* s)
 	{
 		*_Ptr = *s;
 		return;
@@ -721,7 +721,7 @@ internal unsafe partial class Module1
 	/// Byte version of the range copy. It returns _Dest plus the byte count, so an empty range
 	/// copies nothing and returns _Dest.
 	/// </summary>
-	internal static byte* bjo(byte* _First, byte* _Last, byte* _Dest, std.fb* _Al)
+	internal static byte* ByteUninitializedMove(byte* _First, byte* _Last, byte* _Dest, std.ByteAllocator* _Al)
 	{
         int num;
         num = (int)(_Last - _First);
@@ -729,41 +729,41 @@ internal unsafe partial class Module1
         return (byte*)(num + (Int32)_Dest);
 	}
 
-	internal static byte * bjp(byte** _It)
+	internal static byte * ByteGetUnwrapped(byte** _It)
 	{
 		return (byte*)*(Int32*)_It;
 	}
 
-	internal static void bjq(byte* _Obj, byte* s)
+	internal static void ByteConstructInPlaceMove(byte* _Obj, byte* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void bjr(std.fb* __unnamed000, byte* _Ptr, byte* s)
+	internal static void ByteAllocatorConstructMove(std.ByteAllocator* __unnamed000, byte* _Ptr, byte* s)
 	{
 		*_Ptr = *s;
 		return;
 	}
 
-	internal static std.br* bjv(std.br** _It)
+	internal static std.WideString* StringGetUnwrapped(std.WideString** _It)
 	{
-		return (std.br*)*(Int32*)_It;
+		return (std.WideString*)*(Int32*)_It;
 	}
 
-	internal static void bjw(std.fc* __unnamed000, std.br* _Ptr, std.br* s)
+	internal static void StringAllocatorConstruct(std.StringAllocator* __unnamed000, std.WideString* _Ptr, std.WideString* s)
 	{
-		afg(_Ptr, s);
+		StringCopyConstruct(_Ptr, s);
 		return;
 	}
 
-	internal static void bjx(double* _Obj, double* s)
+	internal static void DoubleConstructInPlace(double* _Obj, double* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void bjy(std.fd* __unnamed000, double* _Ptr, double* s)
+	internal static void DoubleAllocatorConstruct(std.DoubleAllocator* __unnamed000, double* _Ptr, double* s)
 	{
 		*_Ptr = *s;
 		return;
@@ -772,7 +772,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Elements are 8 bytes, so a 24-byte range copies 3 doubles and returns _Dest + 24.
 	/// </summary>
-	internal static double* bjz(double* _First, double* _Last, double* _Dest, std.fd* _Al)
+	internal static double* DoubleUninitializedMove(double* _First, double* _Last, double* _Dest, std.DoubleAllocator* _Al)
 	{
         int num;
         num = (int)((byte*)_Last - (byte*)_First);
@@ -780,30 +780,30 @@ internal unsafe partial class Module1
         return (double*)((Int32)(num >> 3) * 8 + (Int32)_Dest);
 	}
 
-	internal static double* bka(double** _It)
+	internal static double* DoubleGetUnwrapped(double** _It)
 	{
 		return (double*)*(Int32*)_It;
 	}
 
-	internal static void bkb(double* _Obj, double* s)
+	internal static void DoubleConstructInPlaceMove(double* _Obj, double* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void bkc(std.fd* __unnamed000, double* _Ptr, double* s)
+	internal static void DoubleAllocatorConstructMove(std.DoubleAllocator* __unnamed000, double* _Ptr, double* s)
 	{
 		*_Ptr = *s;
 		return;
 	}
 
-	internal static void bkd(float* _Obj, float* s)
+	internal static void FloatConstructInPlace(float* _Obj, float* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void bke(std.fe* __unnamed000, float* _Ptr, float* s)
+	internal static void FloatAllocatorConstruct(std.FloatAllocator* __unnamed000, float* _Ptr, float* s)
 	{
 		*_Ptr = *s;
 		return;
@@ -812,7 +812,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Elements are 4 bytes, so a 12-byte range copies 3 floats and returns _Dest + 12.
 	/// </summary>
-	internal static float* bkf(float* _First, float* _Last, float* _Dest, std.fe* _Al)
+	internal static float* FloatUninitializedMove(float* _First, float* _Last, float* _Dest, std.FloatAllocator* _Al)
 	{
         int num;
         num = (int)((byte*)_Last - (byte*)_First);
@@ -820,36 +820,36 @@ internal unsafe partial class Module1
         return (float*)((Int32)(num >> 2) * 4 + (Int32)_Dest);
 	}
 
-	internal static float* bkg(float** _It)
+	internal static float* FloatGetUnwrapped(float** _It)
 	{
 		return (float*)*(Int32*)_It;
 	}
 
-	internal static void bkh(float* _Obj, float* s)
+	internal static void FloatConstructInPlaceMove(float* _Obj, float* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void bki(std.fe* __unnamed000, float* _Ptr, float* s)
+	internal static void FloatAllocatorConstructMove(std.FloatAllocator* __unnamed000, float* _Ptr, float* s)
 	{
 		*_Ptr = *s;
 		return;
 	}
 
-	internal static void bkj(long* _Obj, long* s)
+	internal static void LongConstructInPlace(long* _Obj, long* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void bkk(std.fg* __unnamed000, long* _Ptr, long* s)
+	internal static void LongAllocatorConstruct(std.LongAllocator* __unnamed000, long* _Ptr, long* s)
 	{
 		*_Ptr = *s;
 		return;
 	}
 
-	internal static long* bkl(long* _First, long* _Last, long* _Dest, std.fg* _Al)
+	internal static long* LongUninitializedMove(long* _First, long* _Last, long* _Dest, std.LongAllocator* _Al)
 	{
         int num;
         num = (int)((byte*)_Last - (byte*)_First);
@@ -857,36 +857,36 @@ internal unsafe partial class Module1
         return (long*)((Int32)(num >> 3) * 8 + (Int32)_Dest);
 	}
 
-	internal static long* bkm(long** _It)
+	internal static long* LongGetUnwrapped(long** _It)
 	{
 		return (long*)*(Int32*)_It;
 	}
 
-	internal static void bkn(long* _Obj, long* s)
+	internal static void LongConstructInPlaceMove(long* _Obj, long* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void bko(std.fg* __unnamed000, long* _Ptr, long* s)
+	internal static void LongAllocatorConstructMove(std.LongAllocator* __unnamed000, long* _Ptr, long* s)
 	{
 		*_Ptr = *s;
 		return;
 	}
 
-	internal static void bkp(uint* _Obj, uint* s)
+	internal static void UIntConstructInPlace(uint* _Obj, uint* s)
 	{
 		*(Int32*)_Obj = *(Int32*)s;
 		return;
 	}
 
-	internal static void bkq(std.fh* __unnamed000, uint* _Ptr, uint* s)
+	internal static void UIntAllocatorConstruct(std.UIntAllocator* __unnamed000, uint* _Ptr, uint* s)
 	{
 		*(Int32*)_Ptr = *(Int32*)s;
 		return;
 	}
 
-	internal static uint* bkr(uint* _First, uint* _Last, uint* _Dest, std.fh* _Al)
+	internal static uint* UIntUninitializedMove(uint* _First, uint* _Last, uint* _Dest, std.UIntAllocator* _Al)
 	{
         int num;
         num = (int)((byte*)_Last - (byte*)_First);
@@ -894,36 +894,36 @@ internal unsafe partial class Module1
         return (uint*)((Int32)(num >> 2) * 4 + (Int32)_Dest);
 	}
 
-	internal static uint* bks(uint** _It)
+	internal static uint* UIntGetUnwrapped(uint** _It)
 	{
 		return (uint*)*(Int32*)_It;
 	}
 
-	internal static void bkt(uint* _Obj, uint* s)
+	internal static void UIntConstructInPlaceMove(uint* _Obj, uint* s)
 	{
 		*(Int32*)_Obj = *(Int32*)s;
 		return;
 	}
 
-	internal static void bku(std.fh* __unnamed000, uint* _Ptr, uint* s)
+	internal static void UIntAllocatorConstructMove(std.UIntAllocator* __unnamed000, uint* _Ptr, uint* s)
 	{
 		*(Int32*)_Ptr = *(Int32*)s;
 		return;
 	}
 
-	internal static void bkv(ushort* _Obj, ushort* s)
+	internal static void UShortConstructInPlace(ushort* _Obj, ushort* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void bkw(std.fi* __unnamed000, ushort* _Ptr, ushort* s)
+	internal static void UShortAllocatorConstruct(std.UShortAllocator* __unnamed000, ushort* _Ptr, ushort* s)
 	{
 		*_Ptr = *s;
 		return;
 	}
 
-	internal static ushort* bkx(ushort* _First, ushort* _Last, ushort* _Dest, std.fi* _Al)
+	internal static ushort* UShortUninitializedMove(ushort* _First, ushort* _Last, ushort* _Dest, std.UShortAllocator* _Al)
 	{
         int num;
         num = (int)((byte*)_Last - (byte*)_First);
@@ -931,36 +931,36 @@ internal unsafe partial class Module1
         return (ushort*)((Int32)(num >> 1) * 2 + (Int32)_Dest);
 	}
 
-	internal static ushort* bky(ushort** _It)
+	internal static ushort* UShortGetUnwrapped(ushort** _It)
 	{
 		return (ushort*)*(Int32*)_It;
 	}
 
-	internal static void bkz(ushort* _Obj, ushort* s)
+	internal static void UShortConstructInPlaceMove(ushort* _Obj, ushort* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void bla(std.fi* __unnamed000, ushort* _Ptr, ushort* s)
+	internal static void UShortAllocatorConstructMove(std.UShortAllocator* __unnamed000, ushort* _Ptr, ushort* s)
 	{
 		*_Ptr = *s;
 		return;
 	}
 
-	internal static void blb(short* _Obj, short* s)
+	internal static void ShortConstructInPlace(short* _Obj, short* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void blc(std.fj* __unnamed000, short* _Ptr, short* s)
+	internal static void ShortAllocatorConstruct(std.ShortAllocator* __unnamed000, short* _Ptr, short* s)
 	{
 		*_Ptr = *s;
 		return;
 	}
 
-	internal static short* bld(short* _First, short* _Last, short* _Dest, std.fj* _Al)
+	internal static short* ShortUninitializedMove(short* _First, short* _Last, short* _Dest, std.ShortAllocator* _Al)
 	{
         int num;
         num = (int)((byte*)_Last - (byte*)_First);
@@ -968,36 +968,36 @@ internal unsafe partial class Module1
         return (short*)((Int32)(num >> 1) * 2 + (Int32)_Dest);
 	}
 
-	internal static short* ble(short** _It)
+	internal static short* ShortGetUnwrapped(short** _It)
 	{
 		return (short*)*(Int32*)_It;
 	}
 
-	internal static void blf(short* _Obj, short* s)
+	internal static void ShortConstructInPlaceMove(short* _Obj, short* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void blg(std.fj* __unnamed000, short* _Ptr, short* s)
+	internal static void ShortAllocatorConstructMove(std.ShortAllocator* __unnamed000, short* _Ptr, short* s)
 	{
 		*_Ptr = *s;
 		return;
 	}
 
-	internal static void blh(int* _Obj, int* s)
+	internal static void ValueConstructInPlace(int* _Obj, int* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void bli(std.fk* __unnamed000, int* _Ptr, int* s)
+	internal static void ValueAllocatorConstruct(std.ValueAllocator* __unnamed000, int* _Ptr, int* s)
 	{
 		*_Ptr = *s;
 		return;
 	}
 
-	internal static int* blj(int* _First, int* _Last, int* _Dest, std.fk* _Al)
+	internal static int* ValueUninitializedMove(int* _First, int* _Last, int* _Dest, std.ValueAllocator* _Al)
 	{
         int num;
         num = (int)((byte*)_Last - (byte*)_First);
@@ -1005,69 +1005,69 @@ internal unsafe partial class Module1
         return (int*)((Int32)(num >> 2) * 4 + (Int32)_Dest);
 	}
 
-	internal static int* blk(int** _It)
+	internal static int* ValueGetUnwrapped(int** _It)
 	{
 		return (int*)*(Int32*)_It;
 	}
 
-	internal static void bll(int* _Obj, int* s)
+	internal static void ValueConstructInPlaceMove(int* _Obj, int* s)
 	{
 		*_Obj = *s;
 		return;
 	}
 
-	internal static void blm(std.fk* __unnamed000, int* _Ptr, int* s)
+	internal static void ValueAllocatorConstructMove(std.ValueAllocator* __unnamed000, int* _Ptr, int* s)
 	{
 		*_Ptr = *s;
 		return;
 	}
 
-	internal static char* bln(char* _Val)
+	internal static char* CharAddressOf(char* _Val)
 	{
 		return _Val;
 	}
 
-	internal static byte* blp(byte* _Val)
+	internal static byte* ByteAddressOf(byte* _Val)
 	{
 		return _Val;
 	}
 
-	internal static std.br* blr(std.br* _Val)
+	internal static std.WideString* StringAddressOf(std.WideString* _Val)
 	{
 		return _Val;
 	}
 
-	internal static double* blt(double* _Val)
+	internal static double* DoubleAddressOf(double* _Val)
 	{
 		return _Val;
 	}
 
-	internal static float* blv(float* _Val)
+	internal static float* FloatAddressOf(float* _Val)
 	{
 		return _Val;
 	}
 
-	internal static long* blx(long* _Val)
+	internal static long* LongAddressOf(long* _Val)
 	{
 		return _Val;
 	}
 
-	internal static uint* blz(uint* _Val)
+	internal static uint* UIntAddressOf(uint* _Val)
 	{
 		return _Val;
 	}
 
-	internal static ushort* bmb(ushort* _Val)
+	internal static ushort* UShortAddressOf(ushort* _Val)
 	{
 		return _Val;
 	}
 
-	internal static short* bmd(short* _Val)
+	internal static short* ShortAddressOf(short* _Val)
 	{
 		return _Val;
 	}
 
-	internal static int* bmf(int* _Val)
+	internal static int* ValueAddressOf(int* _Val)
 	{
 		return _Val;
 	}
@@ -1094,16 +1094,16 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Exposes the shared invoker instance through its interface pointer type.
 	/// </summary>
-	internal static IDotNetInvoker* bmo()
+	internal static IDotNetInvoker* GetSharedInvoker()
 	{
-		return (IDotNetInvoker*)so;
+		return (IDotNetInvoker*)s_pInvoker;
 	}
 
 	/// <summary>
 	/// Creates an empty assembly object and returns its handle. The object starts in the default
-	/// domain until bmr asks for another mode.
+	/// domain until LoadAssembly asks for another mode.
 	/// </summary>
-	internal static ulong bmp(CDotNetInvoker* s)
+	internal static ulong CreateAssemblyHandle(CDotNetInvoker* s)
 	{
         CDotNetAssemblyReal objReal = new CDotNetAssemblyReal();
         String strName;
@@ -1113,9 +1113,9 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// Only drops the handle. No domain copy is removed here, unlike bmv.
+	/// Only drops the handle. No domain copy is removed here, unlike DestroyObjectHandle.
 	/// </summary>
-	internal static void bmq(CDotNetInvoker* s, ulong nHandle)
+	internal static void DestroyAssemblyHandle(CDotNetInvoker* s, ulong nHandle)
 	{
 		CRealInstanceManager.Remove(nHandle);
 		return;
@@ -1126,7 +1126,7 @@ internal unsafe partial class Module1
 	/// in that mode and the handle is rebound to it before Load. Anything the old object had loaded
 	/// is no longer reachable through this handle.
 	/// </summary>
-	internal static int bmr(CDotNetInvoker* s, ulong nHandle, char* lpLibraryPath, int bIsAppdomain)
+	internal static int LoadAssembly(CDotNetInvoker* s, ulong nHandle, char* lpLibraryPath, int bIsAppdomain)
 	{
         CDotNetAssemblyReal objReal;
         CDotNetObjectReal obj;
@@ -1164,7 +1164,7 @@ internal unsafe partial class Module1
 	/// Creates an instance of the named class into the object behind nDotNetObjectHandle. It
 	/// returns -1 without doing anything when either handle is unknown.
 	/// </summary>
-	internal static int bms(CDotNetInvoker* s, ulong nHandle, char* lpClassName, ulong nDotNetObjectHandle, IPBArgumentList* pArgList)
+	internal static int CreateClassInstance(CDotNetInvoker* s, ulong nHandle, char* lpClassName, ulong nDotNetObjectHandle, IPBArgumentList* pArgList)
 	{
         CDotNetObjectReal objRealInstance;
         CDotNetAssemblyReal objReal;
@@ -1202,7 +1202,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// If the handle is unknown, pErrorText is left untouched, so the caller must initialise it.
 	/// </summary>
-	internal static void bmt(CDotNetInvoker* s, ulong nHandle, char** pErrorText)
+	internal static void GetAssemblyErrorText(CDotNetInvoker* s, ulong nHandle, char** pErrorText)
 	{
 		CDotNetAssemblyReal objReal = (CDotNetAssemblyReal)CRealInstanceManager.Get(nHandle);
         if (null != objReal)
@@ -1213,7 +1213,7 @@ internal unsafe partial class Module1
 		return;
 	}
 
-	internal static ulong bmu(CDotNetInvoker* s)
+	internal static ulong CreateObjectHandle(CDotNetInvoker* s)
 	{
 		return CRealInstanceManager.Add(new CDotNetObjectReal());
 	}
@@ -1222,7 +1222,7 @@ internal unsafe partial class Module1
 	/// When the object uses the separate domain, its copy there is removed first, while the handle
 	/// is still registered. The local handle is removed either way.
 	/// </summary>
-	internal static void bmv(CDotNetInvoker* s, ulong nHandle)
+	internal static void DestroyObjectHandle(CDotNetInvoker* s, ulong nHandle)
 	{
         CDotNetObjectReal obj = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
         if (null != obj && obj.GetIsUseAppDomain() != 0)
@@ -1238,7 +1238,7 @@ internal unsafe partial class Module1
 	/// All the property and registration wrappers below return -1 when the handle is unknown.
 	/// Otherwise they pass through the object's own result code.
 	/// </summary>
-	internal static int bmx(CDotNetInvoker* s, ulong nHandle, ulong nNativeObject, char* lpRegisterID)
+	internal static int RegisterEventObject(CDotNetInvoker* s, ulong nHandle, ulong nNativeObject, char* lpRegisterID)
 	{
 		int fResult = -1;
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
@@ -1250,7 +1250,7 @@ internal unsafe partial class Module1
 		return fResult;
 	}
 
-	internal static int bmy(CDotNetInvoker* s, ulong nHandle, char* lpRegisterID)
+	internal static int UnRegisterEventObject(CDotNetInvoker* s, ulong nHandle, char* lpRegisterID)
 	{
 		int fResult = -1;
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
@@ -1262,7 +1262,7 @@ internal unsafe partial class Module1
 		return fResult;
 	}
 
-	internal static int bmz(CDotNetInvoker* s, ulong nHandle, char* lpPropertyName, IPBValue* pValue)
+	internal static int SetObjectProperty(CDotNetInvoker* s, ulong nHandle, char* lpPropertyName, IPBValue* pValue)
 	{
 		int fResult = -1;
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
@@ -1277,7 +1277,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// nIndex is passed as given. Range checking is left to the object.
 	/// </summary>
-	internal static int bnb(CDotNetInvoker* s, ulong nHandle, char* lpPropertyName, int nIndex, IPBValue* pValue)
+	internal static int SetArrayPropertyElement(CDotNetInvoker* s, ulong nHandle, char* lpPropertyName, int nIndex, IPBValue* pValue)
 	{
         int fResult = -1;
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
@@ -1289,7 +1289,7 @@ internal unsafe partial class Module1
 		return fResult;
 	}
 
-	internal static int bnc(CDotNetInvoker* s, ulong nHandle, char* lpPropertyName, int nIndex, IPBValue** ppReturnValue)
+	internal static int GetArrayPropertyElement(CDotNetInvoker* s, ulong nHandle, char* lpPropertyName, int nIndex, IPBValue** ppReturnValue)
 	{
         int fResult = -1;
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
@@ -1304,7 +1304,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// The first and second indices are passed through in that order.
 	/// </summary>
-	internal static int bnd(CDotNetInvoker* s, ulong nHandle, char* lpPropertyName, int nFirstIndex, int nSecondIndex, IPBValue* pValue)
+	internal static int SetMatrixPropertyElement(CDotNetInvoker* s, ulong nHandle, char* lpPropertyName, int nFirstIndex, int nSecondIndex, IPBValue* pValue)
 	{
         int fResult = -1;
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
@@ -1316,7 +1316,7 @@ internal unsafe partial class Module1
 		return fResult;
 	}
 
-	internal static int bne(CDotNetInvoker* s, ulong nHandle, char* lpPropertyName, int nFirstIndex, int nSecondIndex, IPBValue** ppReturnValue)
+	internal static int GetMatrixPropertyElement(CDotNetInvoker* s, ulong nHandle, char* lpPropertyName, int nFirstIndex, int nSecondIndex, IPBValue** ppReturnValue)
 	{
         int fResult = -1;
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
@@ -1329,9 +1329,9 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// As with bmt, pErrorText is unchanged when the handle is not found.
+	/// As with GetAssemblyErrorText, pErrorText is unchanged when the handle is not found.
 	/// </summary>
-	internal static void bnf(CDotNetInvoker* s, ulong nHandle, char** pErrorText)
+	internal static void GetObjectErrorText(CDotNetInvoker* s, ulong nHandle, char** pErrorText)
 	{
         CDotNetObjectReal objReal = (CDotNetObjectReal)CRealInstanceManager.Get(nHandle);
         if (null != objReal)

@@ -4,13 +4,13 @@ using std;
 
 internal unsafe partial class Module1
 {
-	internal static void va()
+	internal static void VectorXlength()
 	{
 		throw new InvalidOperationException("vector<T> too long");
 	}
 	/// <summary>
 	/// Frees a block that a vector's storage came from. Blocks of 4096 bytes and more came through
-	/// xt, which keeps the address @new returned 4 bytes below ptr.
+	/// AllocateAligned, which keeps the address @new returned 4 bytes below ptr.
 	/// </summary>
 	internal unsafe static void DeallocateStorage(void* ptr, uint bytes)
 	{
@@ -39,7 +39,7 @@ internal unsafe partial class Module1
 		*(int*)((byte*)s + 8) = 0;
 	}
 	/// <summary>
-	/// The capacity in items for _Newsize items of the given width, grown as ww grows: capacity +
+	/// The capacity in items for _Newsize items of the given width, grown as ArgumentVectorCalculateGrowth grows: capacity +
 	/// capacity / 2, or _Newsize when that is larger, up to the largest count whose byte size fits
 	/// (at most 2147483647).
 	/// </summary>
@@ -52,7 +52,7 @@ internal unsafe partial class Module1
 		}
 		if (_Newsize > max)
 		{
-			va();
+			VectorXlength();
 		}
 		uint capacity = (uint)(*(int*)((byte*)s + 8) - *(int*)s) / width;
 		if (capacity > max - (capacity >> 1))
@@ -81,7 +81,7 @@ internal unsafe partial class Module1
 		*(int*)((byte*)s + 8) = (int)block + (int)capacityBytes;
 	}
 	/// <summary>
-	/// Appends *_Val to a vector of plain items and returns the new item. A full vector grows as ww
+	/// Appends *_Val to a vector of plain items and returns the new item. A full vector grows as ArgumentVectorCalculateGrowth
 	/// says. The value is read before the storage moves, so _Val may point into the vector.
 	/// </summary>
 	internal unsafe static T* VectorPush<T>(void* s, T* _Val) where T : unmanaged
@@ -92,232 +92,232 @@ internal unsafe partial class Module1
 		{
 			uint width = (uint)sizeof(T);
 			uint capacity = VectorGrowth(s, (uint)(last - *(int*)s) / width + 1u, width);
-			VectorRelocate(s, (byte*)xq(capacity * width), capacity * width);
+			VectorRelocate(s, (byte*)AllocateBytes(capacity * width), capacity * width);
 			last = *(int*)((byte*)s + 4);
 		}
 		*(T*)last = value;
 		*(int*)((byte*)s + 4) = last + sizeof(T);
 		return (T*)last;
 	}
-	internal unsafe static void afj(ez* s)
+	internal unsafe static void UInt64VectorFreeStorage(UInt64Vector* s)
 	{
 		VectorFreeStorage(s);
 	}
 	/// <summary>
 	/// Frees each byte vector, then the storage.
 	/// </summary>
-	internal unsafe static void afl(eu* s)
+	internal unsafe static void BlobVectorFreeStorage(BlobVector* s)
 	{
-		ep* end = (ep*)(*(int*)((byte*)s + 4));
-		for (ep* item = (ep*)(*(int*)s); item != end; item = (ep*)((byte*)item + 12))
+		ByteVector* end = (ByteVector*)(*(int*)((byte*)s + 4));
+		for (ByteVector* item = (ByteVector*)(*(int*)s); item != end; item = (ByteVector*)((byte*)item + 12))
 		{
-			afp(item);
+			ByteVectorFreeStorage(item);
 		}
 		VectorFreeStorage(s);
 	}
-	internal unsafe static void afn(eq* s)
+	internal unsafe static void CharVectorFreeStorage(CharVector* s)
 	{
 		VectorFreeStorage(s);
 	}
-	internal unsafe static void afp(ep* s)
+	internal unsafe static void ByteVectorFreeStorage(ByteVector* s)
 	{
 		VectorFreeStorage(s);
 	}
-	internal unsafe static void aft(et* s)
+	internal unsafe static void DoubleVectorFreeStorage(DoubleVector* s)
 	{
 		VectorFreeStorage(s);
 	}
-	internal unsafe static void afv(es* s)
+	internal unsafe static void FloatVectorFreeStorage(FloatVector* s)
 	{
 		VectorFreeStorage(s);
 	}
-	internal unsafe static void afx(eo* s)
+	internal unsafe static void IntVectorFreeStorage(IntVector* s)
 	{
 		VectorFreeStorage(s);
 	}
-	internal unsafe static void afz(en* s)
+	internal unsafe static void LongVectorFreeStorage(LongVector* s)
 	{
 		VectorFreeStorage(s);
 	}
-	internal unsafe static void agb(em* s)
+	internal unsafe static void UIntVectorFreeStorage(UIntVector* s)
 	{
 		VectorFreeStorage(s);
 	}
-	internal unsafe static void agd(ek* s)
+	internal unsafe static void UShortVectorFreeStorage(UShortVector* s)
 	{
 		VectorFreeStorage(s);
 	}
-	internal unsafe static void agf(ej* s)
+	internal unsafe static void ShortVectorFreeStorage(ShortVector* s)
 	{
 		VectorFreeStorage(s);
 	}
-	internal unsafe static void agh(el* s)
+	internal unsafe static void ValueVectorFreeStorage(ValueVector* s)
 	{
 		VectorFreeStorage(s);
 	}
 	/// <summary>
 	/// Frees the argument list's vector. The holders it points at are not its own.
 	/// </summary>
-	internal unsafe static void we(bs* s)
+	internal unsafe static void ArgumentVectorFreeStorage(ArgumentVector* s)
 	{
 		VectorFreeStorage(s);
 	}
-	internal unsafe static void ajj(em* s, uint* _First, uint _Newsize)
+	internal unsafe static void UIntVectorAssignRange(UIntVector* s, uint* _First, uint _Newsize)
 	{
-		IntVectorAssignRange((eo*)s, (int*)_First, _Newsize);
+		IntVectorAssignRange((IntVector*)s, (int*)_First, _Newsize);
 	}
-	internal unsafe static void ajn(ek* s, short* _First, uint _Newsize)
+	internal unsafe static void UShortVectorAssignRange(UShortVector* s, short* _First, uint _Newsize)
 	{
-		CharVectorAssignRange((eq*)s, (char*)_First, _Newsize);
+		CharVectorAssignRange((CharVector*)s, (char*)_First, _Newsize);
 	}
-	internal unsafe static void ajr(ej* s, ushort* _First, uint _Newsize)
+	internal unsafe static void ShortVectorAssignRange(ShortVector* s, ushort* _First, uint _Newsize)
 	{
-		CharVectorAssignRange((eq*)s, (char*)_First, _Newsize);
+		CharVectorAssignRange((CharVector*)s, (char*)_First, _Newsize);
 	}
 	/// <summary>
 	/// The items are 4-byte holder addresses, copied as ints.
 	/// </summary>
-	internal unsafe static void ajv(el* s, CPBValue** _First, uint _Newsize)
+	internal unsafe static void ValueVectorAssignRange(ValueVector* s, CPBValue** _First, uint _Newsize)
 	{
-		IntVectorAssignRange((eo*)s, (int*)_First, _Newsize);
+		IntVectorAssignRange((IntVector*)s, (int*)_First, _Newsize);
 	}
 	/// <summary>
 	/// Destroys the byte vectors and frees the storage, then allocates room for at least _Newsize
 	/// items; the vector is left empty.
 	/// </summary>
-	internal unsafe static void aku(eu* s, uint _Newsize)
+	internal unsafe static void BlobVectorClearAndReserve(BlobVector* s, uint _Newsize)
 	{
 		uint capacity = VectorGrowth(s, _Newsize, 12u);
-		afl(s);
-		VectorRelocate(s, (byte*)atr((fa*)s, capacity), capacity * 12u);
+		BlobVectorFreeStorage(s);
+		VectorRelocate(s, (byte*)BlobAllocatorAllocate((BlobAllocator*)s, capacity), capacity * 12u);
 	}
-	internal unsafe static void akx(eq* s, uint _Newsize)
+	internal unsafe static void CharVectorClearAndReserve(CharVector* s, uint _Newsize)
 	{
 		uint capacity = VectorGrowth(s, _Newsize, 2u);
-		afn(s);
-		VectorRelocate(s, (byte*)auc((cf*)s, capacity), capacity * 2u);
+		CharVectorFreeStorage(s);
+		VectorRelocate(s, (byte*)CharAllocatorAllocate((CharAllocator*)s, capacity), capacity * 2u);
 	}
-	internal unsafe static void akz(ep* s, uint _Newsize)
+	internal unsafe static void ByteVectorClearAndReserve(ByteVector* s, uint _Newsize)
 	{
 		uint capacity = VectorGrowth(s, _Newsize, 1u);
-		afp(s);
-		VectorRelocate(s, ats((fb*)s, capacity), capacity);
+		ByteVectorFreeStorage(s);
+		VectorRelocate(s, ByteAllocatorAllocate((ByteAllocator*)s, capacity), capacity);
 	}
-	internal unsafe static void alf(et* s, uint _Newsize)
+	internal unsafe static void DoubleVectorClearAndReserve(DoubleVector* s, uint _Newsize)
 	{
 		uint capacity = VectorGrowth(s, _Newsize, 8u);
-		aft(s);
-		VectorRelocate(s, (byte*)atu((fd*)s, capacity), capacity * 8u);
+		DoubleVectorFreeStorage(s);
+		VectorRelocate(s, (byte*)DoubleAllocatorAllocate((DoubleAllocator*)s, capacity), capacity * 8u);
 	}
-	internal unsafe static void ali(es* s, uint _Newsize)
+	internal unsafe static void FloatVectorClearAndReserve(FloatVector* s, uint _Newsize)
 	{
 		uint capacity = VectorGrowth(s, _Newsize, 4u);
-		afv(s);
-		VectorRelocate(s, (byte*)atv((fe*)s, capacity), capacity * 4u);
+		FloatVectorFreeStorage(s);
+		VectorRelocate(s, (byte*)FloatAllocatorAllocate((FloatAllocator*)s, capacity), capacity * 4u);
 	}
-	internal unsafe static void all(eo* s, uint _Newsize)
+	internal unsafe static void IntVectorClearAndReserve(IntVector* s, uint _Newsize)
 	{
 		uint capacity = VectorGrowth(s, _Newsize, 4u);
-		afx(s);
-		VectorRelocate(s, (byte*)atw((ff*)s, capacity), capacity * 4u);
+		IntVectorFreeStorage(s);
+		VectorRelocate(s, (byte*)IntAllocatorAllocate((IntAllocator*)s, capacity), capacity * 4u);
 	}
-	internal unsafe static void alo(en* s, uint _Newsize)
+	internal unsafe static void LongVectorClearAndReserve(LongVector* s, uint _Newsize)
 	{
 		uint capacity = VectorGrowth(s, _Newsize, 8u);
-		afz(s);
-		VectorRelocate(s, (byte*)atx((fg*)s, capacity), capacity * 8u);
+		LongVectorFreeStorage(s);
+		VectorRelocate(s, (byte*)LongAllocatorAllocate((LongAllocator*)s, capacity), capacity * 8u);
 	}
 	/// <summary>
 	/// Copy-constructs _Count byte vectors from _First at raw storage _Dest and returns the end.
 	/// </summary>
-	internal unsafe static ep* ape(ep* _First, uint _Count, ep* _Dest, fa* _Al)
+	internal unsafe static ByteVector* BlobUninitializedCopyCount(ByteVector* _First, uint _Count, ByteVector* _Dest, BlobAllocator* _Al)
 	{
 		for (; _Count != 0u; _Count--)
 		{
-			ads(_Dest, _First);
-			_First = (ep*)((byte*)_First + 12);
-			_Dest = (ep*)((byte*)_Dest + 12);
+			ByteVectorCopyConstruct(_Dest, _First);
+			_First = (ByteVector*)((byte*)_First + 12);
+			_Dest = (ByteVector*)((byte*)_Dest + 12);
 		}
 		return _Dest;
 	}
 	/// <summary>
 	/// Assigns _Count byte vectors from _First over the live ones at _Dest and returns the end.
 	/// </summary>
-	internal unsafe static ep* apg(ep* _First, uint _Count, ep* _Dest)
+	internal unsafe static ByteVector* BlobCopyCount(ByteVector* _First, uint _Count, ByteVector* _Dest)
 	{
 		for (; _Count != 0u; _Count--)
 		{
 			ByteVectorAssign(_Dest, _First);
-			_First = (ep*)((byte*)_First + 12);
-			_Dest = (ep*)((byte*)_Dest + 12);
+			_First = (ByteVector*)((byte*)_First + 12);
+			_Dest = (ByteVector*)((byte*)_Dest + 12);
 		}
 		return _Dest;
 	}
-	internal unsafe static char* api(char* _First, uint _Count, char* _Dest, cf* _Al)
+	internal unsafe static char* CharUninitializedCopyCount(char* _First, uint _Count, char* _Dest, CharAllocator* _Al)
 	{
-		return aui(_First, _First + _Count, _Dest);
+		return CharCopyMemmove(_First, _First + _Count, _Dest);
 	}
-	internal unsafe static char* apk(char* _First, uint _Count, char* _Dest)
+	internal unsafe static char* CharCopyCount(char* _First, uint _Count, char* _Dest)
 	{
-		return aui(_First, _First + _Count, _Dest);
+		return CharCopyMemmove(_First, _First + _Count, _Dest);
 	}
-	internal unsafe static byte* apn(byte* _First, uint _Count, byte* _Dest, fb* _Al)
+	internal unsafe static byte* ByteUninitializedCopyCount(byte* _First, uint _Count, byte* _Dest, ByteAllocator* _Al)
 	{
-		return aum(_First, _First + _Count, _Dest);
+		return ByteCopyMemmove(_First, _First + _Count, _Dest);
 	}
-	internal unsafe static byte* app(byte* _First, uint _Count, byte* _Dest)
+	internal unsafe static byte* ByteCopyCount(byte* _First, uint _Count, byte* _Dest)
 	{
-		return aum(_First, _First + _Count, _Dest);
+		return ByteCopyMemmove(_First, _First + _Count, _Dest);
 	}
-	internal unsafe static double* apw(double* _First, uint _Count, double* _Dest, fd* _Al)
+	internal unsafe static double* DoubleUninitializedCopyCount(double* _First, uint _Count, double* _Dest, DoubleAllocator* _Al)
 	{
-		return aur(_First, _First + _Count, _Dest);
+		return DoubleCopyMemmove(_First, _First + _Count, _Dest);
 	}
-	internal unsafe static double* apy(double* _First, uint _Count, double* _Dest)
+	internal unsafe static double* DoubleCopyCount(double* _First, uint _Count, double* _Dest)
 	{
-		return aur(_First, _First + _Count, _Dest);
+		return DoubleCopyMemmove(_First, _First + _Count, _Dest);
 	}
-	internal unsafe static float* aqb(float* _First, uint _Count, float* _Dest, fe* _Al)
+	internal unsafe static float* FloatUninitializedCopyCount(float* _First, uint _Count, float* _Dest, FloatAllocator* _Al)
 	{
-		return auv(_First, _First + _Count, _Dest);
+		return FloatCopyMemmove(_First, _First + _Count, _Dest);
 	}
-	internal unsafe static float* aqd(float* _First, uint _Count, float* _Dest)
+	internal unsafe static float* FloatCopyCount(float* _First, uint _Count, float* _Dest)
 	{
-		return auv(_First, _First + _Count, _Dest);
+		return FloatCopyMemmove(_First, _First + _Count, _Dest);
 	}
-	internal unsafe static long* aql(long* _First, uint _Count, long* _Dest, fg* _Al)
+	internal unsafe static long* LongUninitializedCopyCount(long* _First, uint _Count, long* _Dest, LongAllocator* _Al)
 	{
-		return avd(_First, _First + _Count, _Dest);
+		return LongCopyMemmove(_First, _First + _Count, _Dest);
 	}
-	internal unsafe static long* aqn(long* _First, uint _Count, long* _Dest)
+	internal unsafe static long* LongCopyCount(long* _First, uint _Count, long* _Dest)
 	{
-		return avd(_First, _First + _Count, _Dest);
+		return LongCopyMemmove(_First, _First + _Count, _Dest);
 	}
-	internal unsafe static short* arc(short* _First, uint _Count, short* _Dest)
+	internal unsafe static short* ShortCopyMemmoveCount(short* _First, uint _Count, short* _Dest)
 	{
-		return avp(_First, _First + _Count, _Dest);
+		return ShortCopyMemmove(_First, _First + _Count, _Dest);
 	}
 	/// <summary>
 	/// BlobVectorResize past the capacity: the new items are empty byte vectors.
 	/// </summary>
-	internal unsafe static void apb(eu* s, uint _Newsize, _Value_init_tag* value)
+	internal unsafe static void BlobVectorResizeReallocate(BlobVector* s, uint _Newsize, _Value_init_tag* value)
 	{
 		uint oldSize = (uint)((*(int*)((byte*)s + 4) - *(int*)s) / 12);
 		uint capacity = VectorGrowth(s, _Newsize, 12u);
-		byte* block = (byte*)atr((fa*)s, capacity);
-		apc((ep*)(block + oldSize * 12u), _Newsize - oldSize, (fa*)s);
+		byte* block = (byte*)BlobAllocatorAllocate((BlobAllocator*)s, capacity);
+		BlobUninitializedValueConstructCount((ByteVector*)(block + oldSize * 12u), _Newsize - oldSize, (BlobAllocator*)s);
 		VectorRelocate(s, block, capacity * 12u);
 		*(int*)((byte*)s + 4) = (int)block + (int)(_Newsize * 12u);
 	}
 	/// <summary>
 	/// Builds _Count empty byte vectors at raw storage _Last and returns the end.
 	/// </summary>
-	internal unsafe static ep* apc(ep* _Last, uint _Count, fa* _Al)
+	internal unsafe static ByteVector* BlobUninitializedValueConstructCount(ByteVector* _Last, uint _Count, BlobAllocator* _Al)
 	{
 		for (; _Count != 0u; _Count--)
 		{
-			awd(_Al, _Last);
-			_Last = (ep*)((byte*)_Last + 12);
+			BlobAllocatorConstructEmpty(_Al, _Last);
+			_Last = (ByteVector*)((byte*)_Last + 12);
 		}
 		return _Last;
 	}
@@ -325,93 +325,93 @@ internal unsafe partial class Module1
 	/// Fills the empty byte vector s with _Count bytes. _First and _Last point at the source's
 	/// begin and end words.
 	/// </summary>
-	internal unsafe static void axh(ep* s, uint _Count, byte** _First, byte** _Last)
+	internal unsafe static void ByteVectorConstructCount(ByteVector* s, uint _Count, byte** _First, byte** _Last)
 	{
 		ByteVectorAssignRange(s, (byte*)(*(int*)_First), _Count);
 	}
-	internal unsafe static char* ber(eq* s, char* _Val)
+	internal unsafe static char* CharVectorEmplaceOneAtBack(CharVector* s, char* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static char* bes(eq* s, char* _Val)
+	internal unsafe static char* CharVectorEmplaceOneAtBackMove(CharVector* s, char* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static byte* beu(ep* s, byte* _Val)
+	internal unsafe static byte* ByteVectorEmplaceOneAtBack(ByteVector* s, byte* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static byte* bev(ep* s, byte* _Val)
+	internal unsafe static byte* ByteVectorEmplaceOneAtBackMove(ByteVector* s, byte* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static double* bfa(et* s, double* _Val)
+	internal unsafe static double* DoubleVectorEmplaceOneAtBack(DoubleVector* s, double* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static double* bfb(et* s, double* _Val)
+	internal unsafe static double* DoubleVectorEmplaceOneAtBackMove(DoubleVector* s, double* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static float* bfd(es* s, float* _Val)
+	internal unsafe static float* FloatVectorEmplaceOneAtBack(FloatVector* s, float* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static float* bfe(es* s, float* _Val)
+	internal unsafe static float* FloatVectorEmplaceOneAtBackMove(FloatVector* s, float* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static long* bfg(en* s, long* _Val)
+	internal unsafe static long* LongVectorEmplaceOneAtBack(LongVector* s, long* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static long* bfh(en* s, long* _Val)
+	internal unsafe static long* LongVectorEmplaceOneAtBackMove(LongVector* s, long* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static uint* bfj(em* s, uint* _Val)
+	internal unsafe static uint* UIntVectorEmplaceOneAtBack(UIntVector* s, uint* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static uint* bfk(em* s, uint* _Val)
+	internal unsafe static uint* UIntVectorEmplaceOneAtBackMove(UIntVector* s, uint* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static ushort* bfm(ek* s, ushort* _Val)
+	internal unsafe static ushort* UShortVectorEmplaceOneAtBack(UShortVector* s, ushort* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static ushort* bfn(ek* s, ushort* _Val)
+	internal unsafe static ushort* UShortVectorEmplaceOneAtBackMove(UShortVector* s, ushort* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static short* bfp(ej* s, short* _Val)
+	internal unsafe static short* ShortVectorEmplaceOneAtBack(ShortVector* s, short* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static short* bfq(ej* s, short* _Val)
+	internal unsafe static short* ShortVectorEmplaceOneAtBackMove(ShortVector* s, short* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static int* bfs(el* s, int* _Val)
+	internal unsafe static int* ValueVectorEmplaceOneAtBack(ValueVector* s, int* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
-	internal unsafe static int* bft(el* s, int* _Val)
+	internal unsafe static int* ValueVectorEmplaceOneAtBackMove(ValueVector* s, int* _Val)
 	{
 		return VectorPush(s, _Val);
 	}
 	/// <summary>
-	/// Appends a copy of t to a full blob vector (bep passes its end as _Whereptr) and returns the
+	/// Appends a copy of t to a full blob vector (BlobVectorEmplaceBack passes its end as _Whereptr) and returns the
 	/// new item. The copy is built in the new block before the old one is freed, so t may be one
 	/// of the vector's own items.
 	/// </summary>
-	internal unsafe static ep* bgb(eu* s, uint _Whereptr, ep* t)
+	internal unsafe static ByteVector* BlobVectorEmplaceReallocate(BlobVector* s, uint _Whereptr, ByteVector* t)
 	{
 		uint size = (uint)((*(int*)((byte*)s + 4) - *(int*)s) / 12);
 		uint capacity = VectorGrowth(s, size + 1u, 12u);
-		byte* block = (byte*)atr((fa*)s, capacity);
-		ep* item = ads((ep*)(block + size * 12u), t);
+		byte* block = (byte*)BlobAllocatorAllocate((BlobAllocator*)s, capacity);
+		ByteVector* item = ByteVectorCopyConstruct((ByteVector*)(block + size * 12u), t);
 		VectorRelocate(s, block, capacity * 12u);
 		*(int*)((byte*)s + 4) += 12;
 		return item;
@@ -419,7 +419,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Appends the holder address *_Val, read as its 4 low bytes, to the argument list's vector.
 	/// </summary>
-	internal unsafe static void wi(bs* s, IPBValue** _Val)
+	internal unsafe static void ArgumentVectorEmplaceOneAtBack(ArgumentVector* s, IPBValue** _Val)
 	{
 		VectorPush(s, (int*)_Val);
 	}

@@ -2,7 +2,7 @@ using System;
 
 internal unsafe partial class Module1
 {
-    internal static std.br* afg(std.br* s, std.br* _Right)
+    internal static std.WideString* StringCopyConstruct(std.WideString* s, std.WideString* _Right)
     {
         StringTidyInit(s);
         StringAssign(s, StringText(_Right), (uint)(*(int*)((byte*)_Right + 16)));
@@ -14,11 +14,11 @@ internal unsafe partial class Module1
     /// buffer's 32-bit address goes in the first word and bytes 4 to 7 are zeroed, so a reader of
     /// the full-width pointer sees the same address.
     /// </summary>
-    internal static void amo(std.br* s, uint _Newcapacity)
+    internal static void StringReallocate(std.WideString* s, uint _Newcapacity)
     {
         uint capacity = _Newcapacity | 7u;
         uint length = (uint)(*(int*)((byte*)s + 16));
-        char* ptr = ark((std.cf*)s, &capacity);
+        char* ptr = StringAllocateForCapacity((std.CharAllocator*)s, &capacity);
         CharTraitsCopy(ptr, StringText(s), length + 1);
         StringTidyDeallocate(s);
         *(int*)s = (int)ptr;
@@ -27,7 +27,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 20) = (int)capacity;
     }
 
-    internal static void amn()
+    internal static void StringXlength()
     {
         throw new InvalidOperationException("string too long");
     }
@@ -36,11 +36,11 @@ internal unsafe partial class Module1
     /// ptr may point into the string's own text: the copy is a memmove and such a count never needs
     /// a larger buffer.
     /// </summary>
-    internal static std.br* StringAssign(std.br* s, char* ptr, uint count)
+    internal static std.WideString* StringAssign(std.WideString* s, char* ptr, uint count)
     {
         if (count > (uint)(*(int*)((byte*)s + 20)))
         {
-            axk((std.ep*)s, count);
+            StringGrow((std.ByteVector*)s, count);
         }
         char* text = StringText(s);
         CharTraitsCopy(text, ptr, count);
@@ -49,18 +49,18 @@ internal unsafe partial class Module1
         return s;
     }
 
-    internal static char* StringText(std.br* s)
+    internal static char* StringText(std.WideString* s)
     {
-        if (StringValLargeMode((std.cc*)s))
+        if (StringValLargeMode((std.WideStringVal*)s))
         {
             return (char*)(*(int*)s);
         }
         return (char*)s;
     }
 
-    internal static void StringTidyDeallocate(std.br* s)
+    internal static void StringTidyDeallocate(std.WideString* s)
     {
-        if (StringValLargeMode((std.cc*)s))
+        if (StringValLargeMode((std.WideStringVal*)s))
         {
             DeallocateStorage((void*)(*(int*)s), (uint)(*(int*)((byte*)s + 20) + 1) * 2);
         }
@@ -71,20 +71,20 @@ internal unsafe partial class Module1
     /// Same plan as the other *VectorAssignRange functions for 24-byte strings: new storage when
     /// capacity is short, else reassign the live strings and build or destroy the rest.
     /// </summary>
-    internal static void aip(std.er* s, std.br* _First, uint _Newsize)
+    internal static void StringVectorAssignRange(std.StringVector* s, std.WideString* _First, uint _Newsize)
     {
         int begin = *(int*)s;
         uint capacity = (uint)((*(int*)((byte*)s + 8) - begin) / 24);
         if (_Newsize > capacity)
         {
             uint newCapacity = VectorGrowth(s, _Newsize, 24u);
-            afr(s);
-            std.br* ptr = att((std.fc*)s, newCapacity);
+            StringVectorFreeStorage(s);
+            std.WideString* ptr = StringAllocatorAllocate((std.StringAllocator*)s, newCapacity);
             *(int*)s = (int)ptr;
             *(int*)((byte*)s + 8) = (int)ptr + (int)(newCapacity * 24u);
             for (uint i = 0; i < _Newsize; i++)
             {
-                afg((std.br*)((byte*)ptr + i * 24u), (std.br*)((byte*)_First + i * 24u));
+                StringCopyConstruct((std.WideString*)((byte*)ptr + i * 24u), (std.WideString*)((byte*)_First + i * 24u));
             }
             *(int*)((byte*)s + 4) = (int)ptr + (int)(_Newsize * 24u);
         }
@@ -95,8 +95,8 @@ internal unsafe partial class Module1
             uint assigned = (_Newsize <= oldSize) ? _Newsize : oldSize;
             for (uint i = 0; i < assigned; i++)
             {
-                std.br* current = (std.br*)(begin + (int)(i * 24u));
-                std.br* source = (std.br*)((byte*)_First + i * 24u);
+                std.WideString* current = (std.WideString*)(begin + (int)(i * 24u));
+                std.WideString* source = (std.WideString*)((byte*)_First + i * 24u);
                 if (current != source)
                 {
                     StringAssign(current, StringText(source), (uint)(*(int*)((byte*)source + 16)));
@@ -105,11 +105,11 @@ internal unsafe partial class Module1
             int newLast = begin + (int)(_Newsize * 24u);
             for (int item = newLast; item < last; item += 24)
             {
-                StringTidyDeallocate((std.br*)item);
+                StringTidyDeallocate((std.WideString*)item);
             }
             for (uint i = oldSize; i < _Newsize; i++)
             {
-                afg((std.br*)(begin + (int)(i * 24u)), (std.br*)((byte*)_First + i * 24u));
+                StringCopyConstruct((std.WideString*)(begin + (int)(i * 24u)), (std.WideString*)((byte*)_First + i * 24u));
             }
             *(int*)((byte*)s + 4) = newLast;
         }
@@ -118,7 +118,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Destroys each string, frees the storage and leaves the vector empty.
     /// </summary>
-    internal static void afr(std.er* s)
+    internal static void StringVectorFreeStorage(std.StringVector* s)
     {
         int begin = *(int*)s;
         if (begin != 0)
@@ -126,7 +126,7 @@ internal unsafe partial class Module1
             int last = *(int*)((byte*)s + 4);
             for (int item = begin; item != last; item += 24)
             {
-                StringTidyDeallocate((std.br*)item);
+                StringTidyDeallocate((std.WideString*)item);
             }
             DeallocateStorage((void*)begin, (uint)(*(int*)((byte*)s + 8) - begin));
             *(int*)s = 0;
@@ -135,29 +135,29 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static std.br* bgp(std.er* s, std.br* _Val)
+    internal static std.WideString* StringVectorEmplaceBackWithCapacity(std.StringVector* s, std.WideString* _Val)
     {
         int last = *(int*)((byte*)s + 4);
-        afg((std.br*)last, _Val);
+        StringCopyConstruct((std.WideString*)last, _Val);
         *(int*)((byte*)s + 4) = last + 24;
-        return (std.br*)last;
+        return (std.WideString*)last;
     }
 
     /// <summary>
-    /// Inserts a copy of _Val at _Whereptr in a full vector: new storage with ww's growth, the new
+    /// Inserts a copy of _Val at _Whereptr in a full vector: new storage with ArgumentVectorCalculateGrowth's growth, the new
     /// string built first (_Val may be one of the old items), then the old strings moved bytewise
     /// around it and the old storage freed.
     /// </summary>
-    internal static std.br* bgq(std.er* s, uint _Whereptr, std.br* _Val)
+    internal static std.WideString* StringVectorEmplaceReallocate(std.StringVector* s, uint _Whereptr, std.WideString* _Val)
     {
         int begin = *(int*)s;
         int last = *(int*)((byte*)s + 4);
         uint size = (uint)((last - begin) / 24);
         uint newCapacity = VectorGrowth(s, size + 1, 24u);
-        std.br* ptr = att((std.fc*)s, newCapacity);
+        std.WideString* ptr = StringAllocatorAllocate((std.StringAllocator*)s, newCapacity);
         uint before = _Whereptr - (uint)begin;
-        std.br* result = (std.br*)((byte*)ptr + before);
-        afg(result, _Val);
+        std.WideString* result = (std.WideString*)((byte*)ptr + before);
+        StringCopyConstruct(result, _Val);
         memmove(ptr, (void*)begin, before);
         memmove((byte*)result + 24, (void*)_Whereptr, (uint)last - _Whereptr);
         DeallocateStorage((void*)begin, (uint)(*(int*)((byte*)s + 8) - begin));
@@ -167,9 +167,9 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static std.br* bgt(std.er* s, uint _Whereptr, std.br* _Val)
+    internal static std.WideString* StringVectorEmplaceReallocateMove(std.StringVector* s, uint _Whereptr, std.WideString* _Val)
     {
-        return bgq(s, _Whereptr, _Val);
+        return StringVectorEmplaceReallocate(s, _Whereptr, _Val);
     }
 
     /// <summary>
@@ -182,7 +182,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 0;
-        StringAssign((std.br*)((byte*)s + offset), lpValue, CharTraitsLength(lpValue));
+        StringAssign((std.WideString*)((byte*)s + offset), lpValue, CharTraitsLength(lpValue));
     }
 
     internal static void SetString(DotNetNS.CPBValue* s, char* lpValue, int bIsRef)
@@ -210,17 +210,17 @@ internal unsafe partial class Module1
         SetText(s, 14, 291, lpValue, bIsRef);
     }
 
-    internal static void SetBlobArray(DotNetNS.CPBValue* s, std.eu* vctValue, int bIsRef)
+    internal static void SetBlobArray(DotNetNS.CPBValue* s, std.BlobVector* vctValue, int bIsRef)
     {
         *(int*)((byte*)s + 4) = 11;
         *(int*)((byte*)s + 8) = bIsRef;
         *(int*)((byte*)s + 12) = 0;
         *(int*)((byte*)s + 16) = 1;
-        std.eu* target = (std.eu*)((byte*)s + 411);
+        std.BlobVector* target = (std.BlobVector*)((byte*)s + 411);
         if (target != vctValue)
         {
             int first = *(int*)vctValue;
-            BlobVectorAssignRange(target, (std.ep*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 12));
+            BlobVectorAssignRange(target, (std.ByteVector*)first, (uint)((*(int*)((byte*)vctValue + 4) - first) / 12));
         }
         *(int*)((byte*)s + 20) = 1;
     }
@@ -236,11 +236,11 @@ internal unsafe partial class Module1
         {
             ((byte*)s)[i] = 0;
         }
-        StringTidyInit((std.br*)((byte*)s + 176));
-        StringTidyInit((std.br*)((byte*)s + 255));
-        StringTidyInit((std.br*)((byte*)s + 291));
-        StringTidyInit((std.br*)((byte*)s + 327));
-        StringTidyInit((std.br*)((byte*)s + 363));
+        StringTidyInit((std.WideString*)((byte*)s + 176));
+        StringTidyInit((std.WideString*)((byte*)s + 255));
+        StringTidyInit((std.WideString*)((byte*)s + 291));
+        StringTidyInit((std.WideString*)((byte*)s + 327));
+        StringTidyInit((std.WideString*)((byte*)s + 363));
         return s;
     }
 
@@ -250,29 +250,29 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void DestroyValue(DotNetNS.CPBValue* s)
     {
-        UShortVectorTidy((std.ej*)((byte*)s + 46));
-        ShortVectorTidy((std.ek*)((byte*)s + 60));
-        ValueVectorTidy((std.el*)((byte*)s + 76));
-        UIntVectorTidy((std.em*)((byte*)s + 92));
-        LongVectorTidy((std.en*)((byte*)s + 112));
-        IntVectorTidy((std.eo*)((byte*)s + 128));
-        FloatVectorTidy((std.es*)((byte*)s + 144));
-        DoubleVectorTidy((std.et*)((byte*)s + 164));
-        StringTidyDeallocate((std.br*)((byte*)s + 176));
-        StringVectorTidy((std.er*)((byte*)s + 200));
-        ValueVectorTidy((std.el*)((byte*)s + 216));
-        ByteVectorTidy((std.ep*)((byte*)s + 229));
-        CharVectorTidy((std.eq*)((byte*)s + 243));
-        StringTidyDeallocate((std.br*)((byte*)s + 255));
-        StringVectorTidy((std.er*)((byte*)s + 279));
-        StringTidyDeallocate((std.br*)((byte*)s + 291));
-        StringVectorTidy((std.er*)((byte*)s + 315));
-        StringTidyDeallocate((std.br*)((byte*)s + 327));
-        StringVectorTidy((std.er*)((byte*)s + 351));
-        StringTidyDeallocate((std.br*)((byte*)s + 363));
-        StringVectorTidy((std.er*)((byte*)s + 387));
-        ByteVectorTidy((std.ep*)((byte*)s + 399));
-        BlobVectorTidy((std.eu*)((byte*)s + 411));
+        ShortVectorTidy((std.ShortVector*)((byte*)s + 46));
+        UShortVectorTidy((std.UShortVector*)((byte*)s + 60));
+        ValueVectorTidy((std.ValueVector*)((byte*)s + 76));
+        UIntVectorTidy((std.UIntVector*)((byte*)s + 92));
+        LongVectorTidy((std.LongVector*)((byte*)s + 112));
+        IntVectorTidy((std.IntVector*)((byte*)s + 128));
+        FloatVectorTidy((std.FloatVector*)((byte*)s + 144));
+        DoubleVectorTidy((std.DoubleVector*)((byte*)s + 164));
+        StringTidyDeallocate((std.WideString*)((byte*)s + 176));
+        StringVectorTidy((std.StringVector*)((byte*)s + 200));
+        ValueVectorTidy((std.ValueVector*)((byte*)s + 216));
+        ByteVectorTidy((std.ByteVector*)((byte*)s + 229));
+        CharVectorTidy((std.CharVector*)((byte*)s + 243));
+        StringTidyDeallocate((std.WideString*)((byte*)s + 255));
+        StringVectorTidy((std.StringVector*)((byte*)s + 279));
+        StringTidyDeallocate((std.WideString*)((byte*)s + 291));
+        StringVectorTidy((std.StringVector*)((byte*)s + 315));
+        StringTidyDeallocate((std.WideString*)((byte*)s + 327));
+        StringVectorTidy((std.StringVector*)((byte*)s + 351));
+        StringTidyDeallocate((std.WideString*)((byte*)s + 363));
+        StringVectorTidy((std.StringVector*)((byte*)s + 387));
+        ByteVectorTidy((std.ByteVector*)((byte*)s + 399));
+        BlobVectorTidy((std.BlobVector*)((byte*)s + 411));
         for (int item = *(int*)((byte*)s + 32); item != *(int*)((byte*)s + 36); item += 4)
         {
             if (*(int*)item != 0)
@@ -280,7 +280,7 @@ internal unsafe partial class Module1
                 DestroyValue((DotNetNS.CPBValue*)(*(int*)item));
             }
         }
-        ValueVectorTidy((std.el*)((byte*)s + 32));
+        ValueVectorTidy((std.ValueVector*)((byte*)s + 32));
         VariantClear((tagVARIANT*)((byte*)s + 423));
         delete(s, 447);
     }
@@ -289,7 +289,7 @@ internal unsafe partial class Module1
     {
         DotNetNS.CPBArgumentList* s = (DotNetNS.CPBArgumentList*)@new(16);
         *(int*)s = 0;
-        wc((std.bs*)((byte*)s + 4));
+        ArgumentVectorInit((std.ArgumentVector*)((byte*)s + 4));
         return s;
     }
 
@@ -298,7 +298,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void DestroyArgumentList(DotNetNS.CPBArgumentList* s)
     {
-        wb((std.bs*)((byte*)s + 4));
+        ArgumentVectorDestroy((std.ArgumentVector*)((byte*)s + 4));
         delete(s, 16);
     }
 }

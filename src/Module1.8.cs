@@ -4,118 +4,118 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    // The converters aym and ayn dispatch to. Each rank-1 converter reads the array's rank, so its
+    // The converters SetObjectArray and SetMatrixObjectValue dispatch to. Each rank-1 converter reads the array's rank, so its
     // rank-2 twin forwards to it.
-    internal static void bco(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetInt16ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.ej* vector = UShortVectorInit((std.ej*)@new(12));
-        PushItems<short, std.ej>((Array)objValue, vector, &bej);
-        SetVectorByRank(pPBValue, (Array)objValue, vector, &yh, &yj, &UShortVectorTidy);
+        std.ShortVector* vector = ShortVectorInit((std.ShortVector*)@new(12));
+        PushItems<short, std.ShortVector>((Array)objValue, vector, &ShortVectorPushBack);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetInt16Array, &SetInt16Matrix, &ShortVectorTidy);
     }
 
-    internal static void bdc(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetInt16MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bco(objValue, pPBValue);
+        SetInt16ArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bcp(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetUInt16ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.ek* vector = ShortVectorInit((std.ek*)@new(12));
-        PushItems<ushort, std.ek>((Array)objValue, vector, &beh);
-        SetVectorByRank(pPBValue, (Array)objValue, vector, &yn, &yp, &ShortVectorTidy);
+        std.UShortVector* vector = UShortVectorInit((std.UShortVector*)@new(12));
+        PushItems<ushort, std.UShortVector>((Array)objValue, vector, &UShortVectorPushBack);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetUInt16Array, &SetUInt16Matrix, &UShortVectorTidy);
     }
 
-    internal static void bdd(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetUInt16MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bcp(objValue, pPBValue);
+        SetUInt16ArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bcq(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetInt32ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.el* vector = ValueVectorInit((std.el*)@new(12));
-        PushItems<int, std.el>((Array)objValue, vector, &bel);
-        SetVectorByRank(pPBValue, (Array)objValue, vector, &yt, &SetType2Matrix, &ValueVectorTidy);
+        std.ValueVector* vector = ValueVectorInit((std.ValueVector*)@new(12));
+        PushItems<int, std.ValueVector>((Array)objValue, vector, &ValueVectorPushBack);
+        SetVectorByRank(pPBValue, (Array)objValue, vector, &SetType2Array, &SetType2Matrix, &ValueVectorTidy);
     }
 
-    internal static void bde(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetInt32MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bcq(objValue, pPBValue);
+        SetInt32ArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bcr(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetUInt32ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.em* vector = UIntVectorInit((std.em*)@new(12));
-        PushItems<uint, std.em>((Array)objValue, vector, &bef);
+        std.UIntVector* vector = UIntVectorInit((std.UIntVector*)@new(12));
+        PushItems<uint, std.UIntVector>((Array)objValue, vector, &UIntVectorPushBack);
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetUInt32Array, &SetUInt32Matrix, &UIntVectorTidy);
     }
 
-    internal static void bdf(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetUInt32MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bcr(objValue, pPBValue);
+        SetUInt32ArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bcs(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetInt64ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.en* vector = LongVectorInit((std.en*)@new(12));
-        PushItems<long, std.en>((Array)objValue, vector, &bed);
+        std.LongVector* vector = LongVectorInit((std.LongVector*)@new(12));
+        PushItems<long, std.LongVector>((Array)objValue, vector, &LongVectorPushBack);
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetInt64Array, &SetInt64Matrix, &LongVectorTidy);
     }
 
-    internal static void bdg(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetInt64MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bcs(objValue, pPBValue);
+        SetInt64ArrayFromObject(objValue, pPBValue);
     }
 
     /// <summary>
     /// Code 20 has no unsigned form: the bits go in as long, so values above long.MaxValue come
     /// back negative.
     /// </summary>
-    internal static void bct(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetUInt64ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.en* vector = LongVectorInit((std.en*)@new(12));
+        std.LongVector* vector = LongVectorInit((std.LongVector*)@new(12));
         foreach (ulong item in (Array)objValue)
         {
             long value = (long)item;
-            bed(vector, &value);
+            LongVectorPushBack(vector, &value);
         }
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetInt64Array, &SetInt64Matrix, &LongVectorTidy);
     }
 
-    internal static void bdh(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetUInt64MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bct(objValue, pPBValue);
+        SetUInt64ArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bcu(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetSingleArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.es* vector = FloatVectorInit((std.es*)@new(12));
-        PushItems<float, std.es>((Array)objValue, vector, &bea);
+        std.FloatVector* vector = FloatVectorInit((std.FloatVector*)@new(12));
+        PushItems<float, std.FloatVector>((Array)objValue, vector, &FloatVectorPushBack);
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetSingleArray, &SetSingleMatrix, &FloatVectorTidy);
     }
 
-    internal static void bdi(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetSingleMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bcu(objValue, pPBValue);
+        SetSingleArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bcv(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetDoubleArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.et* vector = DoubleVectorInit((std.et*)@new(12));
-        PushItems<double, std.et>((Array)objValue, vector, &bdy);
+        std.DoubleVector* vector = DoubleVectorInit((std.DoubleVector*)@new(12));
+        PushItems<double, std.DoubleVector>((Array)objValue, vector, &DoubleVectorPushBack);
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetDoubleArray, &SetDoubleMatrix, &DoubleVectorTidy);
     }
 
-    internal static void bdj(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetDoubleMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bcv(objValue, pPBValue);
+        SetDoubleArrayFromObject(objValue, pPBValue);
     }
 
     /// <summary>
     /// Code 7 keeps a bool as an int: 1 for true, 0 for false.
     /// </summary>
-    internal static void bcm(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetBooleanArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.el* vector = ValueVectorInit((std.el*)@new(12));
+        std.ValueVector* vector = ValueVectorInit((std.ValueVector*)@new(12));
         foreach (bool item in (Array)objValue)
         {
             int value = 0;
@@ -123,43 +123,43 @@ internal unsafe partial class Module1
             {
                 value = 1;
             }
-            bel(vector, &value);
+            ValueVectorPushBack(vector, &value);
         }
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetBooleanArray, &SetBooleanMatrix, &ValueVectorTidy);
     }
 
-    internal static void bda(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetBooleanMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bcm(objValue, pPBValue);
+        SetBooleanArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bcz(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetCharArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.eq* vector = CharVectorInit((std.eq*)@new(12));
-        PushItems<char, std.eq>((Array)objValue, vector, &bds);
+        std.CharVector* vector = CharVectorInit((std.CharVector*)@new(12));
+        PushItems<char, std.CharVector>((Array)objValue, vector, &CharVectorPushBack);
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetCharArray, &SetCharMatrix, &CharVectorTidy);
     }
 
-    internal static void bdn(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetCharMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bcz(objValue, pPBValue);
+        SetCharArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bcn(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetByteArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.ep* vector = ByteVectorInit((std.ep*)@new(12));
-        PushItems<byte, std.ep>((Array)objValue, vector, &bdu);
+        std.ByteVector* vector = ByteVectorInit((std.ByteVector*)@new(12));
+        PushItems<byte, std.ByteVector>((Array)objValue, vector, &ByteVectorPushBack);
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetByteArray, &SetByteMatrix, &ByteVectorTidy);
     }
 
-    internal static void bdb(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetByteMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bcn(objValue, pPBValue);
+        SetByteArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bar(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetStringArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.er* vector = StringVectorInit((std.er*)@new(12));
+        std.StringVector* vector = StringVectorInit((std.StringVector*)@new(12));
         foreach (string item in (Array)objValue)
         {
             PushText(vector, item);
@@ -167,14 +167,14 @@ internal unsafe partial class Module1
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetStringArray, &SetStringMatrix, &StringVectorTidy);
     }
 
-    internal static void bcg(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetStringMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bar(objValue, pPBValue);
+        SetStringArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bcx(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetDecimalArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.er* vector = StringVectorInit((std.er*)@new(12));
+        std.StringVector* vector = StringVectorInit((std.StringVector*)@new(12));
         foreach (decimal item in (Array)objValue)
         {
             PushText(vector, DecimalText(item));
@@ -182,14 +182,14 @@ internal unsafe partial class Module1
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetType5TextArray, &SetType5TextMatrix, &StringVectorTidy);
     }
 
-    internal static void bdl(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetDecimalMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bcx(objValue, pPBValue);
+        SetDecimalArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bcy(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetDateTimeArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.er* vector = StringVectorInit((std.er*)@new(12));
+        std.StringVector* vector = StringVectorInit((std.StringVector*)@new(12));
         foreach (DateTime item in (Array)objValue)
         {
             PushText(vector, DateTimeText(item));
@@ -197,18 +197,18 @@ internal unsafe partial class Module1
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetType14TextArray, &SetType14TextMatrix, &StringVectorTidy);
     }
 
-    internal static void bdm(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetDateTimeMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bcy(objValue, pPBValue);
+        SetDateTimeArrayFromObject(objValue, pPBValue);
     }
 
     /// <summary>
     /// byte[][] and byte[,][]: each byte array is one blob; a null one goes in empty.
     /// </summary>
-    internal static void bbv(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetBlobArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        std.eu* vector = BlobVectorInit((std.eu*)@new(12));
-        std.ep* blob = ByteVectorInit((std.ep*)@new(12));
+        std.BlobVector* vector = BlobVectorInit((std.BlobVector*)@new(12));
+        std.ByteVector* blob = ByteVectorInit((std.ByteVector*)@new(12));
         foreach (byte[] item in (Array)objValue)
         {
             uint length = 0;
@@ -220,144 +220,144 @@ internal unsafe partial class Module1
             {
                 ByteVectorAssignRange(blob, bytes, length);
             }
-            bdq(vector, blob);
+            BlobVectorPushBack(vector, blob);
         }
         ByteVectorTidy(blob);
         delete(blob, 12);
         SetVectorByRank(pPBValue, (Array)objValue, vector, &SetBlobArray, &SetBlobMatrix, &BlobVectorTidy);
     }
 
-    internal static void bbf(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetBlobMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
-        bbv(objValue, pPBValue);
+        SetBlobArrayFromObject(objValue, pPBValue);
     }
 
-    internal static void bbc(object objValue, DotNetNS.IPBValue* pPBValue)
-    {
-        ArrayToItems(objValue, pPBValue, 14);
-    }
-
-    internal static void bbd(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableDateTimeArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 14);
     }
 
-    internal static void azz(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableDateTimeMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
+    {
+        ArrayToItems(objValue, pPBValue, 14);
+    }
+
+    internal static void SetNullableByteArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 21);
     }
 
-    internal static void bbx(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableByteMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 21);
     }
 
-    internal static void bbh(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableCharArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 18);
     }
 
-    internal static void bbe(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableCharMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 18);
     }
 
-    internal static void bab(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableInt16ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 1);
     }
 
-    internal static void bby(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableInt16MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 1);
     }
 
-    internal static void bad(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableUInt16ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 9);
     }
 
-    internal static void bbz(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableUInt16MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 9);
     }
 
-    internal static void baf(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableInt32ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 2);
     }
 
-    internal static void bca(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableInt32MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 2);
     }
 
-    internal static void bah(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableUInt32ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 10);
     }
 
-    internal static void bcb(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableUInt32MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 10);
     }
 
-    internal static void baj(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableInt64ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 20);
     }
 
-    internal static void bcc(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableInt64MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 20);
     }
 
-    internal static void bak(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableUInt64ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 20);
     }
 
-    internal static void bcd(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableUInt64MatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 20);
     }
 
-    internal static void ban(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableSingleArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 3);
     }
 
-    internal static void bce(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableSingleMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 3);
     }
 
-    internal static void bap(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableDoubleArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 4);
     }
 
-    internal static void bcf(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableDoubleMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 4);
     }
 
-    internal static void bat(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableDecimalArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 5);
     }
 
-    internal static void bch(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableDecimalMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 5);
     }
 
-    internal static void azx(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableBooleanArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 7);
     }
 
-    internal static void bbw(object objValue, DotNetNS.IPBValue* pPBValue)
+    internal static void SetNullableBooleanMatrixFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {
         ArrayToItems(objValue, pPBValue, 7);
     }
@@ -378,9 +378,9 @@ internal unsafe partial class Module1
     /// <summary>
     /// A null text goes in as an empty one.
     /// </summary>
-    internal static void PushText(std.er* vector, string text)
+    internal static void PushText(std.StringVector* vector, string text)
     {
-        std.br* item = (std.br*)@new(24);
+        std.WideString* item = (std.WideString*)@new(24);
         StringTidyInit(item);
         uint length = 0;
         if (null != text)
@@ -391,7 +391,7 @@ internal unsafe partial class Module1
         {
             StringAssign(item, chars, length);
         }
-        bdw(vector, item);
+        StringVectorPushBack(vector, item);
         StringTidyDeallocate(item);
         delete(item, 24);
     }
@@ -421,7 +421,7 @@ internal unsafe partial class Module1
     internal static void ArrayToItems(object objValue, DotNetNS.IPBValue* pPBValue, int nType)
     {
         Array array = (Array)objValue;
-        std.el* items = ValueVectorInit((std.el*)@new(12));
+        std.ValueVector* items = ValueVectorInit((std.ValueVector*)@new(12));
         foreach (object element in array)
         {
             DotNetNS.CPBValue* item = CreateValue();
@@ -435,7 +435,7 @@ internal unsafe partial class Module1
                 SetObjectValue(element, (DotNetNS.IPBValue*)item);
             }
             int address = (int)item;
-            bel(items, &address);
+            ValueVectorPushBack(items, &address);
         }
         uint cols = 0;
         if (2 == array.Rank)
@@ -449,8 +449,8 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Puts any .NET value into the holder: null sets the null word, an array goes to ayl, a
-    /// scalar to its setter, and any other object is registered by bdo with its handle in the
+    /// Puts any .NET value into the holder: null sets the null word, an array goes to SetObjectArrayOrMatrix, a
+    /// scalar to its setter, and any other object is registered by RegisterRealObject with its handle in the
     /// UInt64 slot.
     /// </summary>
     internal static void SetObjectValue(object objValue, DotNetNS.IPBValue* pPBValue)
@@ -463,13 +463,13 @@ internal unsafe partial class Module1
         }
         Type type = objValue.GetType();
         if (type.IsArray)
-            ayl(objValue, pPBValue);
+            SetObjectArrayOrMatrix(objValue, pPBValue);
         else if (type == typeof(short))
-            yf(s, (short)objValue, 0);
+            SetInt16(s, (short)objValue, 0);
         else if (type == typeof(ushort))
-            yl(s, (ushort)objValue, 0);
+            SetUInt16(s, (ushort)objValue, 0);
         else if (type == typeof(int))
-            yr(s, (int)objValue, 0);
+            SetType2(s, (int)objValue, 0);
         else if (type == typeof(uint))
             SetUInt32(s, (uint)objValue, 0);
         else if (type == typeof(long))
@@ -493,7 +493,7 @@ internal unsafe partial class Module1
         else if (type == typeof(DateTime))
             SetTextValue(s, DateTimeText((DateTime)objValue), &SetType14Text);
         else
-            SetUInt64Value(s, bdo(objValue, type), 0);
+            SetUInt64Value(s, RegisterRealObject(objValue, type), 0);
     }
 
     internal static void SetTextValue(DotNetNS.CPBValue* s, string text, delegate*<DotNetNS.CPBValue*, char*, int, void> setter)
@@ -533,7 +533,7 @@ internal unsafe partial class Module1
     /// element type, where a null item (or a null slot) is null. Code 20 comes back as long, a
     /// SQLCA as the value of its VARIANT.
     /// </summary>
-    internal static object bci(DotNetNS.IPBValue* pValue)
+    internal static object GetObjectValue(DotNetNS.IPBValue* pValue)
     {
         DotNetNS.CPBValue* s = (DotNetNS.CPBValue*)pValue;
         if (0 != GetIsNull(s))
@@ -545,7 +545,7 @@ internal unsafe partial class Module1
             return ScalarOf(s);
         }
         // GetArrayValue writes only the low word of the pointer.
-        std.el* items = null;
+        std.ValueVector* items = null;
         GetArrayValue(s, &items);
         if (0 != ValueVectorSize(items))
         {
@@ -559,9 +559,9 @@ internal unsafe partial class Module1
         char* text;
         switch (GetValueType(s))
         {
-            case 1: { short value; yg(s, &value); return value; }
-            case 9: { ushort value; ym(s, &value); return value; }
-            case 2: { int value; ys(s, &value); return value; }
+            case 1: { short value; GetInt16(s, &value); return value; }
+            case 9: { ushort value; GetUInt16(s, &value); return value; }
+            case 2: { int value; GetType2(s, &value); return value; }
             case 19: { int value; GetInt32(s, &value); return value; }
             case 10: { uint value; GetUInt32(s, &value); return value; }
             case 20: { long value; GetInt64(s, &value); return value; }
@@ -570,7 +570,7 @@ internal unsafe partial class Module1
             case 7: { int value; GetBoolean(s, &value); return 0 != value; }
             case 21: { byte value; GetByte(s, &value); return value; }
             case 18: { char value; GetChar(s, &value); return value; }
-            case 11: { std.ep* value; GetBlob(s, &value); return BytesOf(value); }
+            case 11: { std.ByteVector* value; GetBlob(s, &value); return BytesOf(value); }
             case 16539: { tagVARIANT* value; GetSqlca(s, &value); return Marshal.GetObjectForNativeVariant((IntPtr)value); }
             case 5: GetType5Text(s, &text); return ParseDecimal(new string(text));
             case 12: GetType12Text(s, &text); return ParseDateTime(new string(text));
@@ -599,56 +599,56 @@ internal unsafe partial class Module1
         switch (GetValueType(s))
         {
             case 1:
-                yi(s, (std.ej**)&v);
-                return VectorToArray<short>(v, UShortVectorSize((std.ej*)v));
+                GetInt16Array(s, (std.ShortVector**)&v);
+                return VectorToArray<short>(v, ShortVectorSize((std.ShortVector*)v));
             case 9:
-                yo(s, (std.ek**)&v);
-                return VectorToArray<ushort>(v, ShortVectorSize((std.ek*)v));
+                GetUInt16Array(s, (std.UShortVector**)&v);
+                return VectorToArray<ushort>(v, UShortVectorSize((std.UShortVector*)v));
             case 2:
-                yu(s, (std.el**)&v);
-                return VectorToArray<int>(v, ValueVectorSize((std.el*)v));
+                GetType2Array(s, (std.ValueVector**)&v);
+                return VectorToArray<int>(v, ValueVectorSize((std.ValueVector*)v));
             case 19:
-                GetInt32Array(s, (std.eo**)&v);
-                return VectorToArray<int>(v, IntVectorSize((std.eo*)v));
+                GetInt32Array(s, (std.IntVector**)&v);
+                return VectorToArray<int>(v, IntVectorSize((std.IntVector*)v));
             case 10:
-                GetUInt32Array(s, (std.em**)&v);
-                return VectorToArray<uint>(v, UIntVectorSize((std.em*)v));
+                GetUInt32Array(s, (std.UIntVector**)&v);
+                return VectorToArray<uint>(v, UIntVectorSize((std.UIntVector*)v));
             case 20:
-                GetInt64Array(s, (std.en**)&v);
-                return VectorToArray<long>(v, LongVectorSize((std.en*)v));
+                GetInt64Array(s, (std.LongVector**)&v);
+                return VectorToArray<long>(v, LongVectorSize((std.LongVector*)v));
             case 3:
-                GetSingleArray(s, (std.es**)&v);
-                return VectorToArray<float>(v, FloatVectorSize((std.es*)v));
+                GetSingleArray(s, (std.FloatVector**)&v);
+                return VectorToArray<float>(v, FloatVectorSize((std.FloatVector*)v));
             case 4:
-                GetDoubleArray(s, (std.et**)&v);
-                return VectorToArray<double>(v, DoubleVectorSize((std.et*)v));
+                GetDoubleArray(s, (std.DoubleVector**)&v);
+                return VectorToArray<double>(v, DoubleVectorSize((std.DoubleVector*)v));
             case 7:
-                GetBooleanArray(s, (std.el**)&v);
-                return BooleansOf((std.el*)v);
+                GetBooleanArray(s, (std.ValueVector**)&v);
+                return BooleansOf((std.ValueVector*)v);
             case 21:
-                GetByteArray(s, (std.ep**)&v);
-                return BytesOf((std.ep*)v);
+                GetByteArray(s, (std.ByteVector**)&v);
+                return BytesOf((std.ByteVector*)v);
             case 18:
-                GetCharArray(s, (std.eq**)&v);
-                return VectorToArray<char>(v, CharVectorSize((std.eq*)v));
+                GetCharArray(s, (std.CharVector**)&v);
+                return VectorToArray<char>(v, CharVectorSize((std.CharVector*)v));
             case 11:
-                GetBlobArray(s, (std.eu**)&v);
-                return BlobsOf((std.eu*)v);
+                GetBlobArray(s, (std.BlobVector**)&v);
+                return BlobsOf((std.BlobVector*)v);
             case 6:
-                GetStringArray(s, (std.er**)&v);
-                return TextsOf((std.er*)v);
+                GetStringArray(s, (std.StringVector**)&v);
+                return TextsOf((std.StringVector*)v);
             case 5:
-                GetType5TextArray(s, (std.er**)&v);
-                return DecimalsOf((std.er*)v);
+                GetType5TextArray(s, (std.StringVector**)&v);
+                return DecimalsOf((std.StringVector*)v);
             case 12:
-                GetType12TextArray(s, (std.er**)&v);
-                return DateTimesOf((std.er*)v);
+                GetType12TextArray(s, (std.StringVector**)&v);
+                return DateTimesOf((std.StringVector*)v);
             case 13:
-                GetType13TextArray(s, (std.er**)&v);
-                return DateTimesOf((std.er*)v);
+                GetType13TextArray(s, (std.StringVector**)&v);
+                return DateTimesOf((std.StringVector*)v);
             case 14:
-                GetType14TextArray(s, (std.er**)&v);
-                return DateTimesOf((std.er*)v);
+                GetType14TextArray(s, (std.StringVector**)&v);
+                return DateTimesOf((std.StringVector*)v);
             default:
                 return null;
         }
@@ -668,12 +668,12 @@ internal unsafe partial class Module1
         return items;
     }
 
-    internal static byte[] BytesOf(std.ep* vector)
+    internal static byte[] BytesOf(std.ByteVector* vector)
     {
         return VectorToArray<byte>(vector, ByteVectorSize(vector));
     }
 
-    internal static bool[] BooleansOf(std.el* vector)
+    internal static bool[] BooleansOf(std.ValueVector* vector)
     {
         uint count = ValueVectorSize(vector);
         bool[] items = new bool[count];
@@ -685,51 +685,51 @@ internal unsafe partial class Module1
         return items;
     }
 
-    internal static byte[][] BlobsOf(std.eu* vector)
+    internal static byte[][] BlobsOf(std.BlobVector* vector)
     {
         uint count = BlobVectorSize(vector);
         byte[][] items = new byte[count][];
         for (uint i = 0; i < count; i++)
         {
-            items[i] = BytesOf(bdp(vector, i));
+            items[i] = BytesOf(BlobVectorItemAt(vector, i));
         }
         return items;
     }
 
-    internal static string TextOf(std.br* s)
+    internal static string TextOf(std.WideString* s)
     {
         return new string(StringText(s), 0, *(int*)((byte*)s + 16));
     }
 
-    internal static string[] TextsOf(std.er* vector)
+    internal static string[] TextsOf(std.StringVector* vector)
     {
         uint count = StringVectorSize(vector);
         string[] items = new string[count];
         for (uint i = 0; i < count; i++)
         {
-            items[i] = TextOf(bdv(vector, i));
+            items[i] = TextOf(StringVectorItemAt(vector, i));
         }
         return items;
     }
 
-    internal static decimal[] DecimalsOf(std.er* vector)
+    internal static decimal[] DecimalsOf(std.StringVector* vector)
     {
         uint count = StringVectorSize(vector);
         decimal[] items = new decimal[count];
         for (uint i = 0; i < count; i++)
         {
-            items[i] = ParseDecimal(TextOf(bdv(vector, i)));
+            items[i] = ParseDecimal(TextOf(StringVectorItemAt(vector, i)));
         }
         return items;
     }
 
-    internal static DateTime[] DateTimesOf(std.er* vector)
+    internal static DateTime[] DateTimesOf(std.StringVector* vector)
     {
         uint count = StringVectorSize(vector);
         DateTime[] items = new DateTime[count];
         for (uint i = 0; i < count; i++)
         {
-            items[i] = ParseDateTime(TextOf(bdv(vector, i)));
+            items[i] = ParseDateTime(TextOf(StringVectorItemAt(vector, i)));
         }
         return items;
     }
@@ -737,7 +737,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// The +32 list's items as an array of the type code's nullable element type.
     /// </summary>
-    internal static Array ItemsToArray(DotNetNS.CPBValue* s, std.el* items)
+    internal static Array ItemsToArray(DotNetNS.CPBValue* s, std.ValueVector* items)
     {
         Type type = typeof(object);
         switch (GetValueType(s))
@@ -764,10 +764,10 @@ internal unsafe partial class Module1
         Array array = Array.CreateInstance(type, (int)count);
         for (uint i = 0; i < count; i++)
         {
-            int item = *bek(items, i);
+            int item = *ValueVectorItemAt(items, i);
             if (0 != item)
             {
-                array.SetValue(bci((DotNetNS.IPBValue*)item), i);
+                array.SetValue(GetObjectValue((DotNetNS.IPBValue*)item), i);
             }
         }
         return array;

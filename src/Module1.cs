@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.InteropServices;
 using System.Security;
-using b;
+using CrtImplementationDetails;
 
 internal partial class Module1
 {
@@ -109,9 +109,9 @@ internal partial class Module1
 	internal unsafe extern static void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("msvcp140.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "bpq", SetLastError = true)]
+	[DllImport("msvcp140.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "XlengthError", SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe extern static void bpq(sbyte* p0);
+	internal unsafe extern static void XlengthError(sbyte* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcp140.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "__ExceptionPtrCopy", SetLastError = true)]
@@ -132,7 +132,7 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[DllImport("DotNetInvokerStubs", CallingConvention = CallingConvention.Cdecl, EntryPoint = "cpp_delete")]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe extern static void bpr(void* p0, uint p1);
+	internal unsafe extern static void DeleteArray(void* p0, uint p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("vcruntime140.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "__std_exception_destroy", SetLastError = true)]
@@ -162,12 +162,12 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[DllImport("DotNetInvokerStubs", CallingConvention = CallingConvention.Cdecl, EntryPoint = "cpp_new_array")]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe extern static void* bps(uint p0);
+	internal unsafe extern static void* NewArray(uint p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[DllImport("DotNetInvokerStubs", CallingConvention = CallingConvention.Cdecl, EntryPoint = "cpp_delete_array")]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe extern static void bpr(void* p0);
+	internal unsafe extern static void DeleteArray(void* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "FreeLibrary", SetLastError = true)]
@@ -233,20 +233,20 @@ internal partial class Module1
 		return _Where;
 	}
 
-	internal static int un()
+	internal static int IntMaxValue()
 	{
 		return int.MaxValue;
 	}
 
-	// Module1.uy(std::exception_ptr*)
-	internal unsafe static void uy(std.exception_ptr* s)
+	// Module1.ExceptionPtrDestroy(std::exception_ptr*)
+	internal unsafe static void ExceptionPtrDestroy(std.exception_ptr* s)
 	{
 		__ExceptionPtrDestroy(s);
 	}
 
-	// Module1.uz(std::exception_ptr*, std::exception_ptr*)
+	// Module1.ExceptionPtrInitCopy(std::exception_ptr*, std::exception_ptr*)
 	[SpecialName]
-	internal unsafe static std.exception_ptr* uz(std.exception_ptr* s, std.exception_ptr* _Rhs)
+	internal unsafe static std.exception_ptr* ExceptionPtrInitCopy(std.exception_ptr* s, std.exception_ptr* _Rhs)
 	{
 		((int*)s)[0] = 0;
 		((int*)s)[1] = 0;
@@ -255,16 +255,16 @@ internal partial class Module1
 		return s;
 	}
 
-	internal unsafe static void* vg(uint _Bytes)
+	internal unsafe static void* DefaultAllocate(uint _Bytes)
 	{
 		return (void*)@new(_Bytes);
 	}
 
-	internal unsafe static void vi(std._Container_base0* s)
+	internal unsafe static void ContainerBaseOrphanAll(std._Container_base0* s)
 	{
 	}
 
-	internal unsafe static void vj(std._Container_base0* s, std._Fake_allocator* A_0)
+	internal unsafe static void ContainerBaseAllocProxy(std._Container_base0* s, std._Fake_allocator* A_0)
 	{
 	}
 
@@ -272,21 +272,21 @@ internal partial class Module1
 	/// Assignment copies only the first 4-byte field and zeroes the second instead of copying it.
 	/// </summary>
 	[SpecialName]
-	internal unsafe static std._Iterator_base12* vk(std._Iterator_base12* s, std._Iterator_base12* _Right)
+	internal unsafe static std._Iterator_base12* IteratorBaseInitCopy(std._Iterator_base12* s, std._Iterator_base12* _Right)
 	{
 		((int*)s)[1] = 0;
 		*(int*)s = *(int*)_Right;
 		return s;
 	}
 
-	internal unsafe static std._Iterator_base12* vl(std._Iterator_base12* s, std._Iterator_base12* _Right)
+	internal unsafe static std._Iterator_base12* IteratorBaseAssign(std._Iterator_base12* s, std._Iterator_base12* _Right)
 	{
 		*(int*)s = *(int*)_Right;
 		return s;
 	}
 
-	// Module1.vv(DotNetNS.CPBArgumentList*)
-	internal unsafe static int vv(DotNetNS.CPBArgumentList* s)
+	// Module1.GetArgumentCount(DotNetNS.CPBArgumentList*)
+	internal unsafe static int GetArgumentCount(DotNetNS.CPBArgumentList* s)
 	{
 		int* fields = (int*)s;
 		// Element count of the argument list: the pointers at fields 1 and 2 bound an array of
@@ -294,22 +294,22 @@ internal partial class Module1
 		return fields[2] - fields[1] >> 2;
 	}
 
-	// Module1.vx(std.bs*, uint)
-	internal unsafe static DotNetNS.IPBValue** vx(std.bs* s, uint _Pos)
+	// Module1.ArgumentVectorAt(std.ArgumentVector*, uint)
+	internal unsafe static DotNetNS.IPBValue** ArgumentVectorAt(std.ArgumentVector* s, uint _Pos)
 	{
 		return (DotNetNS.IPBValue**)(*(int*)s + (int)(_Pos * 4));
 	}
 
-	// Module1.vy(std.bs*)
-	internal unsafe static uint vy(std.bs* s)
+	// Module1.ArgumentVectorSize(std.ArgumentVector*)
+	internal unsafe static uint ArgumentVectorSize(std.ArgumentVector* s)
 	{
-		// Size is last minus first over 4, which is the same rule as in vv but with the pointers
+		// Size is last minus first over 4, which is the same rule as in GetArgumentCount but with the pointers
 		// at offset 0.
 		return (uint)(((int*)s)[1] - *(int*)s >> 2);
 	}
 
-	// Module1.vz(std.bs*)
-	internal unsafe static void vz(std.bs* s)
+	// Module1.ArgumentVectorClear(std.ArgumentVector*)
+	internal unsafe static void ArgumentVectorClear(std.ArgumentVector* s)
 	{
 		DotNetNS.IPBValue*** fields = (DotNetNS.IPBValue***)s;
 		DotNetNS.IPBValue** _Myfirst = fields[0];
@@ -321,20 +321,20 @@ internal partial class Module1
 		}
 	}
 
-	// Module1.wa(std.bs*, DotNetNS.IPBValue**)
-	internal unsafe static void wa(std.bs* s, DotNetNS.IPBValue** _Val)
+	// Module1.ArgumentVectorPushBack(std.ArgumentVector*, DotNetNS.IPBValue**)
+	internal unsafe static void ArgumentVectorPushBack(std.ArgumentVector* s, DotNetNS.IPBValue** _Val)
 	{
-		wi(s, _Val);
+		ArgumentVectorEmplaceOneAtBack(s, _Val);
 	}
 
-	// Module1.wb(std.bs*)
-	internal unsafe static void wb(std.bs* s)
+	// Module1.ArgumentVectorDestroy(std.ArgumentVector*)
+	internal unsafe static void ArgumentVectorDestroy(std.ArgumentVector* s)
 	{
-		we(s);
+		ArgumentVectorFreeStorage(s);
 	}
 
-	// Module1.wc(std.bs*)
-	internal unsafe static std.bs* wc(std.bs* s)
+	// Module1.ArgumentVectorInit(std.ArgumentVector*)
+	internal unsafe static std.ArgumentVector* ArgumentVectorInit(std.ArgumentVector* s)
 	{
 		((int*)s)[0] = 0;
 		((int*)s)[1] = 0;
@@ -343,48 +343,25 @@ internal partial class Module1
 		return s;
 	}
 
-	// Module1.wd(std.bs*)
-	internal unsafe static std.ce* wd(std.bs* s)
+	// Module1.ArgumentVectorGetAl(std.ArgumentVector*)
+	internal unsafe static std.ArgumentAllocator* ArgumentVectorGetAl(std.ArgumentVector* s)
 	{
-		return (std.ce*)s;
+		return (std.ArgumentAllocator*)s;
 	}
 
-	// Module1.wf(std.ch*)
-	internal unsafe static std.ce* wf(std.ch* s)
+	// Module1.ArgumentPairGetFirst(std.ArgumentPair*)
+	internal unsafe static std.ArgumentAllocator* ArgumentPairGetFirst(std.ArgumentPair* s)
 	{
-		return (std.ce*)s;
+		return (std.ArgumentAllocator*)s;
 	}
 
-	// Module1.wh(DotNetNS.IPBValue**, DotNetNS.IPBValue**, std.ce*)
-	internal unsafe static void wh(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, std.ce* _Al)
+	// Module1.ArgumentDestroyRange(DotNetNS.IPBValue**, DotNetNS.IPBValue**, std.ArgumentAllocator*)
+	internal unsafe static void ArgumentDestroyRange(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, std.ArgumentAllocator* _Al)
 	{
 	}
 
-	// Module1.wj(std.ch*, std._Zero_then_variadic_args_t)
-	internal unsafe static std.ch* wj(std.ch* s, std._Zero_then_variadic_args_t A_0)
-	{
-		((int*)s)[0] = 0;
-		((int*)s)[1] = 0;
-		((int*)s)[2] = 0;
-		return s;
-	}
-
-	// Module1.wl(std.cf*, std.cf*)
-	[SpecialName]
-	internal unsafe static std.cf* wl(std.cf* s, std.cf* A_0)
-	{
-		return s;
-	}
-
-	// Module1.wm(std.cg*, std.cg*)
-	[SpecialName]
-	internal unsafe static std.cg* wm(std.cg* s, std.cg* A_0)
-	{
-		return s;
-	}
-
-	// Module1.wn(std.cs*)
-	internal unsafe static std.cs* wn(std.cs* s)
+	// Module1.ArgumentPairInit(std.ArgumentPair*, std._Zero_then_variadic_args_t)
+	internal unsafe static std.ArgumentPair* ArgumentPairInit(std.ArgumentPair* s, std._Zero_then_variadic_args_t A_0)
 	{
 		((int*)s)[0] = 0;
 		((int*)s)[1] = 0;
@@ -392,20 +369,43 @@ internal partial class Module1
 		return s;
 	}
 
-	// Module1.wo(std.ce*)
-	internal unsafe static std.ce* wo(std.ce* s)
+	// Module1.CharAllocatorInitCopy(std.CharAllocator*, std.CharAllocator*)
+	[SpecialName]
+	internal unsafe static std.CharAllocator* CharAllocatorInitCopy(std.CharAllocator* s, std.CharAllocator* A_0)
 	{
 		return s;
 	}
 
-	// Module1.wp(DotNetNS.IPBValue**)
-	internal unsafe static DotNetNS.IPBValue** wp(DotNetNS.IPBValue** _Arg)
+	// Module1.EmptyTypeInitCopy(std.cg*, std.cg*)
+	[SpecialName]
+	internal unsafe static std.cg* EmptyTypeInitCopy(std.cg* s, std.cg* A_0)
+	{
+		return s;
+	}
+
+	// Module1.VectorValInit(std.VectorVal*)
+	internal unsafe static std.VectorVal* VectorValInit(std.VectorVal* s)
+	{
+		((int*)s)[0] = 0;
+		((int*)s)[1] = 0;
+		((int*)s)[2] = 0;
+		return s;
+	}
+
+	// Module1.ArgumentAllocatorInit(std.ArgumentAllocator*)
+	internal unsafe static std.ArgumentAllocator* ArgumentAllocatorInit(std.ArgumentAllocator* s)
+	{
+		return s;
+	}
+
+	// Module1.ArgumentForward(DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** ArgumentForward(DotNetNS.IPBValue** _Arg)
 	{
 		return _Arg;
 	}
 
-	// Module1.ws(uint*, uint*)
-	internal unsafe static uint* ws(uint* _Left, uint* _Right)
+	// Module1.MinOf(uint*, uint*)
+	internal unsafe static uint* MinOf(uint* _Left, uint* _Right)
 	{
 		uint* result;
 		// Returns the smaller value by pointer; on a tie _Left is returned.
@@ -420,13 +420,13 @@ internal partial class Module1
 		return result;
 	}
 
-	// Module1.wt(std.bs*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
-	internal unsafe static void wt(std.bs* s, DotNetNS.IPBValue** A_0, DotNetNS.IPBValue** A_1)
+	// Module1.ArgumentVectorOrphanRange(std.ArgumentVector*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
+	internal unsafe static void ArgumentVectorOrphanRange(std.ArgumentVector* s, DotNetNS.IPBValue** A_0, DotNetNS.IPBValue** A_1)
 	{
 	}
 
-	// Module1.ww(std.bs*, uint)
-	internal unsafe static uint ww(std.bs* s, uint _Newsize)
+	// Module1.ArgumentVectorCalculateGrowth(std.ArgumentVector*, uint)
+	internal unsafe static uint ArgumentVectorCalculateGrowth(std.ArgumentVector* s, uint _Newsize)
 	{
 		// Capacity in elements, from the third slot (end of storage) minus the first, divided by
 		// 4.
@@ -452,63 +452,63 @@ internal partial class Module1
 		return result;
 	}
 
-	// Module1.wx(std.bs*)
-	internal unsafe static uint wx(std.bs* s)
+	// Module1.ArgumentVectorMaxSize(std.ArgumentVector*)
+	internal unsafe static uint ArgumentVectorMaxSize(std.ArgumentVector* s)
 	{
 		return 1073741823u;
 	}
 
-	// Module1.bqh(std.bs*)
-	internal unsafe static std.ce* bqh(std.bs* s)
+	// Module1.ArgumentVectorGetAlConst(std.ArgumentVector*)
+	internal unsafe static std.ArgumentAllocator* ArgumentVectorGetAlConst(std.ArgumentVector* s)
 	{
-		return (std.ce*)s;
+		return (std.ArgumentAllocator*)s;
 	}
 
-	// Module1.wy(std.bs*)
-	internal unsafe static uint wy(std.bs* s)
+	// Module1.ArgumentVectorCapacity(std.ArgumentVector*)
+	internal unsafe static uint ArgumentVectorCapacity(std.ArgumentVector* s)
 	{
 		// Capacity uses the third slot (end of storage), not the second (last used).
 		return (uint)(((int*)s)[2] - *(int*)s >> 2);
 	}
 
-	// Module1.wz(std.ce*)
-	internal unsafe static uint wz(std.ce* A_0)
+	// Module1.ArgumentAllocatorMaxSize(std.ArgumentAllocator*)
+	internal unsafe static uint ArgumentAllocatorMaxSize(std.ArgumentAllocator* A_0)
 	{
 		return 1073741823u;
 	}
 
-	// Module1.bqi(std.ch*)
-	internal unsafe static std.ce* bqi(std.ch* s)
+	// Module1.ArgumentPairGetFirstConst(std.ArgumentPair*)
+	internal unsafe static std.ArgumentAllocator* ArgumentPairGetFirstConst(std.ArgumentPair* s)
 	{
-		return (std.ce*)s;
+		return (std.ArgumentAllocator*)s;
 	}
 
-	// Module1.xa(DotNetNS.IPBValue**, DotNetNS.IPBValue**)
-	internal unsafe static void xa(DotNetNS.IPBValue** _Obj, DotNetNS.IPBValue** s)
+	// Module1.ArgumentConstructInPlace(DotNetNS.IPBValue**, DotNetNS.IPBValue**)
+	internal unsafe static void ArgumentConstructInPlace(DotNetNS.IPBValue** _Obj, DotNetNS.IPBValue** s)
 	{
 		*_Obj = *s;
 	}
 
-	// Module1.xb(std.ce*, uint*)
-	internal unsafe static DotNetNS.IPBValue** xb(std.ce* _Al, uint* _Count)
+	// Module1.ArgumentAllocateAtLeast(std.ArgumentAllocator*, uint*)
+	internal unsafe static DotNetNS.IPBValue** ArgumentAllocateAtLeast(std.ArgumentAllocator* _Al, uint* _Count)
 	{
-		return xj(_Al, *_Count);
+		return ArgumentAllocate(_Al, *_Count);
 	}
 
-	// Module1.xc(DotNetNS.IPBValue**)
-	internal unsafe static DotNetNS.IPBValue** xc(DotNetNS.IPBValue** _Ptr)
+	// Module1.ArgumentUnfancy(DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** ArgumentUnfancy(DotNetNS.IPBValue** _Ptr)
 	{
 		return _Ptr;
 	}
 
-	// Module1.xd(std.ce*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
-	internal unsafe static void xd(std.ce* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
+	// Module1.ArgumentConstruct(std.ArgumentAllocator*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
+	internal unsafe static void ArgumentConstruct(std.ArgumentAllocator* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
 	{
 		*_Ptr = *s;
 	}
 
-	// Module1.xe(DotNetNS.IPBValue**, DotNetNS.IPBValue**, DotNetNS.IPBValue**, std.ce*)
-	internal unsafe static DotNetNS.IPBValue** xe(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, DotNetNS.IPBValue** _Dest, std.ce* _Al)
+	// Module1.ArgumentUninitializedMove(DotNetNS.IPBValue**, DotNetNS.IPBValue**, DotNetNS.IPBValue**, std.ArgumentAllocator*)
+	internal unsafe static DotNetNS.IPBValue** ArgumentUninitializedMove(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, DotNetNS.IPBValue** _Dest, std.ArgumentAllocator* _Al)
 	{
 		// Byte length of the range. memmove allows source and destination to overlap.
 		int num = (int)((byte*)_Last - (byte*)_First);
@@ -517,53 +517,53 @@ internal partial class Module1
 		return (DotNetNS.IPBValue**)((byte*)_Dest + (num >> 2 << 2));
 	}
 
-	// Module1.xf(DotNetNS.IPBValue***)
-	internal unsafe static DotNetNS.IPBValue** xf(DotNetNS.IPBValue*** _It)
+	// Module1.ArgumentGetUnwrapped(DotNetNS.IPBValue***)
+	internal unsafe static DotNetNS.IPBValue** ArgumentGetUnwrapped(DotNetNS.IPBValue*** _It)
 	{
 		return *_It;
 	}
 
-	// Module1.xg(std.cz*)
-	internal unsafe static DotNetNS.IPBValue** xg(std.cz* s)
+	// Module1.ArgumentBackoutRelease(std.ArgumentBackout*)
+	internal unsafe static DotNetNS.IPBValue** ArgumentBackoutRelease(std.ArgumentBackout* s)
 	{
 		DotNetNS.IPBValue** _Mylast = ((DotNetNS.IPBValue***)s)[1];
 		*(DotNetNS.IPBValue***)s = _Mylast;
 		return _Mylast;
 	}
 
-	// Module1.xh(std.cz*)
-	internal unsafe static void xh(std.cz* s)
+	// Module1.ArgumentBackoutDestroy(std.ArgumentBackout*)
+	internal unsafe static void ArgumentBackoutDestroy(std.ArgumentBackout* s)
 	{
 	}
 
-	// Module1.xi(std.cz*, DotNetNS.IPBValue**, std.ce*)
-	internal unsafe static std.cz* xi(std.cz* s, DotNetNS.IPBValue** _Dest, std.ce* _Al_)
+	// Module1.ArgumentBackoutInit(std.ArgumentBackout*, DotNetNS.IPBValue**, std.ArgumentAllocator*)
+	internal unsafe static std.ArgumentBackout* ArgumentBackoutInit(std.ArgumentBackout* s, DotNetNS.IPBValue** _Dest, std.ArgumentAllocator* _Al_)
 	{
 		((DotNetNS.IPBValue***)s)[0] = _Dest;
 		((DotNetNS.IPBValue***)s)[1] = _Dest;
-		((std.ce**)s)[2] = _Al_;
-		// Both pointers start at _Dest. xg later copies the second slot into the first and returns
+		((std.ArgumentAllocator**)s)[2] = _Al_;
+		// Both pointers start at _Dest. ArgumentBackoutRelease later copies the second slot into the first and returns
 		// it.
 		return s;
 	}
 
-	// Module1.xj(std.ce*, uint)
-	internal unsafe static DotNetNS.IPBValue** xj(std.ce* s, uint _Count)
+	// Module1.ArgumentAllocate(std.ArgumentAllocator*, uint)
+	internal unsafe static DotNetNS.IPBValue** ArgumentAllocate(std.ArgumentAllocator* s, uint _Count)
 	{
 		// 1073741823 is the largest count whose size at 4 bytes per slot still fits in a uint.
 		if (_Count > 1073741823u)
 		{
-			va();
+			VectorXlength();
 		}
 		// Each slot holds one 4-byte IPBValue pointer.
 		uint num = _Count * 4;
 		void* result;
-		// Requests of 4096 bytes or more go through xt, so the pointer returned does not start at
+		// Requests of 4096 bytes or more go through AllocateAligned, so the pointer returned does not start at
 		// what @new returned but 4 bytes past a stored copy of that address. Smaller requests use
 		// @new directly, and a count of zero returns null without allocating.
 		if (num >= 4096u)
 		{
-			result = xt(num);
+			result = AllocateAligned(num);
 		}
 		else if (num != 0)
 		{
@@ -576,52 +576,52 @@ internal partial class Module1
 		return (DotNetNS.IPBValue**)result;
 	}
 
-	// Module1.xk(DotNetNS.IPBValue**)
-	internal unsafe static DotNetNS.IPBValue** xk(DotNetNS.IPBValue** _Val)
+	// Module1.ArgumentAddressOf(DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** ArgumentAddressOf(DotNetNS.IPBValue** _Val)
 	{
 		return _Val;
 	}
 
-	// Module1.xl(DotNetNS.IPBValue**)
-	internal unsafe static DotNetNS.IPBValue** xl(DotNetNS.IPBValue** _Arg)
+	// Module1.ArgumentMove(DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** ArgumentMove(DotNetNS.IPBValue** _Arg)
 	{
 		return _Arg;
 	}
 
-	// Module1.xm(DotNetNS.IPBValue**, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
-	internal unsafe static DotNetNS.IPBValue** xm(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, DotNetNS.IPBValue** _Dest)
+	// Module1.ArgumentCopyMemmove(DotNetNS.IPBValue**, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** ArgumentCopyMemmove(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, DotNetNS.IPBValue** _Dest)
 	{
 		uint num = (uint)((byte*)_Last - (byte*)_First);
 		memmove(_Dest, _First, num);
-		// Unlike xe, the end is not rounded; it is _Dest plus the exact byte count.
+		// Unlike ArgumentUninitializedMove, the end is not rounded; it is _Dest plus the exact byte count.
 		return (DotNetNS.IPBValue**)((byte*)_Dest + num);
 	}
 
-	// Module1.xn(DotNetNS.IPBValue***)
-	internal unsafe static DotNetNS.IPBValue** xn(DotNetNS.IPBValue*** _Val)
+	// Module1.ArgumentToAddress(DotNetNS.IPBValue***)
+	internal unsafe static DotNetNS.IPBValue** ArgumentToAddress(DotNetNS.IPBValue*** _Val)
 	{
 		return *_Val;
 	}
 
-	// Module1.xp(uint)
-	internal static uint xp(uint _Count)
+	// Module1.ArgumentByteSize(uint)
+	internal static uint ArgumentByteSize(uint _Count)
 	{
-		// Same cap as xj, so the byte count returned never wraps.
+		// Same cap as ArgumentAllocate, so the byte count returned never wraps.
 		if (_Count > 1073741823u)
 		{
-			va();
+			VectorXlength();
 		}
 		return _Count << 2;
 	}
 
-	// Module1.xq(uint)
-	internal unsafe static void* xq(uint _Bytes)
+	// Module1.AllocateBytes(uint)
+	internal unsafe static void* AllocateBytes(uint _Bytes)
 	{
 		void* result;
-		// Same size split as xj: xt from 4096 bytes up, @new below that, and null for zero.
+		// Same size split as ArgumentAllocate: AllocateAligned from 4096 bytes up, @new below that, and null for zero.
 		if (_Bytes >= 4096u)
 		{
-			result = xt(_Bytes);
+			result = AllocateAligned(_Bytes);
 		}
 		else if (_Bytes != 0u)
 		{
@@ -634,20 +634,20 @@ internal partial class Module1
 		return result;
 	}
 
-	// Module1.xr(DotNetNS.IPBValue**)
-	internal unsafe static DotNetNS.IPBValue** xr(DotNetNS.IPBValue** _Arg)
+	// Module1.ArgumentForwardMove(DotNetNS.IPBValue**)
+	internal unsafe static DotNetNS.IPBValue** ArgumentForwardMove(DotNetNS.IPBValue** _Arg)
 	{
 		return _Arg;
 	}
 
-	// Module1.xs(std.ce*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
-	internal unsafe static void xs(std.ce* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
+	// Module1.ArgumentConstructMove(std.ArgumentAllocator*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
+	internal unsafe static void ArgumentConstructMove(std.ArgumentAllocator* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
 	{
 		*_Ptr = *s;
 	}
 
-	// Module1.xt(uint)
-	internal unsafe static void* xt(uint _Bytes)
+	// Module1.AllocateAligned(uint)
+	internal unsafe static void* AllocateAligned(uint _Bytes)
 	{
 		// Over-allocating by 35 bytes leaves room to round the start up to a 32-byte boundary and
 		// still keep 4 bytes below it for the address that @new returned.
@@ -656,7 +656,7 @@ internal partial class Module1
 		// _Bytes. For example, 0xFFFFFFF0 + 35 wraps to 0x13.
 		if (num <= _Bytes)
 		{
-			va();
+			VectorXlength();
 		}
 		// Address arithmetic is done in 32 bits, matching the 4-byte pointer slots used throughout
 		// this file.
@@ -680,24 +680,24 @@ internal partial class Module1
 		return _Where;
 	}
 
-	// Module1.xu(std._Container_base0*, std._Container_base0*)
-	internal unsafe static void xu(std._Container_base0* s, std._Container_base0* A_0)
+	// Module1.ContainerBaseSwapProxy(std._Container_base0*, std._Container_base0*)
+	internal unsafe static void ContainerBaseSwapProxy(std._Container_base0* s, std._Container_base0* A_0)
 	{
 	}
 
-	// Module1.xv(std._Fake_proxy_ptr_impl*, std._Fake_allocator*, std._Container_base0*)
-	internal unsafe static std._Fake_proxy_ptr_impl* xv(std._Fake_proxy_ptr_impl* s, std._Fake_allocator* A_0, std._Container_base0* A_1)
+	// Module1.FakeProxyInit(std._Fake_proxy_ptr_impl*, std._Fake_allocator*, std._Container_base0*)
+	internal unsafe static std._Fake_proxy_ptr_impl* FakeProxyInit(std._Fake_proxy_ptr_impl* s, std._Fake_allocator* A_0, std._Container_base0* A_1)
 	{
 		return s;
 	}
 
-	// Module1.xw(std._Fake_proxy_ptr_impl*)
-	internal unsafe static void xw(std._Fake_proxy_ptr_impl* s)
+	// Module1.FakeProxyRelease(std._Fake_proxy_ptr_impl*)
+	internal unsafe static void FakeProxyRelease(std._Fake_proxy_ptr_impl* s)
 	{
 	}
 
-	// Module1.yf(DotNetNS.CPBValue*, short, int)
-	internal unsafe static void yf(DotNetNS.CPBValue* s, short nValue, int bIsRef)
+	// Module1.SetInt16(DotNetNS.CPBValue*, short, int)
+	internal unsafe static void SetInt16(DotNetNS.CPBValue* s, short nValue, int bIsRef)
 	{
 		// Layout shared by the CPBValue setters: field 1 is the type tag (1 here for short), field
 		// 2 the by-reference flag, field 4 is 0 for a scalar and 1 for an array, and field 5 holds
@@ -710,8 +710,8 @@ internal partial class Module1
 		*(short*)((byte*)s + 44) = nValue;
 	}
 
-	// Module1.yg(DotNetNS.CPBValue*, short*)
-	internal unsafe static int yg(DotNetNS.CPBValue* s, short* pValue)
+	// Module1.GetInt16(DotNetNS.CPBValue*, short*)
+	internal unsafe static int GetInt16(DotNetNS.CPBValue* s, short* pValue)
 	{
 		int num = 0;
 		// Reads only when the tag is 1. Otherwise *pValue is left unchanged and 0 is returned.
@@ -723,39 +723,39 @@ internal partial class Module1
 		return num;
 	}
 
-	// Module1.yh(DotNetNS.CPBValue*, std.ej*, int)
-	internal unsafe static void yh(DotNetNS.CPBValue* s, std.ej* vctValue, int bIsRef)
+	// Module1.SetInt16Array(DotNetNS.CPBValue*, std.ShortVector*, int)
+	internal unsafe static void SetInt16Array(DotNetNS.CPBValue* s, std.ShortVector* vctValue, int bIsRef)
 	{
 		int* fields = (int*)s;
 		fields[1] = 1;
 		fields[2] = bIsRef;
 		fields[3] = 0;
 		fields[4] = 1;
-		std.ej* ptr = (std.ej*)((byte*)s + 46);
+		std.ShortVector* ptr = (std.ShortVector*)((byte*)s + 46);
 		// When the caller passes the stored vector itself, the copy is skipped.
 		if (ptr != vctValue)
 		{
 			int value = *(int*)vctValue;
 			// Element count for 2-byte items is (end - begin) >> 1, so 0x2000 to 0x2006 gives 3.
-			ajr(ptr, (ushort*)value, (uint)(((int*)vctValue)[1] - value >> 1));
+			ShortVectorAssignRange(ptr, (ushort*)value, (uint)(((int*)vctValue)[1] - value >> 1));
 		}
 		fields[5] = 1;
 	}
 
-	// Module1.yi(DotNetNS.CPBValue*, std.ej**)
-	internal unsafe static int yi(DotNetNS.CPBValue* s, std.ej** ppValue)
+	// Module1.GetInt16Array(DotNetNS.CPBValue*, std.ShortVector**)
+	internal unsafe static int GetInt16Array(DotNetNS.CPBValue* s, std.ShortVector** ppValue)
 	{
 		int num = 0;
 		if (1 == ((int*)s)[1])
 		{
-			*ppValue = (std.ej*)((byte*)s + 46);
+			*ppValue = (std.ShortVector*)((byte*)s + 46);
 			num = 1;
 		}
 		return num;
 	}
 
-	// Module1.yj(DotNetNS.CPBValue*, std.ej*, uint, uint, int)
-	internal unsafe static void yj(DotNetNS.CPBValue* s, std.ej* vctValue, uint lRows, uint lCols, int bIsRef)
+	// Module1.SetInt16Matrix(DotNetNS.CPBValue*, std.ShortVector*, uint, uint, int)
+	internal unsafe static void SetInt16Matrix(DotNetNS.CPBValue* s, std.ShortVector* vctValue, uint lRows, uint lCols, int bIsRef)
 	{
 		int* fields = (int*)s;
 		fields[1] = 1;
@@ -766,16 +766,16 @@ internal partial class Module1
 		fields[6] = (int)lRows;
 		fields[7] = (int)lCols;
 		fields[4] = 1;
-		std.ej* ptr = (std.ej*)((byte*)s + 46);
+		std.ShortVector* ptr = (std.ShortVector*)((byte*)s + 46);
 		if (ptr != vctValue)
 		{
 			int value = *(int*)vctValue;
-			ajr(ptr, (ushort*)value, (uint)(((int*)vctValue)[1] - value >> 1));
+			ShortVectorAssignRange(ptr, (ushort*)value, (uint)(((int*)vctValue)[1] - value >> 1));
 		}
 	}
 
-	// Module1.yl(DotNetNS.CPBValue*, ushort, int)
-	internal unsafe static void yl(DotNetNS.CPBValue* s, ushort unValue, int bIsRef)
+	// Module1.SetUInt16(DotNetNS.CPBValue*, ushort, int)
+	internal unsafe static void SetUInt16(DotNetNS.CPBValue* s, ushort unValue, int bIsRef)
 	{
 		int* fields = (int*)s;
 		// Tag 9 marks unsigned short. The scalar sits at byte 58 and the vector at byte 60.
@@ -786,8 +786,8 @@ internal partial class Module1
 		*(ushort*)((byte*)s + 58) = unValue;
 	}
 
-	// Module1.ym(DotNetNS.CPBValue*, ushort*)
-	internal unsafe static int ym(DotNetNS.CPBValue* s, ushort* pValue)
+	// Module1.GetUInt16(DotNetNS.CPBValue*, ushort*)
+	internal unsafe static int GetUInt16(DotNetNS.CPBValue* s, ushort* pValue)
 	{
 		int num = 0;
 		// Reads only when the tag is 9. Otherwise *pValue is left unchanged.
@@ -799,37 +799,37 @@ internal partial class Module1
 		return num;
 	}
 
-	// Module1.yn(DotNetNS.CPBValue*, std.ek*, int)
-	internal unsafe static void yn(DotNetNS.CPBValue* s, std.ek* vctValue, int bIsRef)
+	// Module1.SetUInt16Array(DotNetNS.CPBValue*, std.UShortVector*, int)
+	internal unsafe static void SetUInt16Array(DotNetNS.CPBValue* s, std.UShortVector* vctValue, int bIsRef)
 	{
 		int* fields = (int*)s;
 		fields[1] = 9;
 		fields[2] = bIsRef;
 		fields[3] = 0;
 		fields[4] = 1;
-		std.ek* ptr = (std.ek*)((byte*)s + 60);
+		std.UShortVector* ptr = (std.UShortVector*)((byte*)s + 60);
 		if (ptr != vctValue)
 		{
 			int value = *(int*)vctValue;
-			ajn(ptr, (short*)value, (uint)(((int*)vctValue)[1] - value >> 1));
+			UShortVectorAssignRange(ptr, (short*)value, (uint)(((int*)vctValue)[1] - value >> 1));
 		}
 		fields[5] = 1;
 	}
 
-	// Module1.yo(DotNetNS.CPBValue*, std.ek**)
-	internal unsafe static int yo(DotNetNS.CPBValue* s, std.ek** ppValue)
+	// Module1.GetUInt16Array(DotNetNS.CPBValue*, std.UShortVector**)
+	internal unsafe static int GetUInt16Array(DotNetNS.CPBValue* s, std.UShortVector** ppValue)
 	{
 		int num = 0;
 		if (9 == ((int*)s)[1])
 		{
-			*ppValue = (std.ek*)((byte*)s + 60);
+			*ppValue = (std.UShortVector*)((byte*)s + 60);
 			num = 1;
 		}
 		return num;
 	}
 
-	// Module1.yp(DotNetNS.CPBValue*, std.ek*, uint, uint, int)
-	internal unsafe static void yp(DotNetNS.CPBValue* s, std.ek* vctValue, uint lRows, uint lCols, int bIsRef)
+	// Module1.SetUInt16Matrix(DotNetNS.CPBValue*, std.UShortVector*, uint, uint, int)
+	internal unsafe static void SetUInt16Matrix(DotNetNS.CPBValue* s, std.UShortVector* vctValue, uint lRows, uint lCols, int bIsRef)
 	{
 		int* fields = (int*)s;
 		fields[1] = 9;
@@ -838,16 +838,16 @@ internal partial class Module1
 		fields[6] = (int)lRows;
 		fields[7] = (int)lCols;
 		fields[4] = 1;
-		std.ek* ptr = (std.ek*)((byte*)s + 60);
+		std.UShortVector* ptr = (std.UShortVector*)((byte*)s + 60);
 		if (ptr != vctValue)
 		{
 			int value = *(int*)vctValue;
-			ajn(ptr, (short*)value, (uint)(((int*)vctValue)[1] - value >> 1));
+			UShortVectorAssignRange(ptr, (short*)value, (uint)(((int*)vctValue)[1] - value >> 1));
 		}
 	}
 
-	// Module1.yr(DotNetNS.CPBValue*, int, int)
-	internal unsafe static void yr(DotNetNS.CPBValue* s, int nValue, int bIsRef)
+	// Module1.SetType2(DotNetNS.CPBValue*, int, int)
+	internal unsafe static void SetType2(DotNetNS.CPBValue* s, int nValue, int bIsRef)
 	{
 		int* fields = (int*)s;
 		// Tag 2 marks int. The scalar is field 18 (byte 72) and the vector sits at byte 76.
@@ -858,8 +858,8 @@ internal partial class Module1
 		fields[18] = nValue;
 	}
 
-	// Module1.ys(DotNetNS.CPBValue*, int*)
-	internal unsafe static int ys(DotNetNS.CPBValue* s, int* pValue)
+	// Module1.GetType2(DotNetNS.CPBValue*, int*)
+	internal unsafe static int GetType2(DotNetNS.CPBValue* s, int* pValue)
 	{
 		int num = 0;
 		if (2 == ((int*)s)[1])
@@ -870,32 +870,32 @@ internal partial class Module1
 		return num;
 	}
 
-	// Module1.yt(DotNetNS.CPBValue*, std.el*, int)
-	internal unsafe static void yt(DotNetNS.CPBValue* s, std.el* vctValue, int bIsRef)
+	// Module1.SetType2Array(DotNetNS.CPBValue*, std.ValueVector*, int)
+	internal unsafe static void SetType2Array(DotNetNS.CPBValue* s, std.ValueVector* vctValue, int bIsRef)
 	{
 		int* fields = (int*)s;
 		fields[1] = 2;
 		fields[2] = bIsRef;
 		fields[3] = 0;
 		fields[4] = 1;
-		std.el* ptr = (std.el*)((byte*)s + 76);
+		std.ValueVector* ptr = (std.ValueVector*)((byte*)s + 76);
 		if (ptr != vctValue)
 		{
 			int value = *(int*)vctValue;
 			// Four-byte items, so the byte span is shifted right by 2.
-			ajv(ptr, (DotNetNS.CPBValue**)value, (uint)(((int*)vctValue)[1] - value >> 2));
+			ValueVectorAssignRange(ptr, (DotNetNS.CPBValue**)value, (uint)(((int*)vctValue)[1] - value >> 2));
 		}
 		fields[5] = 1;
 	}
 
-	// Module1.yu(DotNetNS.CPBValue*, std.el**)
-	internal unsafe static int yu(DotNetNS.CPBValue* s, std.el** ppValue)
+	// Module1.GetType2Array(DotNetNS.CPBValue*, std.ValueVector**)
+	internal unsafe static int GetType2Array(DotNetNS.CPBValue* s, std.ValueVector** ppValue)
 	{
 		int num = 0;
 		// Hands out a pointer into the value itself, so it stays valid only while s does.
 		if (2 == ((int*)s)[1])
 		{
-			*ppValue = (std.el*)((byte*)s + 76);
+			*ppValue = (std.ValueVector*)((byte*)s + 76);
 			num = 1;
 		}
 		return num;

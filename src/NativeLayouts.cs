@@ -6,44 +6,44 @@ using System.Runtime.InteropServices;
 namespace std
 {
     // Vectors: begin, end and end of capacity, three 4-byte words.
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ep { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct eq { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct er { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct es { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct et { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct eu { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct en { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct eo { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct em { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct el { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ek { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ej { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ez { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct bs { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ByteVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct CharVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct StringVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct FloatVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct DoubleVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct BlobVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct LongVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct IntVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct UIntVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ValueVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct UShortVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ShortVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct UInt64Vector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ArgumentVector { }
 
     // Wide string: 16-byte buffer, length at +16, capacity at +20.
-    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct br { }
-    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct cc
+    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct WideString { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct WideStringVal
     {
         [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct _Bxty { }
     }
 
     // Allocators and tags carry no data.
-    internal struct bx { }
-    internal struct ce { }
-    internal struct cf { }
-    internal struct fa { }
-    internal struct fb { }
-    internal struct fc { }
-    internal struct fd { }
-    internal struct fe { }
-    internal struct ff { }
-    internal struct fg { }
-    internal struct fh { }
-    internal struct fi { }
-    internal struct fj { }
-    internal struct fk { }
-    internal struct fl { }
+    internal struct WideStringPair { }
+    internal struct ArgumentAllocator { }
+    internal struct CharAllocator { }
+    internal struct BlobAllocator { }
+    internal struct ByteAllocator { }
+    internal struct StringAllocator { }
+    internal struct DoubleAllocator { }
+    internal struct FloatAllocator { }
+    internal struct IntAllocator { }
+    internal struct LongAllocator { }
+    internal struct UIntAllocator { }
+    internal struct UShortAllocator { }
+    internal struct ShortAllocator { }
+    internal struct ValueAllocator { }
+    internal struct UInt64Allocator { }
     internal struct _Zero_then_variadic_args_t { }
     internal struct _One_then_variadic_args_t { }
     internal struct _Value_init_tag { }
@@ -52,37 +52,37 @@ namespace std
     internal struct _Fake_proxy_ptr_impl { }
 
     // Allocator-and-vector pairs, and the three-word backouts used while filling raw storage.
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fm { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fn { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fo { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fp { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fq { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fr { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fs { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ft { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fu { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fv { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fw { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fx { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct fy { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct BlobPair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct CharPair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct BytePair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct StringPair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct DoublePair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct FloatPair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct IntPair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct LongPair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct UIntPair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct UShortPair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ShortPair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ValuePair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct UInt64Pair { }
     [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct cg { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ch { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct cs { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct cz { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct gc { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct gx { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct gy { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct gz { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ha { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct hb { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct hc { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct hd { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct he { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct hf { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct hg { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct hh { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct hi { }
-    [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct hj { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ArgumentPair { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct VectorVal { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ArgumentBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ByteVectorVal { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ValueBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ShortBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct UShortBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct UIntBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct LongBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct IntBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct FloatBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct DoubleBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct StringBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ByteBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct CharBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct BlobBackout { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ByteVectorTidyGuard { }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct exception_ptr { }
     [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct _Iterator_base12 { }
@@ -107,14 +107,14 @@ namespace DotNetInvokerNS
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct IDotNetInvoker { }
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
     internal enum Progress { NotStarted, Started, Finished }
 }
 
 namespace msclr.interop.details
 {
-    [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ia { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct AnsiBuffer { }
 }
 
 namespace c { internal struct __clr_placement_new_t { } }

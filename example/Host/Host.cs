@@ -53,7 +53,7 @@ internal static unsafe class Host
 
         Print("set Owner (string)", SetProperty(account, "Owner", Holder("Ada Lovelace")));
         CPBValue* value = Module1.CreateValue();
-        Module1.yr(value, 1000, 0);
+        Module1.SetType2(value, 1000, 0);
         Print("set Balance (int for a long)", SetProperty(account, "Balance", value));
         Module1.SetBoolean(value, 1, 0);
         Print("set Active (bool)", SetProperty(account, "Active", value));
@@ -70,19 +70,19 @@ internal static unsafe class Host
         Module1.DestroyValue(value);
 
         value = Module1.CreateValue();
-        std.et* doubles = Module1.DoubleVectorInit((std.et*)Module1.@new(12));
+        std.DoubleVector* doubles = Module1.DoubleVectorInit((std.DoubleVector*)Module1.@new(12));
         for (double d = 0.5; d < 2; d++)
         {
-            Module1.bdy(doubles, &d);
+            Module1.DoubleVectorPushBack(doubles, &d);
         }
         Module1.SetDoubleArray(value, doubles, 0);
         Print("set Scores (double[])", SetProperty(account, "Scores", value));
         Module1.DestroyValue(value);
         value = Module1.CreateValue();
-        std.el* ints = Module1.ValueVectorInit((std.el*)Module1.@new(12));
+        std.ValueVector* ints = Module1.ValueVectorInit((std.ValueVector*)Module1.@new(12));
         for (int i = 1; i <= 6; i++)
         {
-            Module1.bel(ints, &i);
+            Module1.ValueVectorPushBack(ints, &i);
         }
         Module1.SetType2Matrix(value, ints, 2, 3, 0);
         Print("set Grid (int matrix 2x3)", SetProperty(account, "Grid", value));
@@ -99,7 +99,7 @@ internal static unsafe class Host
         Module1.DestroyValue(value);
 
         value = Module1.CreateValue();
-        Module1.yr(value, 9, 0);
+        Module1.SetType2(value, 9, 0);
         Print("set Scores[1] = 9", Element(10, account, "Scores", value, 1));
         Print("set Grid[1, 0] = 9", Element(12, account, "Grid", value, 1, 0));
         Module1.DestroyValue(value);
@@ -148,10 +148,10 @@ internal static unsafe class Host
         CPBArgumentList* arguments = Module1.CreateArgumentList();
         IPBValue* name = (IPBValue*)Holder("Ada");
         CPBValue* number = Module1.CreateValue();
-        Module1.yr(number, 42, 0);
+        Module1.SetType2(number, 42, 0);
         IPBValue* numberValue = (IPBValue*)number;
-        Module1.wa((std.bs*)((byte*)arguments + 4), &name);
-        Module1.wa((std.bs*)((byte*)arguments + 4), &numberValue);
+        Module1.ArgumentVectorPushBack((std.ArgumentVector*)((byte*)arguments + 4), &name);
+        Module1.ArgumentVectorPushBack((std.ArgumentVector*)((byte*)arguments + 4), &numberValue);
         int result;
         fixed (char* chars = className)
         {
@@ -226,11 +226,11 @@ internal static unsafe class Host
 
     private static string Show(CPBValue* value)
     {
-        short s; ushort us; int i; uint ui; long l; float f; double d; byte b; char c; char* t; std.el* items;
+        short s; ushort us; int i; uint ui; long l; float f; double d; byte b; char c; char* t; std.ValueVector* items;
         int code = Module1.GetValueType(value);
         if (0 != Module1.GetIsArray(value))
         {
-            if (2 != code || 0 == Module1.yu(value, &items))
+            if (2 != code || 0 == Module1.GetType2Array(value, &items))
             {
                 return "array of type code " + code;
             }
@@ -242,9 +242,9 @@ internal static unsafe class Host
         }
         switch (code)
         {
-            case 1: Module1.yg(value, &s); return "short " + s;
-            case 9: Module1.ym(value, &us); return "ushort " + us;
-            case 2: Module1.ys(value, &i); return "int " + i;
+            case 1: Module1.GetInt16(value, &s); return "short " + s;
+            case 9: Module1.GetUInt16(value, &us); return "ushort " + us;
+            case 2: Module1.GetType2(value, &i); return "int " + i;
             case 10: Module1.GetUInt32(value, &ui); return "uint " + ui;
             case 20: Module1.GetInt64(value, &l); return "long " + l;
             case 3: Module1.GetSingle(value, &f); return "float " + f;

@@ -30,7 +30,7 @@ namespace DotNetInvokerNS
         /// </summary>
         public static unsafe ICSValue FromPBValue(IPBValue* pValue)
         {
-            return Module1.ayi(pValue);
+            return Module1.CSValueOf(pValue);
         }
     }
 }

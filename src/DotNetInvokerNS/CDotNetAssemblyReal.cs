@@ -52,10 +52,10 @@ namespace DotNetInvokerNS
             {
                 Type type = m_assembly.GetType(new string((char*)lpClassName), true);
                 CPBArgumentList* pArguments = (CPBArgumentList*)pArgList;
-                object[] aArguments = new object[null == pArguments ? 0 : Module1.vv(pArguments)];
+                object[] aArguments = new object[null == pArguments ? 0 : Module1.GetArgumentCount(pArguments)];
                 for (int nArgument = 0; nArgument < aArguments.Length; nArgument++)
                 {
-                    aArguments[nArgument] = Module1.bci((IPBValue*)*(int*)Module1.vx((std.bs*)((byte*)pArguments + 4), (uint)nArgument));
+                    aArguments[nArgument] = Module1.GetObjectValue((IPBValue*)*(int*)Module1.ArgumentVectorAt((std.ArgumentVector*)((byte*)pArguments + 4), (uint)nArgument));
                 }
                 foreach (ConstructorInfo constructor in type.GetConstructors())
                 {

@@ -13,7 +13,7 @@ public unsafe class ConversionTests
     static readonly DateTime Day = new DateTime(2024, 2, 29, 23, 59, 58).AddTicks(1234560);
     const string DayText = "2024-02-29 23:59:58.123456";
 
-    // One 1-D sample of six per element kind, what bci gives back for it, and its type code. The
+    // One 1-D sample of six per element kind, what GetObjectValue gives back for it, and its type code. The
     // matrix (2 x 3) and nullable forms are made from these.
     static readonly (Array Sent, Array Back, int Code)[] Kinds =
     {
@@ -62,7 +62,7 @@ public unsafe class ConversionTests
                 yield return new object[] { Matrix(WithNull(sent)), Matrix(WithNull(back ?? sent)), code };
             }
         }
-        // The 5000-byte blob is stored through xt.
+        // The 5000-byte blob is stored through AllocateAligned.
         byte[][] blobs = { new byte[] { 1, 2, 3 }, new byte[0], Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray(),
             new byte[] { 255 }, new byte[] { 0, 0 }, new byte[] { 9 } };
         yield return new object[] { blobs, blobs, 11 };
@@ -75,7 +75,7 @@ public unsafe class ConversionTests
         CPBValue* h = M.CreateValue();
         try
         {
-            M.ayl(sent, (IPBValue*)h);
+            M.SetObjectArrayOrMatrix(sent, (IPBValue*)h);
             Assert.Equal(code, M.GetValueType(h));
             Assert.Equal(sent.Rank, M.GetArrayDimension(h));
             if (sent.Rank == 2)
@@ -85,13 +85,13 @@ public unsafe class ConversionTests
             if (Nullable.GetUnderlyingType(sent.GetType().GetElementType()) != null)
             {
                 // The null element is an item holder with its null word and the type code set.
-                std.el* items = null;
+                std.ValueVector* items = null;
                 M.GetArrayValue(h, &items);
                 Assert.Equal((uint)sent.Length, M.ValueVectorSize(items));
-                CPBValue* item = (CPBValue*)*M.bek(items, 1);
+                CPBValue* item = (CPBValue*)*M.ValueVectorItemAt(items, 1);
                 Assert.Equal(new[] { 1, code }, new[] { M.GetIsNull(item), M.GetValueType(item) });
             }
-            Array got = (Array)M.bci((IPBValue*)h);
+            Array got = (Array)M.GetObjectValue((IPBValue*)h);
             Assert.Equal(back.GetType(), got.GetType());
             Assert.Equal(Enumerable.Range(0, back.Rank).Select(back.GetLength), Enumerable.Range(0, got.Rank).Select(got.GetLength));
             Assert.Equal(back.Cast<object>(), got.Cast<object>());
@@ -130,7 +130,7 @@ public unsafe class ConversionTests
         {
             M.SetObjectValue(sent, (IPBValue*)h);
             Assert.Equal(new[] { code, sent == null ? 1 : 0 }, new[] { M.GetValueType(h), M.GetIsNull(h) });
-            Assert.Equal(back, M.bci((IPBValue*)h));
+            Assert.Equal(back, M.GetObjectValue((IPBValue*)h));
         }
         finally
         {
@@ -157,9 +157,9 @@ public unsafe class ConversionTests
             fixed (char* t = DayText)
             {
                 M.SetType12Text(h, t, 0);
-                Assert.Equal(Day, M.bci((IPBValue*)h));
+                Assert.Equal(Day, M.GetObjectValue((IPBValue*)h));
                 M.SetType13Text(h, t, 0);
-                Assert.Equal(Day, M.bci((IPBValue*)h));
+                Assert.Equal(Day, M.GetObjectValue((IPBValue*)h));
             }
         }
         finally
@@ -193,7 +193,7 @@ public unsafe class ConversionTests
         {
             M.SetObjectValue(sent, (IPBValue*)h);
             Assert.Equal(16749, M.GetValueType(h));
-            Assert.Same(sent, M.bci((IPBValue*)h));
+            Assert.Same(sent, M.GetObjectValue((IPBValue*)h));
         }
         finally
         {

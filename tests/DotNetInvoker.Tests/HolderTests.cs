@@ -11,7 +11,7 @@ public unsafe class HolderTests
 
     static int Word(void* p, int offset) { return *(int*)((byte*)p + offset); }
     static int Item(void* vector, int i) { return Word((void*)Word(vector, 0), i * 4); }
-    static string TextOf(std.br* str) { return new string(Module1.StringText(str), 0, Word(str, 16)); }
+    static string TextOf(std.WideString* str) { return new string(Module1.StringText(str), 0, Word(str, 16)); }
     static string ItemText(int i) { return new string((char)('a' + i), i % 7 * 3); } // 0 to 18 chars
 
     // 1: value read back, 0: refused with the output untouched, -1: wrong.
@@ -38,7 +38,7 @@ public unsafe class HolderTests
         for (int i = 0; i < cb; i += step)
         {
             byte* x = (byte*)Word(a, 0) + i, y = (byte*)Word(b, 0) + i;
-            if (size == 24) { if (TextOf((std.br*)x) != TextOf((std.br*)y)) return false; }
+            if (size == 24) { if (TextOf((std.WideString*)x) != TextOf((std.WideString*)y)) return false; }
             else if (size == 12) { if (!Same(x, y, 1)) return false; }
             else if (*x != *y) return false;
         }
@@ -103,50 +103,50 @@ public unsafe class HolderTests
         short sItem; ushort usItem; int nItem; uint uItem; long llItem; float fItem; double dItem; byte bItem; char chItem;
         switch (code)
         {
-            case 1: sItem = (short)(i * 1000 - 2500); Module1.bej((std.ej*)vector, &sItem); break;
-            case 9: usItem = (ushort)(60000 + i); Module1.beh((std.ek*)vector, &usItem); break;
-            case 2: nItem = i * -70001; Module1.bel((std.el*)vector, &nItem); break;
-            case 10: uItem = 4000000000u + (uint)i; Module1.bef((std.em*)vector, &uItem); break;
-            case 20: llItem = (long)i << 40 | 7; Module1.bed((std.en*)vector, &llItem); break;
-            // The int vector at +128 has the 4-byte layout of el, so bel builds it.
-            case 19: nItem = i * 12345; Module1.bel((std.el*)vector, &nItem); break;
-            case 3: fItem = i * 1.5f; Module1.bea((std.es*)vector, &fItem); break;
-            case 4: dItem = i / 3.0; Module1.bdy((std.et*)vector, &dItem); break;
-            case 7: nItem = i & 1; Module1.bel((std.el*)vector, &nItem); break;
-            case 21: bItem = (byte)(250 + i); Module1.bdu((std.ep*)vector, &bItem); break;
-            case 18: chItem = (char)(0x4E00 + i); Module1.bds((std.eq*)vector, &chItem); break;
+            case 1: sItem = (short)(i * 1000 - 2500); Module1.ShortVectorPushBack((std.ShortVector*)vector, &sItem); break;
+            case 9: usItem = (ushort)(60000 + i); Module1.UShortVectorPushBack((std.UShortVector*)vector, &usItem); break;
+            case 2: nItem = i * -70001; Module1.ValueVectorPushBack((std.ValueVector*)vector, &nItem); break;
+            case 10: uItem = 4000000000u + (uint)i; Module1.UIntVectorPushBack((std.UIntVector*)vector, &uItem); break;
+            case 20: llItem = (long)i << 40 | 7; Module1.LongVectorPushBack((std.LongVector*)vector, &llItem); break;
+            // The int vector at +128 has the 4-byte layout of a ValueVector, so ValueVectorPushBack builds it.
+            case 19: nItem = i * 12345; Module1.ValueVectorPushBack((std.ValueVector*)vector, &nItem); break;
+            case 3: fItem = i * 1.5f; Module1.FloatVectorPushBack((std.FloatVector*)vector, &fItem); break;
+            case 4: dItem = i / 3.0; Module1.DoubleVectorPushBack((std.DoubleVector*)vector, &dItem); break;
+            case 7: nItem = i & 1; Module1.ValueVectorPushBack((std.ValueVector*)vector, &nItem); break;
+            case 21: bItem = (byte)(250 + i); Module1.ByteVectorPushBack((std.ByteVector*)vector, &bItem); break;
+            case 18: chItem = (char)(0x4E00 + i); Module1.CharVectorPushBack((std.CharVector*)vector, &chItem); break;
             // Blob i is the scratch byte vector at +399 after i + 1 pushes.
             case 11:
                 bItem = (byte)(i * 9);
-                Module1.bdu((std.ep*)((byte*)holder + 399), &bItem);
-                Module1.bdq((std.eu*)vector, (std.ep*)((byte*)holder + 399));
+                Module1.ByteVectorPushBack((std.ByteVector*)((byte*)holder + 399), &bItem);
+                Module1.BlobVectorPushBack((std.BlobVector*)vector, (std.ByteVector*)((byte*)holder + 399));
                 break;
             default: // 6, 5, 12, 13, 14: text
                 SetText(holder, 6, ItemText(i));
-                Module1.bdw((std.er*)vector, (std.br*)((byte*)holder + 255));
+                Module1.StringVectorPushBack((std.StringVector*)vector, (std.WideString*)((byte*)holder + 255));
                 break;
         }
     }
 
     static readonly ArrayKind[] Arrays =
     {
-        MakeArrayKind<std.ej>(1, 46, 2, &Module1.yh, &Module1.yj, &Module1.yi),
-        MakeArrayKind<std.ek>(9, 60, 2, &Module1.yn, &Module1.yp, &Module1.yo),
-        MakeArrayKind<std.el>(2, 76, 4, &Module1.yt, &Module1.SetType2Matrix, &Module1.yu),
-        MakeArrayKind<std.em>(10, 92, 4, &Module1.SetUInt32Array, &Module1.SetUInt32Matrix, &Module1.GetUInt32Array),
-        MakeArrayKind<std.en>(20, 112, 8, &Module1.SetInt64Array, &Module1.SetInt64Matrix, &Module1.GetInt64Array),
-        MakeArrayKind<std.eo>(19, 128, 4, &Module1.SetInt32Array, &Module1.SetInt32Matrix, &Module1.GetInt32Array),
-        MakeArrayKind<std.es>(3, 144, 4, &Module1.SetSingleArray, &Module1.SetSingleMatrix, &Module1.GetSingleArray),
-        MakeArrayKind<std.et>(4, 164, 8, &Module1.SetDoubleArray, &Module1.SetDoubleMatrix, &Module1.GetDoubleArray),
-        MakeArrayKind<std.el>(7, 216, 4, &Module1.SetBooleanArray, &Module1.SetBooleanMatrix, &Module1.GetBooleanArray),
-        MakeArrayKind<std.ep>(21, 229, 1, &Module1.SetByteArray, &Module1.SetByteMatrix, &Module1.GetByteArray),
-        MakeArrayKind<std.eq>(18, 243, 2, &Module1.SetCharArray, &Module1.SetCharMatrix, &Module1.GetCharArray),
-        MakeArrayKind<std.er>(6, 279, 24, &Module1.SetStringArray, &Module1.SetStringMatrix, &Module1.GetStringArray),
-        MakeArrayKind<std.er>(5, 200, 24, &Module1.SetType5TextArray, &Module1.SetType5TextMatrix, &Module1.GetType5TextArray),
-        MakeArrayKind<std.er>(12, 351, 24, &Module1.SetType12TextArray, &Module1.SetType12TextMatrix, &Module1.GetType12TextArray),
-        MakeArrayKind<std.er>(13, 387, 24, &Module1.SetType13TextArray, &Module1.SetType13TextMatrix, &Module1.GetType13TextArray),
-        MakeArrayKind<std.er>(14, 315, 24, &Module1.SetType14TextArray, &Module1.SetType14TextMatrix, &Module1.GetType14TextArray),
-        MakeArrayKind<std.eu>(11, 411, 12, &Module1.SetBlobArray, &Module1.SetBlobMatrix, &Module1.GetBlobArray),
+        MakeArrayKind<std.ShortVector>(1, 46, 2, &Module1.SetInt16Array, &Module1.SetInt16Matrix, &Module1.GetInt16Array),
+        MakeArrayKind<std.UShortVector>(9, 60, 2, &Module1.SetUInt16Array, &Module1.SetUInt16Matrix, &Module1.GetUInt16Array),
+        MakeArrayKind<std.ValueVector>(2, 76, 4, &Module1.SetType2Array, &Module1.SetType2Matrix, &Module1.GetType2Array),
+        MakeArrayKind<std.UIntVector>(10, 92, 4, &Module1.SetUInt32Array, &Module1.SetUInt32Matrix, &Module1.GetUInt32Array),
+        MakeArrayKind<std.LongVector>(20, 112, 8, &Module1.SetInt64Array, &Module1.SetInt64Matrix, &Module1.GetInt64Array),
+        MakeArrayKind<std.IntVector>(19, 128, 4, &Module1.SetInt32Array, &Module1.SetInt32Matrix, &Module1.GetInt32Array),
+        MakeArrayKind<std.FloatVector>(3, 144, 4, &Module1.SetSingleArray, &Module1.SetSingleMatrix, &Module1.GetSingleArray),
+        MakeArrayKind<std.DoubleVector>(4, 164, 8, &Module1.SetDoubleArray, &Module1.SetDoubleMatrix, &Module1.GetDoubleArray),
+        MakeArrayKind<std.ValueVector>(7, 216, 4, &Module1.SetBooleanArray, &Module1.SetBooleanMatrix, &Module1.GetBooleanArray),
+        MakeArrayKind<std.ByteVector>(21, 229, 1, &Module1.SetByteArray, &Module1.SetByteMatrix, &Module1.GetByteArray),
+        MakeArrayKind<std.CharVector>(18, 243, 2, &Module1.SetCharArray, &Module1.SetCharMatrix, &Module1.GetCharArray),
+        MakeArrayKind<std.StringVector>(6, 279, 24, &Module1.SetStringArray, &Module1.SetStringMatrix, &Module1.GetStringArray),
+        MakeArrayKind<std.StringVector>(5, 200, 24, &Module1.SetType5TextArray, &Module1.SetType5TextMatrix, &Module1.GetType5TextArray),
+        MakeArrayKind<std.StringVector>(12, 351, 24, &Module1.SetType12TextArray, &Module1.SetType12TextMatrix, &Module1.GetType12TextArray),
+        MakeArrayKind<std.StringVector>(13, 387, 24, &Module1.SetType13TextArray, &Module1.SetType13TextMatrix, &Module1.GetType13TextArray),
+        MakeArrayKind<std.StringVector>(14, 315, 24, &Module1.SetType14TextArray, &Module1.SetType14TextMatrix, &Module1.GetType14TextArray),
+        MakeArrayKind<std.BlobVector>(11, 411, 12, &Module1.SetBlobArray, &Module1.SetBlobMatrix, &Module1.GetBlobArray),
     };
 
     static readonly int[] ScalarCodes = { 1, 9, 2, 10, 20, 19, 3, 4, 7, 21, 18, 11, 6, 5, 12, 13, 14, 16539, 16749 };
@@ -167,9 +167,9 @@ public unsafe class HolderTests
     {
         switch (code)
         {
-            case 1: Module1.yf(s, -12, 1); break;
-            case 9: Module1.yl(s, 60001, 1); break;
-            case 2: Module1.yr(s, -70000, 1); break;
+            case 1: Module1.SetInt16(s, -12, 1); break;
+            case 9: Module1.SetUInt16(s, 60001, 1); break;
+            case 2: Module1.SetType2(s, -70000, 1); break;
             case 10: Module1.SetUInt32(s, 4000000001u, 1); break;
             case 20: Module1.SetInt64(s, -5000000000000L, 1); break;
             case 19: Module1.SetInt32(s, 123456, 1); break;
@@ -179,8 +179,8 @@ public unsafe class HolderTests
             case 21: Module1.SetByte(s, 201, 1); break;
             case 18: Module1.SetChar(s, '\u4E2D', 1); break;
             case 11:
-                for (byte b = 1; b < 4; b++) Module1.bdu((std.ep*)((byte*)s + 229), &b);
-                Module1.SetBlob(s, (std.ep*)((byte*)s + 229), 1);
+                for (byte b = 1; b < 4; b++) Module1.ByteVectorPushBack((std.ByteVector*)((byte*)s + 229), &b);
+                Module1.SetBlob(s, (std.ByteVector*)((byte*)s + 229), 1);
                 break;
             case 16539:
                 long[] sqlca = { 3, 42 };
@@ -196,9 +196,9 @@ public unsafe class HolderTests
         int result;
         switch (code)
         {
-            case 1: return ReadScalar<short>(&Module1.yg, s, -12);
-            case 9: return ReadScalar<ushort>(&Module1.ym, s, 60001);
-            case 2: return ReadScalar<int>(&Module1.ys, s, -70000);
+            case 1: return ReadScalar<short>(&Module1.GetInt16, s, -12);
+            case 9: return ReadScalar<ushort>(&Module1.GetUInt16, s, 60001);
+            case 2: return ReadScalar<int>(&Module1.GetType2, s, -70000);
             case 10: return ReadScalar<uint>(&Module1.GetUInt32, s, 4000000001u);
             case 20: return ReadScalar<long>(&Module1.GetInt64, s, -5000000000000L);
             case 19: return ReadScalar<int>(&Module1.GetInt32, s, 123456);
@@ -208,9 +208,9 @@ public unsafe class HolderTests
             case 21: return ReadScalar<byte>(&Module1.GetByte, s, 201);
             case 18: return ReadScalar<char>(&Module1.GetChar, s, '\u4E2D');
             case 11:
-                std.ep* pBlob = (std.ep*)1;
+                std.ByteVector* pBlob = (std.ByteVector*)1;
                 result = Module1.GetBlob(s, &pBlob);
-                return Outcome(result, pBlob == (std.ep*)1, result == 1 && pBlob == (byte*)s + 399
+                return Outcome(result, pBlob == (std.ByteVector*)1, result == 1 && pBlob == (byte*)s + 399
                     && Same(pBlob, (byte*)s + 229, 1) && Word(pBlob, 4) - Word(pBlob, 0) == 3);
             case 16539:
                 tagVARIANT* pSqlca = (tagVARIANT*)1;
@@ -234,18 +234,18 @@ public unsafe class HolderTests
     public void StringVectorAppendsCopiesOfItsOwnItemsAcrossGrowth()
     {
         CPBValue* h = Module1.CreateValue();
-        std.er* v = (std.er*)((byte*)h + 279);
+        std.StringVector* v = (std.StringVector*)((byte*)h + 279);
         SetText(h, 6, "first item, on the heap");
-        Module1.bdw(v, (std.br*)((byte*)h + 255));
+        Module1.StringVectorPushBack(v, (std.WideString*)((byte*)h + 255));
         for (int i = 1; i < 8; i++)
         {
             // Each source is an item of v, so a full vector must copy it before freeing the old storage.
-            if (i % 2 == 0) Assert.True(Module1.bey(v, Module1.bdv(v, (uint)i - 1)) == Module1.bdv(v, (uint)i));
-            else Module1.bdw(v, Module1.bdv(v, 0));
+            if (i % 2 == 0) Assert.True(Module1.StringVectorEmplaceBackMove(v, Module1.StringVectorItemAt(v, (uint)i - 1)) == Module1.StringVectorItemAt(v, (uint)i));
+            else Module1.StringVectorPushBack(v, Module1.StringVectorItemAt(v, 0));
         }
         Assert.Equal(8u, Module1.StringVectorSize(v));
-        for (uint i = 0; i < 8; i++) Assert.Equal("first item, on the heap", TextOf(Module1.bdv(v, i)));
-        Assert.True(Module1.StringText(Module1.bdv(v, 0)) != Module1.StringText(Module1.bdv(v, 7)));
+        for (uint i = 0; i < 8; i++) Assert.Equal("first item, on the heap", TextOf(Module1.StringVectorItemAt(v, i)));
+        Assert.True(Module1.StringText(Module1.StringVectorItemAt(v, 0)) != Module1.StringText(Module1.StringVectorItemAt(v, 7)));
         Module1.DestroyValue(h);
     }
 
@@ -325,15 +325,15 @@ public unsafe class HolderTests
         foreach (int address in new[] { (int)a, 0, (int)b })
         {
             int item = address;
-            Module1.bel((std.el*)((byte*)src + 76), &item);
+            Module1.ValueVectorPushBack((std.ValueVector*)((byte*)src + 76), &item);
         }
-        Module1.SetArrayValue(s, (std.el*)((byte*)src + 76));
-        std.el* list = (std.el*)1;
+        Module1.SetArrayValue(s, (std.ValueVector*)((byte*)src + 76));
+        std.ValueVector* list = (std.ValueVector*)1;
         Assert.Equal(0, Module1.GetArrayValue(s, &list));
-        Assert.True(list == (std.el*)1);
+        Assert.True(list == (std.ValueVector*)1);
         Module1.SetNull(s);
         Module1.InitArrayValue(s, 2, 0, 0, 1, 3, 0);
-        Module1.SetArrayValue(s, (std.el*)((byte*)s + 32));
+        Module1.SetArrayValue(s, (std.ValueVector*)((byte*)s + 32));
         Assert.Equal(new[] { 0, 1, 3, (int)a, 0, (int)b }, new[] { Module1.GetIsNull(s), Module1.GetArrayValue(s, &list), (int)Module1.ValueVectorSize(list), Item(list, 0), Item(list, 1), Item(list, 2) });
         Assert.True(list == (byte*)s + 32 && CheckText(b, 6, "nested text on the heap") == 1);
         Module1.DestroyValue(src);

@@ -53,16 +53,16 @@ namespace DotNetInvoker.Tests
         public static int Create(ulong assembly, string className, ulong target, params object[] args)
         {
             CPBArgumentList* list = Module1.CreateArgumentList();
-            foreach (object arg in args)
+            foreach (object IntGetUnwrapped in args)
             {
-                IPBValue* value = (IPBValue*)Value(arg);
-                Module1.wa((std.bs*)((byte*)list + 4), &value);
+                IPBValue* value = (IPBValue*)Value(IntGetUnwrapped);
+                Module1.ArgumentVectorPushBack((std.ArgumentVector*)((byte*)list + 4), &value);
             }
             int result;
             fixed (char* p = className)
                 result = ((delegate*<CDotNetInvoker*, ulong, char*, ulong, IPBArgumentList*, int>)Table[3])(s_invoker, assembly, p, target, (IPBArgumentList*)list);
             for (int i = 0; i < args.Length; i++)
-                Module1.DestroyValue((CPBValue*)*(int*)Module1.vx((std.bs*)((byte*)list + 4), (uint)i));
+                Module1.DestroyValue((CPBValue*)*(int*)Module1.ArgumentVectorAt((std.ArgumentVector*)((byte*)list + 4), (uint)i));
             Module1.DestroyArgumentList(list);
             return result;
         }
@@ -114,7 +114,7 @@ namespace DotNetInvoker.Tests
         }
 
         /// <summary>
-        /// The element as the holder the library returns carries it, read back through bci.
+        /// The element as the holder the library returns carries it, read back through GetObjectValue.
         /// </summary>
         public static int GetElement(ulong h, string name, out object value, params int[] index)
         {
@@ -124,7 +124,7 @@ namespace DotNetInvoker.Tests
                 result = 1 == index.Length
                     ? ((delegate*<CDotNetInvoker*, ulong, char*, int, IPBValue**, int>)Table[11])(s_invoker, h, p, index[0], &holder)
                     : ((delegate*<CDotNetInvoker*, ulong, char*, int, int, IPBValue**, int>)Table[13])(s_invoker, h, p, index[0], index[1], &holder);
-            value = null == holder ? null : (16749 == Module1.GetValueType((CPBValue*)holder) ? Module1.GetUInt64Value((CPBValue*)holder) : Module1.bci(holder));
+            value = null == holder ? null : (16749 == Module1.GetValueType((CPBValue*)holder) ? Module1.GetUInt64Value((CPBValue*)holder) : Module1.GetObjectValue(holder));
             if (null != holder) Module1.DestroyValue((CPBValue*)holder);
             return result;
         }
