@@ -102,7 +102,7 @@ namespace DotNetNS
 
 namespace DotNetInvokerNS
 {
-    // The invoker: one word, the address of its function table (Module1.9.cs).
+    // The invoker: one word, the address of its function table (Module1.InvokerTable.cs).
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct CDotNetInvoker { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct IDotNetInvoker { }
 }

@@ -465,7 +465,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// The single string at offset 255 is stored by SetString (Module1.7.cs); this getter reads it.
+    /// The single string at offset 255 is stored by SetString (Module1.StringsAndHolders.cs); this getter reads it.
     /// </summary>
     internal static int GetString(DotNetNS.CPBValue* s, char** lpValue)
     {
