@@ -704,7 +704,7 @@ internal partial class Module1
 	}
 	internal unsafe static void CharTraitsAssign(char* left, char* right)
 	{
-		*(char*)left = *(char*)right;
+		*left = *right;
 	}
 	internal unsafe static UInt64Allocator* UInt64VectorGetAl(UInt64Vector* value)
 	{

@@ -14,8 +14,7 @@ internal partial class Module1
 
     internal static unsafe int** IntPointerForward(int** _Arg)
     {
-        int** result = _Arg;
-        return result;
+        return _Arg;
     }
 
     /// <summary>
@@ -55,8 +54,7 @@ internal partial class Module1
 
     internal static unsafe std.CharAllocator* CharAllocatorForward(std.CharAllocator* _Arg)
     {
-        std.CharAllocator* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     /// <summary>
@@ -79,8 +77,7 @@ internal partial class Module1
 
     internal static unsafe std.ByteVector* ByteVectorUnfancy(std.ByteVector* _Ptr)
     {
-        std.ByteVector* result = _Ptr;
-        return result;
+        return _Ptr;
     }
 
     internal static unsafe void BlobAllocatorDestroy(std.BlobAllocator* __unnamed000, std.ByteVector* _Ptr)
@@ -90,20 +87,17 @@ internal partial class Module1
 
     internal static unsafe std.WideString* StringUnfancy(std.WideString* _Ptr)
     {
-        std.WideString* result = _Ptr;
-        return result;
+        return _Ptr;
     }
 
     internal static unsafe char** CharPointerAddressOf(char** _Val)
     {
-        char** result = _Val;
-        return result;
+        return _Val;
     }
 
     internal static unsafe std.WideString* StringAddressOfConst(std.WideString* _Val)
     {
-        std.WideString* result = _Val;
-        return result;
+        return _Val;
     }
 
     internal static unsafe std.ByteVector* BlobAllocatorAllocateAtLeast(std.BlobAllocator* _Al, uint* _Count)
@@ -813,8 +807,7 @@ internal partial class Module1
 
     internal static unsafe byte* ByteUnfancy(byte* _Ptr)
     {
-        byte* result = _Ptr;
-        return result;
+        return _Ptr;
     }
 
     /// <summary>
@@ -844,8 +837,7 @@ internal partial class Module1
 
     internal static unsafe double* DoubleUnfancy(double* _Ptr)
     {
-        double* result = _Ptr;
-        return result;
+        return _Ptr;
     }
 
     /// <summary>
@@ -867,8 +859,7 @@ internal partial class Module1
 
     internal static unsafe float* FloatUnfancy(float* _Ptr)
     {
-        float* result = _Ptr;
-        return result;
+        return _Ptr;
     }
 
     internal static unsafe float* FloatCopyMemmove(float* _First, float* _Last, float* _Dest)
@@ -885,8 +876,7 @@ internal partial class Module1
 
     internal static unsafe int* IntUnfancy(int* _Ptr)
     {
-        int* result = _Ptr;
-        return result;
+        return _Ptr;
     }
 
     internal static unsafe int* IntCopyMemmove(int* _First, int* _Last, int* _Dest)
@@ -903,8 +893,7 @@ internal partial class Module1
 
     internal static unsafe long* LongUnfancy(long* _Ptr)
     {
-        long* result = _Ptr;
-        return result;
+        return _Ptr;
     }
 
     internal static unsafe long* LongCopyMemmove(long* _First, long* _Last, long* _Dest)
@@ -921,8 +910,7 @@ internal partial class Module1
 
     internal static unsafe uint* UIntUnfancy(uint* _Ptr)
     {
-        uint* result = _Ptr;
-        return result;
+        return _Ptr;
     }
 
     internal static unsafe uint* UIntCopyMemmove(uint* _First, uint* _Last, uint* _Dest)
@@ -939,8 +927,7 @@ internal partial class Module1
 
     internal static unsafe ushort* UShortUnfancy(ushort* _Ptr)
     {
-        ushort* result = _Ptr;
-        return result;
+        return _Ptr;
     }
 
     internal static unsafe ushort* UShortCopyMemmove(ushort* _First, ushort* _Last, ushort* _Dest)
@@ -957,8 +944,7 @@ internal partial class Module1
 
     internal static unsafe short* ShortUnfancy(short* _Ptr)
     {
-        short* result = _Ptr;
-        return result;
+        return _Ptr;
     }
 
     internal static unsafe short* ShortCopyMemmove(short* _First, short* _Last, short* _Dest)
@@ -975,8 +961,7 @@ internal partial class Module1
 
     internal static unsafe int* ValueUnfancy(int* _Ptr)
     {
-        int* result = _Ptr;
-        return result;
+        return _Ptr;
     }
 
     internal static unsafe int* ValueCopyMemmove(int* _First, int* _Last, int* _Dest)
@@ -993,8 +978,7 @@ internal partial class Module1
 
     internal static unsafe char** CharPointerForward(char** _Arg)
     {
-        char** result = _Arg;
-        return result;
+        return _Arg;
     }
 
     /// <summary>
@@ -1012,8 +996,7 @@ internal partial class Module1
 
     internal static uint ByteGetSizeOfN(uint _Count)
     {
-        uint result = _Count;
-        return result;
+        return _Count;
     }
 
     /// <summary>
@@ -1054,8 +1037,7 @@ internal partial class Module1
 
     internal static unsafe std.ByteVector* ByteVectorMove(std.ByteVector* _Arg)
     {
-        std.ByteVector* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     /// <summary>
@@ -1080,8 +1062,7 @@ internal partial class Module1
 
     internal static unsafe std.ByteVector* ByteVectorForward(std.ByteVector* _Arg)
     {
-        std.ByteVector* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void BlobAllocatorConstructCopy(std.BlobAllocator* __unnamed000, std.ByteVector* _Ptr, std.ByteVector* s)
@@ -1091,8 +1072,7 @@ internal partial class Module1
 
     internal static unsafe char* CharForward(char* _Arg)
     {
-        char* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void CharAllocatorConstructCopy(std.CharAllocator* __unnamed000, char* _Ptr, char* s)
@@ -1102,8 +1082,7 @@ internal partial class Module1
 
     internal static unsafe byte* ByteForward(byte* _Arg)
     {
-        byte* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void ByteAllocatorConstructCopy(std.ByteAllocator* __unnamed000, byte* _Ptr, byte* s)
@@ -1113,8 +1092,7 @@ internal partial class Module1
 
     internal static unsafe std.WideString* StringForward(std.WideString* _Arg)
     {
-        std.WideString* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void StringAllocatorConstructCopy(std.StringAllocator* __unnamed000, std.WideString* _Ptr, std.WideString* s)
@@ -1124,8 +1102,7 @@ internal partial class Module1
 
     internal static unsafe double* DoubleForward(double* _Arg)
     {
-        double* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void DoubleAllocatorConstructCopy(std.DoubleAllocator* __unnamed000, double* _Ptr, double* s)
@@ -1135,8 +1112,7 @@ internal partial class Module1
 
     internal static unsafe float* FloatForward(float* _Arg)
     {
-        float* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void FloatAllocatorConstructCopy(std.FloatAllocator* __unnamed000, float* _Ptr, float* s)
@@ -1146,8 +1122,7 @@ internal partial class Module1
 
     internal static unsafe int* IntForward(int* _Arg)
     {
-        int* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void IntAllocatorConstructCopy(std.IntAllocator* __unnamed000, int* _Ptr, int* s)
@@ -1157,8 +1132,7 @@ internal partial class Module1
 
     internal static unsafe long* LongForward(long* _Arg)
     {
-        long* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void LongAllocatorConstructCopy(std.LongAllocator* __unnamed000, long* _Ptr, long* s)
@@ -1168,8 +1142,7 @@ internal partial class Module1
 
     internal static unsafe uint* UIntForward(uint* _Arg)
     {
-        uint* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void UIntAllocatorConstructCopy(std.UIntAllocator* __unnamed000, uint* _Ptr, uint* s)
@@ -1179,8 +1152,7 @@ internal partial class Module1
 
     internal static unsafe ushort* UShortForward(ushort* _Arg)
     {
-        ushort* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void UShortAllocatorConstructCopy(std.UShortAllocator* __unnamed000, ushort* _Ptr, ushort* s)
@@ -1190,8 +1162,7 @@ internal partial class Module1
 
     internal static unsafe short* ShortForward(short* _Arg)
     {
-        short* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void ShortAllocatorConstructCopy(std.ShortAllocator* __unnamed000, short* _Ptr, short* s)
@@ -1201,8 +1172,7 @@ internal partial class Module1
 
     internal static unsafe int* ValueForward(int* _Arg)
     {
-        int* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void ValueAllocatorConstructCopy(std.ValueAllocator* __unnamed000, int* _Ptr, int* s)
@@ -1230,27 +1200,23 @@ internal partial class Module1
 
     internal static unsafe std.ByteAllocator* ByteAllocatorSelectOnCopy(std.ByteAllocator* s, std.ByteAllocator* _Al)
     {
-        std.ByteAllocator* result = s;
-        return result;
+        return s;
     }
 
     internal static unsafe std.CharAllocator* CharAllocatorSelectOnCopy(std.CharAllocator* s, std.CharAllocator* _Al)
     {
-        std.CharAllocator* result = s;
-        return result;
+        return s;
     }
 
     [SpecialName]
     internal static unsafe std.ByteAllocator* ByteAllocatorInitCopy(std.ByteAllocator* s, std.ByteAllocator* A_0)
     {
-        std.ByteAllocator* result = s;
-        return result;
+        return s;
     }
 
     internal static unsafe std.ByteVector* ByteVectorForwardMove(std.ByteVector* _Arg)
     {
-        std.ByteVector* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void BlobAllocatorConstructMove(std.BlobAllocator* __unnamed000, std.ByteVector* _Ptr, std.ByteVector* s)
@@ -1307,14 +1273,12 @@ internal partial class Module1
 
     internal static unsafe std.ByteAllocator* ByteAllocatorMove(std.ByteAllocator* _Arg)
     {
-        std.ByteAllocator* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe byte** BytePointerForwardConst(byte** _Arg)
     {
-        byte** result = _Arg;
-        return result;
+        return _Arg;
     }
 
     /// <summary>
@@ -1330,8 +1294,7 @@ internal partial class Module1
 
     internal static unsafe std.ByteAllocator* ByteAllocatorForward(std.ByteAllocator* _Arg)
     {
-        std.ByteAllocator* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     /// <summary>
@@ -1340,7 +1303,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe byte* BytePointerExchange(byte** _Val, void** _New_val)
     {
-        byte* result = *(byte**)_Val;
+        byte* result = *_Val;
         *(int*)_Val = (int)(*_New_val);
         return result;
     }
@@ -1366,8 +1329,7 @@ internal partial class Module1
 
     internal static unsafe byte** BytePointerForward(byte** _Arg)
     {
-        byte** result = _Arg;
-        return result;
+        return _Arg;
     }
 
     /// <summary>
