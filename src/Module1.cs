@@ -238,13 +238,11 @@ internal partial class Module1
 		return int.MaxValue;
 	}
 
-	// Module1.ExceptionPtrDestroy(std::exception_ptr*)
 	internal unsafe static void ExceptionPtrDestroy(std.exception_ptr* s)
 	{
 		__ExceptionPtrDestroy(s);
 	}
 
-	// Module1.ExceptionPtrInitCopy(std::exception_ptr*, std::exception_ptr*)
 	[SpecialName]
 	internal unsafe static std.exception_ptr* ExceptionPtrInitCopy(std.exception_ptr* s, std.exception_ptr* _Rhs)
 	{
@@ -285,7 +283,6 @@ internal partial class Module1
 		return s;
 	}
 
-	// Module1.GetArgumentCount(DotNetNS.CPBArgumentList*)
 	internal unsafe static int GetArgumentCount(DotNetNS.CPBArgumentList* s)
 	{
 		int* fields = (int*)s;
@@ -294,13 +291,11 @@ internal partial class Module1
 		return fields[2] - fields[1] >> 2;
 	}
 
-	// Module1.ArgumentVectorAt(std.ArgumentVector*, uint)
 	internal unsafe static DotNetNS.IPBValue** ArgumentVectorAt(std.ArgumentVector* s, uint _Pos)
 	{
 		return (DotNetNS.IPBValue**)(*(int*)s + (int)(_Pos * 4));
 	}
 
-	// Module1.ArgumentVectorSize(std.ArgumentVector*)
 	internal unsafe static uint ArgumentVectorSize(std.ArgumentVector* s)
 	{
 		// Size is last minus first over 4, which is the same rule as in GetArgumentCount but with the pointers
@@ -308,7 +303,6 @@ internal partial class Module1
 		return (uint)(((int*)s)[1] - *(int*)s >> 2);
 	}
 
-	// Module1.ArgumentVectorClear(std.ArgumentVector*)
 	internal unsafe static void ArgumentVectorClear(std.ArgumentVector* s)
 	{
 		DotNetNS.IPBValue*** fields = (DotNetNS.IPBValue***)s;
@@ -321,19 +315,16 @@ internal partial class Module1
 		}
 	}
 
-	// Module1.ArgumentVectorPushBack(std.ArgumentVector*, DotNetNS.IPBValue**)
 	internal unsafe static void ArgumentVectorPushBack(std.ArgumentVector* s, DotNetNS.IPBValue** _Val)
 	{
 		ArgumentVectorEmplaceOneAtBack(s, _Val);
 	}
 
-	// Module1.ArgumentVectorDestroy(std.ArgumentVector*)
 	internal unsafe static void ArgumentVectorDestroy(std.ArgumentVector* s)
 	{
 		ArgumentVectorFreeStorage(s);
 	}
 
-	// Module1.ArgumentVectorInit(std.ArgumentVector*)
 	internal unsafe static std.ArgumentVector* ArgumentVectorInit(std.ArgumentVector* s)
 	{
 		((int*)s)[0] = 0;
@@ -343,24 +334,20 @@ internal partial class Module1
 		return s;
 	}
 
-	// Module1.ArgumentVectorGetAl(std.ArgumentVector*)
 	internal unsafe static std.ArgumentAllocator* ArgumentVectorGetAl(std.ArgumentVector* s)
 	{
 		return (std.ArgumentAllocator*)s;
 	}
 
-	// Module1.ArgumentPairGetFirst(std.ArgumentPair*)
 	internal unsafe static std.ArgumentAllocator* ArgumentPairGetFirst(std.ArgumentPair* s)
 	{
 		return (std.ArgumentAllocator*)s;
 	}
 
-	// Module1.ArgumentDestroyRange(DotNetNS.IPBValue**, DotNetNS.IPBValue**, std.ArgumentAllocator*)
 	internal unsafe static void ArgumentDestroyRange(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, std.ArgumentAllocator* _Al)
 	{
 	}
 
-	// Module1.ArgumentPairInit(std.ArgumentPair*, std._Zero_then_variadic_args_t)
 	internal unsafe static std.ArgumentPair* ArgumentPairInit(std.ArgumentPair* s, std._Zero_then_variadic_args_t A_0)
 	{
 		((int*)s)[0] = 0;
@@ -369,21 +356,18 @@ internal partial class Module1
 		return s;
 	}
 
-	// Module1.CharAllocatorInitCopy(std.CharAllocator*, std.CharAllocator*)
 	[SpecialName]
 	internal unsafe static std.CharAllocator* CharAllocatorInitCopy(std.CharAllocator* s, std.CharAllocator* A_0)
 	{
 		return s;
 	}
 
-	// Module1.EmptyTypeInitCopy(std.cg*, std.cg*)
 	[SpecialName]
 	internal unsafe static std.cg* EmptyTypeInitCopy(std.cg* s, std.cg* A_0)
 	{
 		return s;
 	}
 
-	// Module1.VectorValInit(std.VectorVal*)
 	internal unsafe static std.VectorVal* VectorValInit(std.VectorVal* s)
 	{
 		((int*)s)[0] = 0;
@@ -392,19 +376,16 @@ internal partial class Module1
 		return s;
 	}
 
-	// Module1.ArgumentAllocatorInit(std.ArgumentAllocator*)
 	internal unsafe static std.ArgumentAllocator* ArgumentAllocatorInit(std.ArgumentAllocator* s)
 	{
 		return s;
 	}
 
-	// Module1.ArgumentForward(DotNetNS.IPBValue**)
 	internal unsafe static DotNetNS.IPBValue** ArgumentForward(DotNetNS.IPBValue** _Arg)
 	{
 		return _Arg;
 	}
 
-	// Module1.MinOf(uint*, uint*)
 	internal unsafe static uint* MinOf(uint* _Left, uint* _Right)
 	{
 		uint* result;
@@ -420,12 +401,10 @@ internal partial class Module1
 		return result;
 	}
 
-	// Module1.ArgumentVectorOrphanRange(std.ArgumentVector*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
 	internal unsafe static void ArgumentVectorOrphanRange(std.ArgumentVector* s, DotNetNS.IPBValue** A_0, DotNetNS.IPBValue** A_1)
 	{
 	}
 
-	// Module1.ArgumentVectorCalculateGrowth(std.ArgumentVector*, uint)
 	internal unsafe static uint ArgumentVectorCalculateGrowth(std.ArgumentVector* s, uint _Newsize)
 	{
 		// Capacity in elements, from the third slot (end of storage) minus the first, divided by
@@ -452,62 +431,52 @@ internal partial class Module1
 		return result;
 	}
 
-	// Module1.ArgumentVectorMaxSize(std.ArgumentVector*)
 	internal unsafe static uint ArgumentVectorMaxSize(std.ArgumentVector* s)
 	{
 		return 1073741823u;
 	}
 
-	// Module1.ArgumentVectorGetAlConst(std.ArgumentVector*)
 	internal unsafe static std.ArgumentAllocator* ArgumentVectorGetAlConst(std.ArgumentVector* s)
 	{
 		return (std.ArgumentAllocator*)s;
 	}
 
-	// Module1.ArgumentVectorCapacity(std.ArgumentVector*)
 	internal unsafe static uint ArgumentVectorCapacity(std.ArgumentVector* s)
 	{
 		// Capacity uses the third slot (end of storage), not the second (last used).
 		return (uint)(((int*)s)[2] - *(int*)s >> 2);
 	}
 
-	// Module1.ArgumentAllocatorMaxSize(std.ArgumentAllocator*)
 	internal unsafe static uint ArgumentAllocatorMaxSize(std.ArgumentAllocator* A_0)
 	{
 		return 1073741823u;
 	}
 
-	// Module1.ArgumentPairGetFirstConst(std.ArgumentPair*)
 	internal unsafe static std.ArgumentAllocator* ArgumentPairGetFirstConst(std.ArgumentPair* s)
 	{
 		return (std.ArgumentAllocator*)s;
 	}
 
-	// Module1.ArgumentConstructInPlace(DotNetNS.IPBValue**, DotNetNS.IPBValue**)
 	internal unsafe static void ArgumentConstructInPlace(DotNetNS.IPBValue** _Obj, DotNetNS.IPBValue** s)
 	{
 		*_Obj = *s;
 	}
 
-	// Module1.ArgumentAllocateAtLeast(std.ArgumentAllocator*, uint*)
 	internal unsafe static DotNetNS.IPBValue** ArgumentAllocateAtLeast(std.ArgumentAllocator* _Al, uint* _Count)
 	{
 		return ArgumentAllocate(_Al, *_Count);
 	}
 
-	// Module1.ArgumentUnfancy(DotNetNS.IPBValue**)
 	internal unsafe static DotNetNS.IPBValue** ArgumentUnfancy(DotNetNS.IPBValue** _Ptr)
 	{
 		return _Ptr;
 	}
 
-	// Module1.ArgumentConstruct(std.ArgumentAllocator*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
 	internal unsafe static void ArgumentConstruct(std.ArgumentAllocator* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
 	{
 		*_Ptr = *s;
 	}
 
-	// Module1.ArgumentUninitializedMove(DotNetNS.IPBValue**, DotNetNS.IPBValue**, DotNetNS.IPBValue**, std.ArgumentAllocator*)
 	internal unsafe static DotNetNS.IPBValue** ArgumentUninitializedMove(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, DotNetNS.IPBValue** _Dest, std.ArgumentAllocator* _Al)
 	{
 		// Byte length of the range. memmove allows source and destination to overlap.
@@ -517,13 +486,11 @@ internal partial class Module1
 		return (DotNetNS.IPBValue**)((byte*)_Dest + (num >> 2 << 2));
 	}
 
-	// Module1.ArgumentGetUnwrapped(DotNetNS.IPBValue***)
 	internal unsafe static DotNetNS.IPBValue** ArgumentGetUnwrapped(DotNetNS.IPBValue*** _It)
 	{
 		return *_It;
 	}
 
-	// Module1.ArgumentBackoutRelease(std.ArgumentBackout*)
 	internal unsafe static DotNetNS.IPBValue** ArgumentBackoutRelease(std.ArgumentBackout* s)
 	{
 		DotNetNS.IPBValue** _Mylast = ((DotNetNS.IPBValue***)s)[1];
@@ -531,12 +498,10 @@ internal partial class Module1
 		return _Mylast;
 	}
 
-	// Module1.ArgumentBackoutDestroy(std.ArgumentBackout*)
 	internal unsafe static void ArgumentBackoutDestroy(std.ArgumentBackout* s)
 	{
 	}
 
-	// Module1.ArgumentBackoutInit(std.ArgumentBackout*, DotNetNS.IPBValue**, std.ArgumentAllocator*)
 	internal unsafe static std.ArgumentBackout* ArgumentBackoutInit(std.ArgumentBackout* s, DotNetNS.IPBValue** _Dest, std.ArgumentAllocator* _Al_)
 	{
 		((DotNetNS.IPBValue***)s)[0] = _Dest;
@@ -547,7 +512,6 @@ internal partial class Module1
 		return s;
 	}
 
-	// Module1.ArgumentAllocate(std.ArgumentAllocator*, uint)
 	internal unsafe static DotNetNS.IPBValue** ArgumentAllocate(std.ArgumentAllocator* s, uint _Count)
 	{
 		// 1073741823 is the largest count whose size at 4 bytes per slot still fits in a uint.
@@ -576,19 +540,16 @@ internal partial class Module1
 		return (DotNetNS.IPBValue**)result;
 	}
 
-	// Module1.ArgumentAddressOf(DotNetNS.IPBValue**)
 	internal unsafe static DotNetNS.IPBValue** ArgumentAddressOf(DotNetNS.IPBValue** _Val)
 	{
 		return _Val;
 	}
 
-	// Module1.ArgumentMove(DotNetNS.IPBValue**)
 	internal unsafe static DotNetNS.IPBValue** ArgumentMove(DotNetNS.IPBValue** _Arg)
 	{
 		return _Arg;
 	}
 
-	// Module1.ArgumentCopyMemmove(DotNetNS.IPBValue**, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
 	internal unsafe static DotNetNS.IPBValue** ArgumentCopyMemmove(DotNetNS.IPBValue** _First, DotNetNS.IPBValue** _Last, DotNetNS.IPBValue** _Dest)
 	{
 		uint num = (uint)((byte*)_Last - (byte*)_First);
@@ -597,13 +558,11 @@ internal partial class Module1
 		return (DotNetNS.IPBValue**)((byte*)_Dest + num);
 	}
 
-	// Module1.ArgumentToAddress(DotNetNS.IPBValue***)
 	internal unsafe static DotNetNS.IPBValue** ArgumentToAddress(DotNetNS.IPBValue*** _Val)
 	{
 		return *_Val;
 	}
 
-	// Module1.ArgumentByteSize(uint)
 	internal static uint ArgumentByteSize(uint _Count)
 	{
 		// Same cap as ArgumentAllocate, so the byte count returned never wraps.
@@ -614,7 +573,6 @@ internal partial class Module1
 		return _Count << 2;
 	}
 
-	// Module1.AllocateBytes(uint)
 	internal unsafe static void* AllocateBytes(uint _Bytes)
 	{
 		void* result;
@@ -634,19 +592,16 @@ internal partial class Module1
 		return result;
 	}
 
-	// Module1.ArgumentForwardMove(DotNetNS.IPBValue**)
 	internal unsafe static DotNetNS.IPBValue** ArgumentForwardMove(DotNetNS.IPBValue** _Arg)
 	{
 		return _Arg;
 	}
 
-	// Module1.ArgumentConstructMove(std.ArgumentAllocator*, DotNetNS.IPBValue**, DotNetNS.IPBValue**)
 	internal unsafe static void ArgumentConstructMove(std.ArgumentAllocator* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
 	{
 		*_Ptr = *s;
 	}
 
-	// Module1.AllocateAligned(uint)
 	internal unsafe static void* AllocateAligned(uint _Bytes)
 	{
 		// Over-allocating by 35 bytes leaves room to round the start up to a 32-byte boundary and
@@ -680,23 +635,19 @@ internal partial class Module1
 		return _Where;
 	}
 
-	// Module1.ContainerBaseSwapProxy(std._Container_base0*, std._Container_base0*)
 	internal unsafe static void ContainerBaseSwapProxy(std._Container_base0* s, std._Container_base0* A_0)
 	{
 	}
 
-	// Module1.FakeProxyInit(std._Fake_proxy_ptr_impl*, std._Fake_allocator*, std._Container_base0*)
 	internal unsafe static std._Fake_proxy_ptr_impl* FakeProxyInit(std._Fake_proxy_ptr_impl* s, std._Fake_allocator* A_0, std._Container_base0* A_1)
 	{
 		return s;
 	}
 
-	// Module1.FakeProxyRelease(std._Fake_proxy_ptr_impl*)
 	internal unsafe static void FakeProxyRelease(std._Fake_proxy_ptr_impl* s)
 	{
 	}
 
-	// Module1.SetInt16(DotNetNS.CPBValue*, short, int)
 	internal unsafe static void SetInt16(DotNetNS.CPBValue* s, short nValue, int bIsRef)
 	{
 		// Layout shared by the CPBValue setters: field 1 is the type tag (1 here for short), field
@@ -710,7 +661,6 @@ internal partial class Module1
 		*(short*)((byte*)s + 44) = nValue;
 	}
 
-	// Module1.GetInt16(DotNetNS.CPBValue*, short*)
 	internal unsafe static int GetInt16(DotNetNS.CPBValue* s, short* pValue)
 	{
 		int num = 0;
@@ -723,7 +673,6 @@ internal partial class Module1
 		return num;
 	}
 
-	// Module1.SetInt16Array(DotNetNS.CPBValue*, std.ShortVector*, int)
 	internal unsafe static void SetInt16Array(DotNetNS.CPBValue* s, std.ShortVector* vctValue, int bIsRef)
 	{
 		int* fields = (int*)s;
@@ -742,7 +691,6 @@ internal partial class Module1
 		fields[5] = 1;
 	}
 
-	// Module1.GetInt16Array(DotNetNS.CPBValue*, std.ShortVector**)
 	internal unsafe static int GetInt16Array(DotNetNS.CPBValue* s, std.ShortVector** ppValue)
 	{
 		int num = 0;
@@ -754,7 +702,6 @@ internal partial class Module1
 		return num;
 	}
 
-	// Module1.SetInt16Matrix(DotNetNS.CPBValue*, std.ShortVector*, uint, uint, int)
 	internal unsafe static void SetInt16Matrix(DotNetNS.CPBValue* s, std.ShortVector* vctValue, uint lRows, uint lCols, int bIsRef)
 	{
 		int* fields = (int*)s;
@@ -774,7 +721,6 @@ internal partial class Module1
 		}
 	}
 
-	// Module1.SetUInt16(DotNetNS.CPBValue*, ushort, int)
 	internal unsafe static void SetUInt16(DotNetNS.CPBValue* s, ushort unValue, int bIsRef)
 	{
 		int* fields = (int*)s;
@@ -786,7 +732,6 @@ internal partial class Module1
 		*(ushort*)((byte*)s + 58) = unValue;
 	}
 
-	// Module1.GetUInt16(DotNetNS.CPBValue*, ushort*)
 	internal unsafe static int GetUInt16(DotNetNS.CPBValue* s, ushort* pValue)
 	{
 		int num = 0;
@@ -799,7 +744,6 @@ internal partial class Module1
 		return num;
 	}
 
-	// Module1.SetUInt16Array(DotNetNS.CPBValue*, std.UShortVector*, int)
 	internal unsafe static void SetUInt16Array(DotNetNS.CPBValue* s, std.UShortVector* vctValue, int bIsRef)
 	{
 		int* fields = (int*)s;
@@ -816,7 +760,6 @@ internal partial class Module1
 		fields[5] = 1;
 	}
 
-	// Module1.GetUInt16Array(DotNetNS.CPBValue*, std.UShortVector**)
 	internal unsafe static int GetUInt16Array(DotNetNS.CPBValue* s, std.UShortVector** ppValue)
 	{
 		int num = 0;
@@ -828,7 +771,6 @@ internal partial class Module1
 		return num;
 	}
 
-	// Module1.SetUInt16Matrix(DotNetNS.CPBValue*, std.UShortVector*, uint, uint, int)
 	internal unsafe static void SetUInt16Matrix(DotNetNS.CPBValue* s, std.UShortVector* vctValue, uint lRows, uint lCols, int bIsRef)
 	{
 		int* fields = (int*)s;
@@ -846,7 +788,6 @@ internal partial class Module1
 		}
 	}
 
-	// Module1.SetType2(DotNetNS.CPBValue*, int, int)
 	internal unsafe static void SetType2(DotNetNS.CPBValue* s, int nValue, int bIsRef)
 	{
 		int* fields = (int*)s;
@@ -858,7 +799,6 @@ internal partial class Module1
 		fields[18] = nValue;
 	}
 
-	// Module1.GetType2(DotNetNS.CPBValue*, int*)
 	internal unsafe static int GetType2(DotNetNS.CPBValue* s, int* pValue)
 	{
 		int num = 0;
@@ -870,7 +810,6 @@ internal partial class Module1
 		return num;
 	}
 
-	// Module1.SetType2Array(DotNetNS.CPBValue*, std.ValueVector*, int)
 	internal unsafe static void SetType2Array(DotNetNS.CPBValue* s, std.ValueVector* vctValue, int bIsRef)
 	{
 		int* fields = (int*)s;
@@ -888,7 +827,6 @@ internal partial class Module1
 		fields[5] = 1;
 	}
 
-	// Module1.GetType2Array(DotNetNS.CPBValue*, std.ValueVector**)
 	internal unsafe static int GetType2Array(DotNetNS.CPBValue* s, std.ValueVector** ppValue)
 	{
 		int num = 0;
