@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-    // The converters SetObjectArray and SetMatrixObjectValue dispatch to. Each rank-1 converter reads the array's rank, so its
+    // The converters SetObjectArray and SetObjectMatrix dispatch to. Each rank-1 converter reads the array's rank, so its
     // rank-2 twin forwards to it.
     internal static void SetInt16ArrayFromObject(object objValue, DotNetNS.IPBValue* pPBValue)
     {

@@ -1423,7 +1423,7 @@ internal partial class Module1
         }
         if (2 == rank)
         {
-            SetMatrixObjectValue(objValue, pPBValue);
+            SetObjectMatrix(objValue, pPBValue);
         }
     }
 

@@ -23,7 +23,7 @@ internal unsafe partial class Module1
 	/// exact runtime type. A type not listed here is silently ignored. A null objValue throws at
 	/// GetType.
 	/// </summary>
-	internal static void SetMatrixObjectValue(Object objValue, IPBValue* pPBValue)
+	internal static void SetObjectMatrix(Object objValue, IPBValue* pPBValue)
     {
         Type fResult;
 
