@@ -255,7 +255,7 @@ internal partial class Module1
 
 	internal unsafe static void* DefaultAllocate(uint _Bytes)
 	{
-		return (void*)@new(_Bytes);
+		return @new(_Bytes);
 	}
 
 	internal unsafe static void ContainerBaseOrphanAll(std._Container_base0* s)
@@ -462,9 +462,9 @@ internal partial class Module1
 		*_Obj = *s;
 	}
 
-	internal unsafe static DotNetNS.IPBValue** ArgumentAllocateAtLeast(std.ArgumentAllocator* _Al, uint* _Count)
+	internal unsafe static DotNetNS.IPBValue** ArgumentAllocatorAllocateAtLeast(std.ArgumentAllocator* _Al, uint* _Count)
 	{
-		return ArgumentAllocate(_Al, *_Count);
+		return ArgumentAllocatorAllocate(_Al, *_Count);
 	}
 
 	internal unsafe static DotNetNS.IPBValue** ArgumentUnfancy(DotNetNS.IPBValue** _Ptr)
@@ -472,7 +472,7 @@ internal partial class Module1
 		return _Ptr;
 	}
 
-	internal unsafe static void ArgumentConstruct(std.ArgumentAllocator* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
+	internal unsafe static void ArgumentAllocatorConstruct(std.ArgumentAllocator* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
 	{
 		*_Ptr = *s;
 	}
@@ -512,7 +512,7 @@ internal partial class Module1
 		return s;
 	}
 
-	internal unsafe static DotNetNS.IPBValue** ArgumentAllocate(std.ArgumentAllocator* s, uint _Count)
+	internal unsafe static DotNetNS.IPBValue** ArgumentAllocatorAllocate(std.ArgumentAllocator* s, uint _Count)
 	{
 		// 1073741823 is the largest count whose size at 4 bytes per slot still fits in a uint.
 		if (_Count > 1073741823u)
@@ -563,9 +563,9 @@ internal partial class Module1
 		return *_Val;
 	}
 
-	internal static uint ArgumentByteSize(uint _Count)
+	internal static uint ArgumentGetSizeOfN(uint _Count)
 	{
-		// Same cap as ArgumentAllocate, so the byte count returned never wraps.
+		// Same cap as ArgumentAllocatorAllocate, so the byte count returned never wraps.
 		if (_Count > 1073741823u)
 		{
 			VectorXlength();
@@ -576,7 +576,7 @@ internal partial class Module1
 	internal unsafe static void* AllocateBytes(uint _Bytes)
 	{
 		void* result;
-		// Same size split as ArgumentAllocate: AllocateAligned from 4096 bytes up, @new below that, and null for zero.
+		// Same size split as ArgumentAllocatorAllocate: AllocateAligned from 4096 bytes up, @new below that, and null for zero.
 		if (_Bytes >= 4096u)
 		{
 			result = AllocateAligned(_Bytes);
@@ -597,7 +597,7 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static void ArgumentConstructMove(std.ArgumentAllocator* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
+	internal unsafe static void ArgumentAllocatorConstructMove(std.ArgumentAllocator* __unnamed000, DotNetNS.IPBValue** _Ptr, DotNetNS.IPBValue** s)
 	{
 		*_Ptr = *s;
 	}
